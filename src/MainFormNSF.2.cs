@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace OstFileExporter
+{
+    public partial class MainFormNSF : Form
+    {
+       
+    }
+}
