@@ -18,20 +18,14 @@ using System.Threading.Tasks;
 using System.Net.NetworkInformation;
 
 using Aspose.Email.Storage.Pst;
-using Aspose.Email.Vcard;
 
 
 using Aspose.Email.Mime;
 using Aspose.Email.Imap;
 
-using Aspose.Email.Mbox;
-using Aspose.Email.Live;
 
 using Domino;
-using Chilkat;
-using Aspose.Email.Exchange;
 
-using Aspose.Email.Storage.Pst.ItemsData;
 
 
 namespace OstFileExporter
@@ -97,10 +91,6 @@ namespace OstFileExporter
 
         string DFolder = string.Empty;
 
-        /// <summary>
-        /// Required designer variable.
-        /// </summary>
-        private System.ComponentModel.IContainer components = null;
 
 
         NotesSession m_session = null;

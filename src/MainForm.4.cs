@@ -11,7 +11,6 @@ using System.IO;
 using System.Collections;
 using System.Drawing.Imaging;
 using NReco.PdfGenerator;
-using Chilkat;
 using System.Threading;
 using System.Diagnostics;
 
@@ -20,59 +19,9 @@ namespace OstFileExporter
     public partial class MainForm : Form
     {
 
-        private SplitContainer splitContainer2;
-        private ToolStripButton btnShowPreview;
-        private ImageList imgListAtt;
-        private ImageList imgListMsg;
-        private GroupBox grpFolder;
-        private TextBox lblFileName;
-        private TextBox lblFolderName;
-        private Panel pnlWait1;
-        private DataGridView dataGridView1;
-        private ToolStripSeparator toolStripButton2;
-        private Panel panel2x;
-        private CheckBox chkIgnoreEmpty;
-        private CheckBox chkSubjectFilter;
-        private CheckBox chkAttachment;
-        private Panel pnlOutputLocation;
-        private TextBox txtOutput;
-        private Panel pnlOutputFormat;
-        private ComboBox drpFileFormat;
-        private GroupBox grpSubjectFilter;
-        private TextBox txtSubjectFilter;
-        private ComboBox drpSubjectFilter;
-        private GroupBox grpDateFilter;
-        private CheckBox chkDateFilter;
-        private DateTimePicker dpEndDate;
-        private DateTimePicker dpStartDate;
-        private TextBox txtFolder;
-        private Button btnConvert;
-        private LinkLabel lblLogs;
-        private Panel pnIIMAP;
-        private CheckBox chkDefaultFolders;
-        private TextBox txtNewFolder;
-        private CheckBox chkManual; 
-        private ComboBox drpFolders;
-        private TextBox txtPort;
-        private TextBox txtHost;
-        private TextBox txtPWD;
-        private TextBox txtUName;
-        private Panel pnlMBox;
-        private RadioButton rdMultiple;
-        private Panel pnlNSF;
-        private RadioButton rdMails;
-        private RadioButton rdNames; 
-        private ComboBox drpIMapHost;
 
 
 
-        System.Threading.Thread TH;
-        ArrayList arrFiles;
-        string crawlFileName;
-        string crawlFolder;
-
-        string OutputLocationLogs;
-        string outputFileFormat;
 
         /// <summary>
         /// Flattens one tree node and its descendants into Program.arrAllFolders, and into
@@ -146,19 +95,6 @@ namespace OstFileExporter
             }
             catch { }
         }
-        
-         private Aspose.Email.Storage.Pst.PersonalStorage pst;
-        
-        private Aspose.Email.Storage.Mbox.MboxStorageWriter writerSingle;
-        
-        
-         string TopFolder1;
-
-         int incr;
-
-         string OutputLocation;
-         System.Text.StringBuilder SBContact;
-         string TGZ_Extract_Path;
          
          private void aboutUsToolStripMenuItem_Click(object sender, EventArgs e)
          {
@@ -631,6 +567,9 @@ namespace OstFileExporter
             }
             else
             {
+                OutputLocation = txtOutput.Text.Trim();
+                OutputLocationLogs = OutputLocation;
+                Program.isExportAttachment = chkAttachment.Checked;
 
                 // The MBOX and NSF choices are recorded for every export type; they only matter to
                 // the branches that read them.

@@ -7,19 +7,6 @@ namespace OstFileExporter
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         #region Windows Form Designer generated code
 
         /// <summary>
@@ -73,6 +60,83 @@ namespace OstFileExporter
             this.btnShowPreview = new System.Windows.Forms.ToolStripButton();
             this.imgListAtt = new System.Windows.Forms.ImageList(this.components);
             this.splitContainer2 = new System.Windows.Forms.SplitContainer();
+            this.menuStrip1 = new System.Windows.Forms.MenuStrip();
+            this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.exportToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.buyNowToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.supportToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.liveChatToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutUsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStrip1 = new System.Windows.Forms.ToolStrip();
+            this.btnAddFile = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripDropDownButton1 = new System.Windows.Forms.ToolStripDropDownButton();
+            this.btnPST = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnEML = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnEMLx = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnMSG = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnMBOX = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnTGZ = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnHTML = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnMHTML = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnPDF = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnIMAP = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnNSF = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
+            this.btnBuyNow = new System.Windows.Forms.ToolStripButton();
+            this.btnSupport = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton3 = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            this.btnActivateNewFeature = new System.Windows.Forms.ToolStripButton();
+            this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+            this.tview = new System.Windows.Forms.TreeView();
+            this.imageList1 = new System.Windows.Forms.ImageList(this.components);
+            this.lblLoad = new System.Windows.Forms.Label();
+            this.lblInputFileName = new System.Windows.Forms.Label();
+            this.MessageC = new System.Windows.Forms.DataGridViewImageColumn();
+            this.AttachmentC = new System.Windows.Forms.DataGridViewImageColumn();
+            this.splitContainer3 = new System.Windows.Forms.SplitContainer();
+            this.pnlHeader = new System.Windows.Forms.Panel();
+            this.lblDate = new System.Windows.Forms.Label();
+            this.lblFrom = new System.Windows.Forms.Label();
+            this.lblTo = new System.Windows.Forms.Label();
+            this.lblCC = new System.Windows.Forms.Label();
+            this.lblBCC = new System.Windows.Forms.Label();
+            this.lblSubject = new System.Windows.Forms.Label();
+            this.picAttachment = new System.Windows.Forms.PictureBox();
+            this.lblAttachment = new System.Windows.Forms.Label();
+            this.pnlAtt = new System.Windows.Forms.Panel();
+            this.lblTextBody = new System.Windows.Forms.WebBrowser();
+            this.btnBrowseOutput = new System.Windows.Forms.Button();
+            this.lblBrowse = new System.Windows.Forms.Label();
+            this.label4 = new System.Windows.Forms.Label();
+            this.lblStartDate = new System.Windows.Forms.Label();
+            this.lblEndDate = new System.Windows.Forms.Label();
+            this.AuthenticateIMAP = new System.Windows.Forms.Button();
+            this.label6 = new System.Windows.Forms.Label();
+            this.label5 = new System.Windows.Forms.Label();
+            this.lblHost = new System.Windows.Forms.Label();
+            this.label7 = new System.Windows.Forms.Label();
+            this.label8 = new System.Windows.Forms.Label();
+            this.label12 = new System.Windows.Forms.Label();
+            this.rdSingle = new System.Windows.Forms.RadioButton();
+            this.lblMBOX = new System.Windows.Forms.Label();
+            this.lblMBOX1 = new System.Windows.Forms.Label();
+            this.panelBottom = new System.Windows.Forms.Panel();
+            this.panel3 = new System.Windows.Forms.Panel();
+            this.lblMess = new System.Windows.Forms.TextBox();
+            this.lblBottom = new System.Windows.Forms.TextBox();
+            this.pbMarquee = new System.Windows.Forms.ProgressBar();
+            this.pbBlocks = new System.Windows.Forms.ProgressBar();
+            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.timer2 = new System.Windows.Forms.Timer(this.components);
+            this.timer6 = new System.Windows.Forms.Timer(this.components);
+            this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
+            this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
+            this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.contextMenuStrip2 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.grpFolder.SuspendLayout();
             this.pnlWait1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
@@ -125,7 +189,6 @@ namespace OstFileExporter
             this.pnlWait1.BackColor = System.Drawing.Color.White;
             this.pnlWait1.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("pnlWait1.BackgroundImage")));
             this.pnlWait1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-            this.pnlWait1.Controls.Add(this.dataGridView1);
             this.pnlWait1.Location = new System.Drawing.Point(1, 5);
             this.pnlWait1.Name = "pnlWait1";
             this.pnlWait1.Size = new System.Drawing.Size(752, 567);
@@ -141,6 +204,27 @@ namespace OstFileExporter
             this.dataGridView1.Size = new System.Drawing.Size(752, 567);
             this.dataGridView1.TabIndex = 1;
             this.dataGridView1.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dataGridView1_CellPainting);
+            this.dataGridView1.AllowUserToAddRows = false;
+            this.dataGridView1.ReadOnly = true;
+            this.dataGridView1.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dataGridView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.MessageC, this.AttachmentC });
+            this.dataGridView1.CellEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView1_CellEnter);
+            this.dataGridView1.Sorted += new System.EventHandler(this.dataGridView1_Sorted);
+            // 
+            // MessageC
+            // 
+            this.MessageC.DefaultCellStyle.NullValue = null;
+            this.MessageC.HeaderText = "";
+            this.MessageC.Name = "MessageC";
+            this.MessageC.Width = 30;
+            // 
+            // AttachmentC
+            // 
+            this.AttachmentC.DefaultCellStyle.NullValue = null;
+            this.AttachmentC.HeaderText = "";
+            this.AttachmentC.Name = "AttachmentC";
+            this.AttachmentC.Width = 30;
             // 
             // toolStripButton2
             // 
@@ -154,6 +238,7 @@ namespace OstFileExporter
             this.panel2x.Controls.Add(this.pnlNSF);
             this.panel2x.Controls.Add(this.pnIIMAP);
             this.panel2x.Controls.Add(this.lblLogs);
+            this.lblLogs.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lblLogs_LinkClicked);
             this.panel2x.Controls.Add(this.chkIgnoreEmpty);
             this.panel2x.Controls.Add(this.chkSubjectFilter);
             this.panel2x.Controls.Add(this.chkAttachment);
@@ -215,6 +300,13 @@ namespace OstFileExporter
             this.pnIIMAP.Controls.Add(this.txtHost);
             this.pnIIMAP.Controls.Add(this.txtPWD);
             this.pnIIMAP.Controls.Add(this.txtUName);
+            this.pnIIMAP.Controls.Add(this.AuthenticateIMAP);
+            this.pnIIMAP.Controls.Add(this.label6);
+            this.pnIIMAP.Controls.Add(this.label5);
+            this.pnIIMAP.Controls.Add(this.lblHost);
+            this.pnIIMAP.Controls.Add(this.label7);
+            this.pnIIMAP.Controls.Add(this.label8);
+            this.pnIIMAP.Controls.Add(this.label12);
             this.pnIIMAP.Location = new System.Drawing.Point(10, 113);
             this.pnIIMAP.Name = "pnIIMAP";
             this.pnIIMAP.Size = new System.Drawing.Size(682, 167);
@@ -348,6 +440,8 @@ namespace OstFileExporter
             // pnlOutputLocation
             // 
             this.pnlOutputLocation.Controls.Add(this.txtOutput);
+            this.pnlOutputLocation.Controls.Add(this.btnBrowseOutput);
+            this.pnlOutputLocation.Controls.Add(this.lblBrowse);
             this.pnlOutputLocation.Location = new System.Drawing.Point(11, 328);
             this.pnlOutputLocation.Name = "pnlOutputLocation";
             this.pnlOutputLocation.Size = new System.Drawing.Size(682, 68);
@@ -357,6 +451,9 @@ namespace OstFileExporter
             // pnlMBox
             // 
             this.pnlMBox.Controls.Add(this.rdMultiple);
+            this.pnlMBox.Controls.Add(this.lblMBOX);
+            this.pnlMBox.Controls.Add(this.rdSingle);
+            this.pnlMBox.Controls.Add(this.lblMBOX1);
             this.pnlMBox.Location = new System.Drawing.Point(11, 329);
             this.pnlMBox.Name = "pnlMBox";
             this.pnlMBox.Size = new System.Drawing.Size(682, 100);
@@ -377,6 +474,7 @@ namespace OstFileExporter
             // pnlOutputFormat
             // 
             this.pnlOutputFormat.Controls.Add(this.drpFileFormat);
+            this.pnlOutputFormat.Controls.Add(this.label4);
             this.pnlOutputFormat.Location = new System.Drawing.Point(12, 254);
             this.pnlOutputFormat.Name = "pnlOutputFormat";
             this.pnlOutputFormat.Size = new System.Drawing.Size(680, 68);
@@ -387,11 +485,6 @@ namespace OstFileExporter
             // 
             this.drpFileFormat.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.drpFileFormat.FormattingEnabled = true;
-            this.drpFileFormat.Items.AddRange(new object[] {
-            "Unicode",
-            "ANSI",
-            "Unicode 97",
-            "ANSI 97"});
             this.drpFileFormat.Location = new System.Drawing.Point(4, 21);
             this.drpFileFormat.Name = "drpFileFormat";
             this.drpFileFormat.Size = new System.Drawing.Size(151, 21);
@@ -446,6 +539,8 @@ namespace OstFileExporter
             this.grpDateFilter.Controls.Add(this.chkDateFilter);
             this.grpDateFilter.Controls.Add(this.dpEndDate);
             this.grpDateFilter.Controls.Add(this.dpStartDate);
+            this.grpDateFilter.Controls.Add(this.lblStartDate);
+            this.grpDateFilter.Controls.Add(this.lblEndDate);
             this.grpDateFilter.Enabled = false;
             this.grpDateFilter.Location = new System.Drawing.Point(11, 112);
             this.grpDateFilter.Name = "grpDateFilter";
@@ -515,6 +610,8 @@ namespace OstFileExporter
             this.btnShowPreview.Tag = "0";
             this.btnShowPreview.Text = "Preview";
             this.btnShowPreview.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.btnShowPreview.Visible = false;
+            this.btnShowPreview.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // imgListAtt
             // 
@@ -535,17 +632,333 @@ namespace OstFileExporter
             // 
             // splitContainer2.Panel2
             // 
-            this.splitContainer2.Panel2.Controls.Add(this.panel2x);
+            this.splitContainer2.Panel1.Controls.Add(this.panel2x);
+            this.splitContainer2.Panel1.Controls.Add(this.grpFolder);
+            this.splitContainer2.Panel1.Controls.Add(this.dataGridView1);
+            this.splitContainer2.Panel2.Controls.Add(this.splitContainer3);
+            this.splitContainer2.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer2.Size = new System.Drawing.Size(834, 582);
-            this.splitContainer2.SplitterDistance = 758;
+            this.splitContainer2.SplitterDistance = 300;
             this.splitContainer2.TabIndex = 9;
+            // 
+            // menuStrip1
+            // 
+            this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.fileToolStripMenuItem,
+            this.buyNowToolStripMenuItem,
+            this.supportToolStripMenuItem,
+            this.aboutToolStripMenuItem});
+            this.menuStrip1.Name = "menuStrip1";
+            this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.exportToolStripMenuItem,
+            this.exitToolStripMenuItem});
+            this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
+            this.fileToolStripMenuItem.Text = "File";
+            this.exportToolStripMenuItem.Name = "exportToolStripMenuItem";
+            this.exportToolStripMenuItem.Text = "Show Items";
+            this.exportToolStripMenuItem.Click += new System.EventHandler(this.exportToolStripMenuItem_Click);
+            this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
+            this.exitToolStripMenuItem.Text = "Exit";
+            this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
+            this.buyNowToolStripMenuItem.Name = "buyNowToolStripMenuItem";
+            this.buyNowToolStripMenuItem.Text = "Buy Now";
+            this.buyNowToolStripMenuItem.Click += new System.EventHandler(this.buyNowToolStripMenuItem_Click);
+            this.supportToolStripMenuItem.Name = "supportToolStripMenuItem";
+            this.supportToolStripMenuItem.Text = "Support";
+            this.supportToolStripMenuItem.Click += new System.EventHandler(this.supportToolStripMenuItem_Click);
+            this.aboutToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.liveChatToolStripMenuItem,
+            this.aboutUsToolStripMenuItem});
+            this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
+            this.aboutToolStripMenuItem.Text = "About";
+            this.liveChatToolStripMenuItem.Name = "liveChatToolStripMenuItem";
+            this.liveChatToolStripMenuItem.Text = "Live Chat";
+            this.liveChatToolStripMenuItem.Click += new System.EventHandler(this.liveChatToolStripMenuItem_Click);
+            this.aboutUsToolStripMenuItem.Name = "aboutUsToolStripMenuItem";
+            this.aboutUsToolStripMenuItem.Text = "About Us";
+            this.aboutUsToolStripMenuItem.Click += new System.EventHandler(this.aboutUsToolStripMenuItem_Click);
+            // 
+            // toolStrip1
+            // 
+            this.toolStrip1.ImageScalingSize = new System.Drawing.Size(16, 16);
+            this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.btnAddFile,
+            this.toolStripSeparator2,
+            this.toolStripDropDownButton1,
+            this.toolStripButton2,
+            this.btnShowPreview,
+            this.toolStripSeparator3,
+            this.btnBuyNow,
+            this.btnSupport,
+            this.toolStripButton3,
+            this.toolStripSeparator1,
+            this.btnActivateNewFeature});
+            this.toolStrip1.Name = "toolStrip1";
+            this.btnAddFile.Name = "btnAddFile";
+            this.btnAddFile.Text = "Add File";
+            this.btnAddFile.Click += new System.EventHandler(this.btnAddFile_Click);
+            this.toolStripSeparator2.Name = "toolStripSeparator2";
+            this.toolStripDropDownButton1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.btnPST,
+            this.btnEML,
+            this.btnEMLx,
+            this.btnMSG,
+            this.btnMBOX,
+            this.btnTGZ,
+            this.btnHTML,
+            this.btnMHTML,
+            this.btnPDF,
+            this.btnIMAP,
+            this.btnNSF});
+            this.toolStripDropDownButton1.Name = "toolStripDropDownButton1";
+            this.toolStripDropDownButton1.Text = "Export";
+            this.btnPST.Name = "btnPST";
+            this.btnPST.Text = "PST";
+            this.btnPST.Click += new System.EventHandler(this.convertToPSTToolStripMenuItem_Click);
+            this.btnEML.Name = "btnEML";
+            this.btnEML.Text = "EML";
+            this.btnEML.Click += new System.EventHandler(this.convertToEMLToolStripMenuItem_Click);
+            this.btnEMLx.Name = "btnEMLx";
+            this.btnEMLx.Text = "EMLX";
+            this.btnEMLx.Click += new System.EventHandler(this.convertToEMLxToolStripMenuItem_Click);
+            this.btnMSG.Name = "btnMSG";
+            this.btnMSG.Text = "MSG";
+            this.btnMSG.Click += new System.EventHandler(this.convertToMSGToolStripMenuItem_Click);
+            this.btnMBOX.Name = "btnMBOX";
+            this.btnMBOX.Text = "MBOX";
+            this.btnMBOX.Click += new System.EventHandler(this.convertToMBoxToolStripMenuItem_Click);
+            this.btnTGZ.Name = "btnTGZ";
+            this.btnTGZ.Text = "TGZ";
+            this.btnTGZ.Click += new System.EventHandler(this.convertToTGZToolStripMenuItem_Click);
+            this.btnHTML.Name = "btnHTML";
+            this.btnHTML.Text = "HTML";
+            this.btnHTML.Click += new System.EventHandler(this.convertToMBoxToolStripMenuItem1_Click);
+            this.btnMHTML.Name = "btnMHTML";
+            this.btnMHTML.Text = "MHTML";
+            this.btnMHTML.Click += new System.EventHandler(this.convertToToolStripMenuItem_Click);
+            this.btnPDF.Name = "btnPDF";
+            this.btnPDF.Text = "PDF";
+            this.btnPDF.Click += new System.EventHandler(this.convertToPDFToolStripMenuItem_Click);
+            this.btnIMAP.Name = "btnIMAP";
+            this.btnIMAP.Text = "Upload to IMAP";
+            this.btnIMAP.Click += new System.EventHandler(this.uploadToIMAPToolStripMenuItem_Click);
+            this.btnNSF.Name = "btnNSF";
+            this.btnNSF.Text = "NSF";
+            this.btnNSF.Click += new System.EventHandler(this.convertToNSFToolStripMenuItem_Click);
+            this.toolStripButton2.Visible = false;
+            this.toolStripSeparator3.Name = "toolStripSeparator3";
+            this.btnBuyNow.Name = "btnBuyNow";
+            this.btnBuyNow.Text = "Buy Now";
+            this.btnBuyNow.Click += new System.EventHandler(this.btnBuyNow_Click);
+            this.btnSupport.Name = "btnSupport";
+            this.btnSupport.Text = "Support";
+            this.btnSupport.Click += new System.EventHandler(this.btnSupport_Click);
+            this.toolStripButton3.Name = "toolStripButton3";
+            this.toolStripButton3.Text = "Live Chat";
+            this.toolStripButton3.Click += new System.EventHandler(this.toolStripButton3_Click);
+            this.toolStripSeparator1.Name = "toolStripSeparator1";
+            this.btnActivateNewFeature.Name = "btnActivateNewFeature";
+            this.btnActivateNewFeature.Text = "Activate";
+            // 
+            // splitContainer1
+            // 
+            this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Panel1.Controls.Add(this.tview);
+            this.splitContainer1.Panel1.Controls.Add(this.lblLoad);
+            this.splitContainer1.Panel1.Controls.Add(this.lblInputFileName);
+            this.splitContainer1.Panel2.Controls.Add(this.splitContainer2);
+            this.splitContainer1.Size = new System.Drawing.Size(1000, 560);
+            this.splitContainer1.SplitterDistance = 220;
+            // 
+            // tview
+            // 
+            this.tview.CheckBoxes = true;
+            this.tview.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tview.ImageIndex = 0;
+            this.tview.ImageList = this.imageList1;
+            this.tview.Name = "tview";
+            this.tview.Nodes.AddRange(new System.Windows.Forms.TreeNode[] {
+            new System.Windows.Forms.TreeNode("Add OST files to see their folders")});
+            this.tview.SelectedImageIndex = 0;
+            this.tview.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.treeViewLeftMenu_AfterCheck);
+            this.tview.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeViewLeftMenu_AfterSelect);
+            // 
+            // imageList1
+            // 
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
+            this.imageList1.Images.SetKeyName(0, "mail.png");
+            this.imageList1.Images.SetKeyName(1, "contacts.png");
+            this.imageList1.Images.SetKeyName(2, "calendar.png");
+            this.imageList1.Images.SetKeyName(3, "tasks.png");
+            this.imageList1.Images.SetKeyName(4, "journal.png");
+            this.imageList1.Images.SetKeyName(5, "notes.png");
+            this.imageList1.Images.SetKeyName(6, "rss.png");
+            this.imageList1.Images.SetKeyName(7, "root.png");
+            // 
+            // lblLoad
+            // 
+            this.lblLoad.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.lblLoad.Name = "lblLoad";
+            this.lblLoad.Text = "Loading...";
+            this.lblLoad.Visible = false;
+            // 
+            // lblInputFileName
+            // 
+            this.lblInputFileName.AutoEllipsis = true;
+            this.lblInputFileName.Dock = System.Windows.Forms.DockStyle.Top;
+            this.lblInputFileName.Name = "lblInputFileName";
+            // 
+            // splitContainer3
+            // 
+            this.splitContainer3.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer3.Name = "splitContainer3";
+            this.splitContainer3.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer3.Panel1.Controls.Add(this.pnlHeader);
+            this.splitContainer3.Panel2.Controls.Add(this.lblTextBody);
+            this.splitContainer3.Size = new System.Drawing.Size(780, 256);
+            this.splitContainer3.SplitterDistance = 120;
+            // 
+            // pnlHeader
+            // 
+            this.pnlHeader.Controls.Add(this.lblDate);
+            this.pnlHeader.Controls.Add(this.lblFrom);
+            this.pnlHeader.Controls.Add(this.lblTo);
+            this.pnlHeader.Controls.Add(this.lblCC);
+            this.pnlHeader.Controls.Add(this.lblBCC);
+            this.pnlHeader.Controls.Add(this.lblSubject);
+            this.pnlHeader.Controls.Add(this.picAttachment);
+            this.pnlHeader.Controls.Add(this.lblAttachment);
+            this.pnlHeader.Controls.Add(this.pnlAtt);
+            this.pnlHeader.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pnlHeader.Name = "pnlHeader";
+            this.lblDate.Name = "lblDate";
+            this.lblDate.SetBounds(6, 2, 440, 18);
+            this.lblFrom.Name = "lblFrom";
+            this.lblFrom.SetBounds(6, 20, 440, 18);
+            this.lblTo.Name = "lblTo";
+            this.lblTo.SetBounds(6, 38, 440, 18);
+            this.lblCC.Name = "lblCC";
+            this.lblCC.SetBounds(6, 56, 440, 18);
+            this.lblBCC.Name = "lblBCC";
+            this.lblBCC.SetBounds(6, 74, 440, 18);
+            this.lblSubject.Name = "lblSubject";
+            this.lblSubject.SetBounds(6, 92, 440, 18);
+            this.picAttachment.Image = global::OstFileExporter.Properties.Resources.attR;
+            this.picAttachment.Name = "picAttachment";
+            this.picAttachment.SetBounds(452, 2, 16, 16);
+            this.lblAttachment.Name = "lblAttachment";
+            this.lblAttachment.SetBounds(470, 2, 200, 18);
+            this.pnlAtt.AutoScroll = true;
+            this.pnlAtt.Name = "pnlAtt";
+            this.pnlAtt.SetBounds(452, 20, 320, 96);
+            // 
+            // lblTextBody
+            // 
+            this.lblTextBody.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lblTextBody.Name = "lblTextBody";
+            // 
+            // export screen: output location, naming, dates, IMAP, MBOX
+            // 
+            this.lblBrowse.Name = "lblBrowse";
+            this.lblBrowse.SetBounds(3, 3, 300, 16);
+            this.lblBrowse.Text = "Output location:";
+            this.btnBrowseOutput.Name = "btnBrowseOutput";
+            this.btnBrowseOutput.SetBounds(330, 20, 80, 24);
+            this.btnBrowseOutput.Text = "Browse";
+            this.btnBrowseOutput.Click += new System.EventHandler(this.btnBrowseOutput_Click);
+            this.label4.Name = "label4";
+            this.label4.SetBounds(4, 3, 300, 16);
+            this.label4.Text = "File name:";
+            this.lblStartDate.Name = "lblStartDate";
+            this.lblStartDate.SetBounds(330, 32, 75, 16);
+            this.lblStartDate.Text = "Start date:";
+            this.lblEndDate.Name = "lblEndDate";
+            this.lblEndDate.SetBounds(330, 67, 75, 16);
+            this.lblEndDate.Text = "End date:";
+            this.label6.Name = "label6";
+            this.label6.SetBounds(11, 8, 197, 16);
+            this.label6.Text = "User name:";
+            this.label5.Name = "label5";
+            this.label5.SetBounds(11, 50, 197, 16);
+            this.label5.Text = "Password:";
+            this.lblHost.Name = "lblHost";
+            this.lblHost.SetBounds(225, 8, 127, 16);
+            this.lblHost.Text = "Server:";
+            this.label7.Name = "label7";
+            this.label7.SetBounds(382, 8, 127, 16);
+            this.label7.Text = "Host (IMAP):";
+            this.label8.Name = "label8";
+            this.label8.SetBounds(225, 50, 127, 16);
+            this.label8.Text = "Port:";
+            this.label12.Name = "label12";
+            this.label12.SetBounds(11, 80, 197, 16);
+            this.label12.Text = "Server folder:";
+            this.AuthenticateIMAP.Name = "AuthenticateIMAP";
+            this.AuthenticateIMAP.SetBounds(382, 62, 127, 26);
+            this.AuthenticateIMAP.Text = "Authenticate";
+            this.AuthenticateIMAP.Click += new System.EventHandler(this.AuthenticateIMAP_Click);
+            this.lblMBOX.Name = "lblMBOX";
+            this.lblMBOX.SetBounds(24, 26, 600, 16);
+            this.lblMBOX.Text = "One mbox file for each folder of the OST file";
+            this.rdSingle.AutoSize = true;
+            this.rdSingle.Location = new System.Drawing.Point(5, 48);
+            this.rdSingle.Name = "rdSingle";
+            this.rdSingle.Text = "Single file, all folders in one mbox";
+            this.lblMBOX1.Name = "lblMBOX1";
+            this.lblMBOX1.SetBounds(24, 68, 600, 16);
+            this.lblMBOX1.Text = "One mbox file for the whole OST file";
+            // 
+            // panelBottom
+            // 
+            this.panelBottom.Controls.Add(this.panel3);
+            this.panelBottom.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.panelBottom.Name = "panelBottom";
+            this.panelBottom.Size = new System.Drawing.Size(1000, 56);
+            this.panel3.Controls.Add(this.lblMess);
+            this.panel3.Controls.Add(this.lblBottom);
+            this.panel3.Controls.Add(this.pbMarquee);
+            this.panel3.Controls.Add(this.pbBlocks);
+            this.panel3.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel3.Name = "panel3";
+            this.lblMess.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.lblMess.Name = "lblMess";
+            this.lblMess.ReadOnly = true;
+            this.lblMess.SetBounds(8, 6, 700, 20);
+            this.lblBottom.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.lblBottom.Name = "lblBottom";
+            this.lblBottom.ReadOnly = true;
+            this.lblBottom.SetBounds(8, 30, 700, 20);
+            this.pbMarquee.Name = "pbMarquee";
+            this.pbMarquee.SetBounds(720, 6, 260, 18);
+            this.pbBlocks.Name = "pbBlocks";
+            this.pbBlocks.SetBounds(720, 30, 260, 18);
+            // 
+            // timers and dialogs
+            // 
+            this.timer1.Enabled = true;
+            this.timer1.Interval = 500;
+            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.timer2.Interval = 500;
+            this.timer2.Tick += new System.EventHandler(this.timer2_Tick);
+            this.timer6.Interval = 500;
+            this.openFileDialog1.Filter = "Offline Storage File (*.ost)|*.ost";
+            this.openFileDialog1.Multiselect = true;
+            this.contextMenuStrip1.Name = "contextMenuStrip1";
+            this.contextMenuStrip2.Name = "contextMenuStrip2";
             // 
             // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(834, 582);
-            this.Controls.Add(this.splitContainer2);
+            this.ClientSize = new System.Drawing.Size(1000, 700);
+            this.Controls.Add(this.splitContainer1);
+            this.Controls.Add(this.panelBottom);
+            this.Controls.Add(this.toolStrip1);
+            this.Controls.Add(this.menuStrip1);
+            this.MainMenuStrip = this.menuStrip1;
+            this.Load += new System.EventHandler(this.Form1_Load);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.KeyPreview = true;
