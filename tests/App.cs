@@ -90,7 +90,7 @@ namespace OstFileExporter.Tests
             form.Get<ToolStripMenuItem>(menuItem).PerformClick();
             form.Get<TextBox>("txtOutput").Text = output;
             if (options != null) options(form);
-            form.Get<Button>("btnConvert").PerformClick();
+            form.Call("btnConvert_Click", form, EventArgs.Empty);
             Thread worker = form.Get<Thread>("TH");
             DateTime end = DateTime.Now.AddSeconds(120);
             while (!worker.Join(100))
@@ -105,9 +105,9 @@ namespace OstFileExporter.Tests
         {
             int closed = 0;
             foreach (Form box in Application.OpenForms.Cast<Form>().ToList())
-                if (box.GetType().Name == "MessageBoxForm")
+                if (box.GetType().Name == "MessageBoxForm" && box.Visible && !box.IsDisposed)
                 {
-                    box.Invoke(new Action(box.Close));
+                    box.BeginInvoke(new Action(box.Close));
                     closed++;
                 }
             return closed;
