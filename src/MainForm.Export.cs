@@ -31,14 +31,30 @@ namespace OstFileExporter
             if (folderPath.StartsWith(TopFolder1)) folderPath = folderPath.Substring(TopFolder1.Length);
             List<string> segments = new List<string>();
             foreach (string segment in folderPath.Split('\\'))
-                if (segment.Trim() != string.Empty) segments.Add(GetSafeFilename(segment));
-            string relative = string.Join("\\", segments.ToArray());
+                if (segment.Trim() != string.Empty) segments.Add(segment);
+            string relative = string.Join("\\", segments.ConvertAll(GetSafeFilename).ToArray());
             string outputFolder = OutputLocation + "\\" + GetSafeFilename(Path.GetFileName(fileName)) + "\\" + relative;
             if (Program.outFileType == "TGZ") outputFolder = TGZ_Extract_Path + "\\" + relative;
 
+            // The folder's output is made before its items, so that a folder that is not ignored
+            // appears even when it is empty.
             MboxStorageWriter writerMultiple = null;
             NotesDatabase nsfDb = dbLOTUS;
             FolderInfo toFolder = null;
+            if (Program.outFileType == "PST")
+            {
+                toFolder = toPst.RootFolder;
+                for (int i = 0; i < segments.Count; i++)
+                    toFolder = toFolder.GetSubFolder(segments[i]) ?? toFolder.AddSubFolder(segments[i], i == segments.Count - 1 ? folder.ContainerClass : "IPF.Note");
+            }
+            else if (Program.outFileType == "NSF" && nsfDb == null)
+                nsfDb = m_session.GetDatabase("", OutputLocation + "\\" + GetSafeFilename(folder.DisplayName) + "_" + Guid.NewGuid().ToString().Substring(0, 3) + ".nsf", true);
+            else if (Program.outFileType != "IMAP" && Program.outFileType != "NSF" && !(Program.outFileType == "MBOX" && Program.mboxType == Program.mboxTypeEnum.single.ToString()))
+            {
+                Directory.CreateDirectory(outputFolder);
+                if (Program.outFileType == "MBOX")
+                    writerMultiple = new MboxrdStorageWriter(outputFolder + "\\" + GetSafeFilename(folder.DisplayName) + "_" + Guid.NewGuid().ToString().Substring(0, 3) + ".mbox", false);
+            }
             int count = 0;
             int done = 0;
             foreach (MessageInfo info in folder.GetContents(0, folder.ContentCount))
@@ -54,35 +70,11 @@ namespace OstFileExporter
                         mail.Attachments.Clear();
 
                     if (Program.outFileType == "PST")
-                    {
-                        if (toFolder == null)
-                        {
-                            toFolder = toPst.RootFolder;
-                            for (int i = 0; i < segments.Count; i++)
-                                toFolder = toFolder.GetSubFolder(segments[i]) ?? toFolder.AddSubFolder(segments[i], i == segments.Count - 1 ? folder.ContainerClass : "IPF.Note");
-                        }
                         toFolder.AddMessage(message);
-                    }
                     else if (Program.outFileType == "MBOX")
-                    {
-                        if (Program.mboxType == Program.mboxTypeEnum.single.ToString())
-                            writerSingle.WriteMessage(mail);
-                        else
-                        {
-                            if (writerMultiple == null)
-                            {
-                                Directory.CreateDirectory(outputFolder);
-                                writerMultiple = new MboxrdStorageWriter(outputFolder + "\\" + GetSafeFilename(folder.DisplayName) + "_" + Guid.NewGuid().ToString().Substring(0, 3) + ".mbox", false);
-                            }
-                            writerMultiple.WriteMessage(mail);
-                        }
-                    }
+                        (writerMultiple ?? writerSingle).WriteMessage(mail);
                     else if (Program.outFileType == "NSF")
-                    {
-                        if (nsfDb == null)
-                            nsfDb = m_session.GetDatabase("", OutputLocation + "\\" + GetSafeFilename(folder.DisplayName) + "_" + Guid.NewGuid().ToString().Substring(0, 3) + ".nsf", true);
-                        WriteNSFDocument(nsfDb, relative, message, mail);
-                    }
+                        WriteNSFDocument(nsfDb, string.Join("\\", segments.ToArray()), message, mail);
                     else if (Program.outFileType == "IMAP")
                     {
                         string imapFolder = Program.isDefaultFoldersIMAP ? folder.DisplayName : Program.strNewFolder;
@@ -92,7 +84,6 @@ namespace OstFileExporter
                     }
                     else
                     {
-                        Directory.CreateDirectory(outputFolder);
                         string extension = Program.outFileType == "TGZ" ? "eml" : Program.outFileType.ToLower();
                         string file = getFileNameSubject(mail, ++incr, outputFolder, extension);
                         string attFolder = outputFolder + "\\ATT";
