@@ -28,23 +28,28 @@ namespace OstFileExporter
                 List<string> names = new List<string>();
                 foreach (object view in (object[])dbLOTUS.Views)
                     names.Add(((NotesView)view).Name);
-                this.Invoke((MethodInvoker)delegate
-                {
-                    lblFileName.Text = GlobalNSFFileName;
-                    TreeNode fileNode = tview.Nodes.Add(GlobalNSFFileName);
-                    foreach (string name in names)
-                        fileNode.Nodes.Add(name, name, 0, 0);
-                    tview.ExpandAll();
-                });
+                AddViewNodes(GlobalNSFFileName, names);
             }
             catch (Exception ex)
             {
-                try
-                {
-                    this.Invoke((MethodInvoker)delegate { MessageBox.Show("The database could not be opened: " + ex.Message); });
-                }
-                catch { }
+                MessageBox.Show("The database could not be opened: " + ex.Message);
             }
+        }
+
+        private delegate void _AddViewNodes(string fileName, List<string> views);
+
+        private void AddViewNodes(string fileName, List<string> views)
+        {
+            if (tview.InvokeRequired)
+            {
+                this.Invoke(new _AddViewNodes(AddViewNodes), new object[] { fileName, views });
+                return;
+            }
+            lblFileName.Text = fileName;
+            TreeNode fileNode = tview.Nodes.Add(fileName);
+            foreach (string name in views)
+                fileNode.Nodes.Add(name, name, 0, 0);
+            tview.ExpandAll();
         }
 
         static string ItemText(NotesDocument doc, string name)
@@ -181,7 +186,7 @@ namespace OstFileExporter
             if (color != null) css.Append("color:").Append(color.Value).Append(";");
             if (style != null && style.Value.Contains("bold")) css.Append("font-weight:bold;");
             if (style != null && style.Value.Contains("italic")) css.Append("font-style:italic;");
-            return css.Length == 0 ? string.Empty : "style='" + css + "'";
+            return css.Length == 0 ? string.Empty : "style=\"" + css + "\"";
         }
 
         /// <summary>The MD5 of the text, as lower-case hex.</summary>
