@@ -504,7 +504,7 @@ namespace OstFileExporter
             this.grpSubjectFilter.Enabled = false;
             this.grpSubjectFilter.Location = new System.Drawing.Point(11, 222);
             this.grpSubjectFilter.Name = "grpSubjectFilter";
-            this.grpSubjectFilter.Size = new System.Drawing.Size(683, 90);
+            this.grpSubjectFilter.Size = new System.Drawing.Size(683, 55);
             this.grpSubjectFilter.TabIndex = 250;
             this.grpSubjectFilter.TabStop = false;
             this.grpSubjectFilter.Text = "Subject Filter";
@@ -514,7 +514,7 @@ namespace OstFileExporter
             this.txtSubjectFilter.Location = new System.Drawing.Point(10, 23);
             this.txtSubjectFilter.Multiline = true;
             this.txtSubjectFilter.Name = "txtSubjectFilter";
-            this.txtSubjectFilter.Size = new System.Drawing.Size(660, 57);
+            this.txtSubjectFilter.Size = new System.Drawing.Size(660, 24);
             this.txtSubjectFilter.TabIndex = 0;
             // 
             // drpSubjectFilter
@@ -544,7 +544,7 @@ namespace OstFileExporter
             this.grpDateFilter.Enabled = false;
             this.grpDateFilter.Location = new System.Drawing.Point(11, 112);
             this.grpDateFilter.Name = "grpDateFilter";
-            this.grpDateFilter.Size = new System.Drawing.Size(683, 107);
+            this.grpDateFilter.Size = new System.Drawing.Size(683, 50);
             this.grpDateFilter.TabIndex = 200;
             this.grpDateFilter.TabStop = false;
             // 
@@ -562,7 +562,7 @@ namespace OstFileExporter
             // dpEndDate
             // 
             this.dpEndDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dpEndDate.Location = new System.Drawing.Point(410, 64);
+            this.dpEndDate.Location = new System.Drawing.Point(520, 19);
             this.dpEndDate.Name = "dpEndDate";
             this.dpEndDate.Size = new System.Drawing.Size(123, 20);
             this.dpEndDate.TabIndex = 12;
@@ -570,7 +570,7 @@ namespace OstFileExporter
             // dpStartDate
             // 
             this.dpStartDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dpStartDate.Location = new System.Drawing.Point(410, 29);
+            this.dpStartDate.Location = new System.Drawing.Point(280, 19);
             this.dpStartDate.Name = "dpStartDate";
             this.dpStartDate.Size = new System.Drawing.Size(123, 20);
             this.dpStartDate.TabIndex = 11;
@@ -872,10 +872,10 @@ namespace OstFileExporter
             this.label4.SetBounds(4, 3, 300, 16);
             this.label4.Text = "File name:";
             this.lblStartDate.Name = "lblStartDate";
-            this.lblStartDate.SetBounds(330, 32, 75, 16);
+            this.lblStartDate.SetBounds(200, 22, 75, 16);
             this.lblStartDate.Text = "Start date:";
             this.lblEndDate.Name = "lblEndDate";
-            this.lblEndDate.SetBounds(330, 67, 75, 16);
+            this.lblEndDate.SetBounds(440, 22, 75, 16);
             this.lblEndDate.Text = "End date:";
             this.label6.Name = "label6";
             this.label6.SetBounds(11, 8, 197, 16);

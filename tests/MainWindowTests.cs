@@ -65,6 +65,9 @@ namespace OstFileExporter.Tests
             Assert.Equal("Ann Lee", grid.Cell(0, "FullName"));
             Assert.Equal("London", grid.Cell(0, "WorkAddress_City"));
             Assert.Equal("+1 555 0100", grid.Cell(1, "HomePhoneNo"));
+            form.Call("dataGridView1_CellEnter", grid, new DataGridViewCellEventArgs(2, 1));
+            Assert.Equal("Display Name:- Dave Green", form.Get<Label>("lblFrom").Text);
+            Assert.Equal("Email Address:- <dave@example.com>", form.Get<Label>("lblSubject").Text);
 
             grid = form.Select("Calendar");
             Assert.Equal("Budget meeting", grid.Cell(0, "Subject"));
