@@ -23,7 +23,7 @@ namespace OstFileExporter
 
         private void drpSubjectFilter_SelectedIndexChanged(object sender, EventArgs e)
         {
-            txtSubjectFilter.Focus();
+            // The chosen kind is read when Convert is clicked.
         }
 
         private void convertToNSFToolStripMenuItem_Click(object sender, EventArgs e)

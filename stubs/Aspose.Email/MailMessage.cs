@@ -90,7 +90,6 @@ namespace Aspose.Email
         public string Name { get; set; }
         public ContentType ContentType { get; set; }
         public byte[] Data { get; set; }
-        public Stream ContentStream { get { return new MemoryStream(Data); } }
 
         /// <summary>Reads the file at once: callers delete it right after.</summary>
         public Attachment(string fileName)
@@ -325,11 +324,6 @@ namespace Aspose.Email
                 }
             }
             return mail;
-        }
-
-        public static MailMessage Load(Stream stream)
-        {
-            return FromMime(MimeMessage.Load(stream));
         }
 
         public void Save(string path)

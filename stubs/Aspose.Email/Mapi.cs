@@ -145,11 +145,6 @@ namespace Aspose.Email.Mapi
             return message;
         }
 
-        public static MapiMessage FromMailMessage(MailMessage mail)
-        {
-            return FromMailMessage(mail, new MapiConversionOptions());
-        }
-
         public MailMessage ToMailMessage(MailConversionOptions options)
         {
             MimeMessage mime = Mime();

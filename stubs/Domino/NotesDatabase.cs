@@ -72,8 +72,6 @@ namespace Domino
             }
         }
 
-        public string FilePath { get { return path; } }
-
         /// <summary>Every view and folder, as the COM API hands them: an object array.</summary>
         public object Views { get { return views.Cast<object>().ToArray(); } }
 

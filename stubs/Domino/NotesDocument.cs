@@ -233,8 +233,6 @@ namespace Domino
         /// <summary>The top-level media type: "multipart", "text", "image", ...</summary>
         public string ContentType { get { return entity.ContentType.MediaType; } }
 
-        public string ContentSubType { get { return entity.ContentType.MediaSubtype; } }
-
         public string ContentAsText
         {
             get
