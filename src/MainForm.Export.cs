@@ -190,9 +190,15 @@ namespace OstFileExporter
                 case "Subject_Auto": name = subject + "_" + number; break;
                 default: name = subject + "_" + Guid.NewGuid().ToString().Substring(0, 8); break;
             }
-            string path = folder + "\\" + name + "." + extension;
+            return UniquePath(folder, name, "." + extension);
+        }
+
+        /// <summary>folder\name.ext, or name(1).ext, name(2).ext, ... when that file exists.</summary>
+        static string UniquePath(string folder, string name, string extension)
+        {
+            string path = folder + "\\" + name + extension;
             for (int i = 1; File.Exists(path); i++)
-                path = folder + "\\" + name + "(" + i + ")." + extension;
+                path = folder + "\\" + name + "(" + i + ")" + extension;
             return path;
         }
 
@@ -211,10 +217,9 @@ namespace OstFileExporter
                 page.Append("<tr><td><b>Attachments:</b></td><td>");
                 foreach (Attachment attachment in mail.Attachments)
                 {
-                    string name = GetSafeFilename(attachment.Name);
-                    string path = attFolder + "\\" + name;
-                    for (int i = 1; File.Exists(path); i++)
-                        path = attFolder + "\\" + (name = Path.GetFileNameWithoutExtension(attachment.Name) + "(" + i + ")" + Path.GetExtension(attachment.Name));
+                    string safe = GetSafeFilename(attachment.Name);
+                    string path = UniquePath(attFolder, Path.GetFileNameWithoutExtension(safe), Path.GetExtension(safe));
+                    string name = Path.GetFileName(path);
                     File.WriteAllBytes(path, attachment.Data);
                     page.Append("<a href=\"ATT/").Append(Uri.EscapeDataString(name)).Append("\">").Append(WebUtility.HtmlEncode(name)).Append("</a> ");
                 }
