@@ -241,6 +241,7 @@ namespace OstFileExporter
             this.lblLogs.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lblLogs_LinkClicked);
             this.panel2x.Controls.Add(this.chkIgnoreEmpty);
             this.panel2x.Controls.Add(this.chkSubjectFilter);
+            this.panel2x.Controls.Add(this.chkDateFilter);
             this.panel2x.Controls.Add(this.chkAttachment);
             this.panel2x.Controls.Add(this.pnlOutputLocation);
             this.panel2x.Controls.Add(this.pnlOutputFormat);
@@ -536,7 +537,6 @@ namespace OstFileExporter
             // 
             // grpDateFilter
             // 
-            this.grpDateFilter.Controls.Add(this.chkDateFilter);
             this.grpDateFilter.Controls.Add(this.dpEndDate);
             this.grpDateFilter.Controls.Add(this.dpStartDate);
             this.grpDateFilter.Controls.Add(this.lblStartDate);

@@ -47,7 +47,9 @@ namespace OstFileExporter.Tests
         {
             string[] files = ExportInbox(f =>
             {
+                Assert.True(f.Get<CheckBox>("chkDateFilter").Enabled);
                 f.Get<CheckBox>("chkDateFilter").Checked = true;
+                Assert.True(f.Get<GroupBox>("grpDateFilter").Enabled);
                 f.Get<DateTimePicker>("dpStartDate").Value = new DateTime(2024, 3, 5, 23, 0, 0);
                 f.Get<DateTimePicker>("dpEndDate").Value = new DateTime(2024, 4, 10, 0, 0, 0);
             });
