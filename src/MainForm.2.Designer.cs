@@ -141,7 +141,7 @@ namespace OstFileExporter
                         }
                         catch { }
 
-                    }
+                    // Each input file's output store and single mbox are closed when that file is done.
                     try
                     {
                         if (Singlefrompst != null)
@@ -165,6 +165,7 @@ namespace OstFileExporter
 
                         }
                         catch { }
+                    }
                     }
                 }
 

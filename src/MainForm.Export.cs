@@ -257,7 +257,8 @@ namespace OstFileExporter
             File.WriteAllBytes(file, new HtmlToPdfConverter().GeneratePdf(MakeHTMLPage(attFolder, mail)));
         }
 
-        /// <summary>Packs the folder, with its subfolders, as tar + gzip.</summary>
+        /// <summary>Packs the staging folder, with its subfolders, as tar + gzip, then removes it so
+        /// that the next input file's archive starts empty.</summary>
         void CreateTGZ(string sourceFolder, string tgzPath)
         {
             try
@@ -266,6 +267,7 @@ namespace OstFileExporter
                 using (GZipOutputStream gzip = new GZipOutputStream(file))
                 using (TarOutputStream tar = new TarOutputStream(gzip, Encoding.UTF8))
                     AddToTar(tar, new DirectoryInfo(sourceFolder), string.Empty);
+                if (Directory.Exists(sourceFolder)) Directory.Delete(sourceFolder, true);
             }
             catch (Exception ex)
             {

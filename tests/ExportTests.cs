@@ -22,14 +22,23 @@ namespace OstFileExporter.Tests
             return App.Open(flavour, App.Sample("mailbox." + flavour));
         }
 
-        [Fact]
-        public void PstHoldsTheTickedFoldersAndTheirItemsAndReopensInThePstFlavour()
+        /// <summary>The sample store and a copy of it named second.ost, added in one go.</summary>
+        static MainForm TwoStores()
         {
-            MainForm form = Loaded();
+            string second = Path.Combine(App.NewFolder(), "second.ost");
+            File.Copy(App.Sample("mailbox.ost"), second);
+            return App.Open("ost", App.Sample("mailbox.ost"), second);
+        }
+
+        [Fact]
+        public void EachInputFileGetsAPstOfItsTickedFoldersThatReopensInThePstFlavour()
+        {
+            MainForm form = TwoStores();
             form.Node("Sent Items").Checked = false;
             string output = App.NewFolder();
             form.Export("btnPST", output);
-            string pst = Files(output, "*.pst").Single();
+            Assert.Single(App.Open("pst", Files(output, "second_*.pst").Single()).Select("Sent Items").Rows);
+            string pst = Files(output, "mailbox_*.pst").Single();
 
             MainForm reopened = App.Open("pst", pst);
             Assert.Throws<InvalidOperationException>(() => reopened.Node("Sent Items"));
@@ -77,10 +86,11 @@ namespace OstFileExporter.Tests
         public void MboxSingleWritesOneFileAndMultipleOneFilePerFolder()
         {
             string output = App.NewFolder();
-            Loaded().Export("btnMBOX", output, f => f.Get<RadioButton>("rdSingle").Checked = true);
-            string single = Files(output, "*.mbox").Single();
-            string text = File.ReadAllText(single);
-            Assert.Equal(12, text.Split('\n').Count(l => l.StartsWith("From ")));
+            TwoStores().Export("btnMBOX", output, f => f.Get<RadioButton>("rdSingle").Checked = true);
+            string[] singles = Files(output, "*.mbox");
+            Assert.Equal(2, singles.Length);
+            foreach (string single in singles)
+                Assert.Equal(12, File.ReadAllText(single).Split('\n').Count(l => l.StartsWith("From ")));
 
             output = App.NewFolder();
             Loaded().Export("btnMBOX", output, f => f.Get<CheckBox>("chkAttachment").Checked = false);
@@ -122,17 +132,21 @@ namespace OstFileExporter.Tests
         }
 
         [Fact]
-        public void TgzHoldsTheMessagesOfTheInputFile()
+        public void EachTgzHoldsTheMessagesOfItsOwnInputFile()
         {
             string output = App.NewFolder();
-            Loaded().Export("btnTGZ", output);
-            string tgz = Files(output, "*.tgz").Single();
-            using (TarInputStream tar = new TarInputStream(new GZipInputStream(File.OpenRead(tgz)), Encoding.UTF8))
+            TwoStores().Export("btnTGZ", output);
+            string[] archives = Files(output, "*.tgz");
+            Assert.Equal(2, archives.Length);
+            foreach (string tgz in archives)
             {
-                var names = new System.Collections.Generic.List<string>();
-                for (TarEntry e = tar.GetNextEntry(); e != null; e = tar.GetNextEntry()) names.Add(e.Name);
-                Assert.Equal(12, names.Count(n => n.EndsWith(".eml")));
-                Assert.Contains(names, n => n.StartsWith("Inbox/Projects/Project Alpha kickoff"));
+                using (TarInputStream tar = new TarInputStream(new GZipInputStream(File.OpenRead(tgz)), Encoding.UTF8))
+                {
+                    var names = new System.Collections.Generic.List<string>();
+                    for (TarEntry e = tar.GetNextEntry(); e != null; e = tar.GetNextEntry()) names.Add(e.Name);
+                    Assert.Equal(12, names.Count(n => n.EndsWith(".eml")));
+                    Assert.Contains(names, n => n.StartsWith("Inbox/Projects/Project Alpha kickoff"));
+                }
             }
         }
 
