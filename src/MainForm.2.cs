@@ -698,6 +698,9 @@ namespace OstFileExporter
 
         public void CreateTreeView()
         {
+            // The loader keeps its own store: Mypst belongs to the folder reads started from the
+            // tree, which may run while later files are still being loaded.
+            PersonalStorage treePst = null;
             try
             {
                 foreach (string fileName in Program.arrFiles)
@@ -717,8 +720,8 @@ namespace OstFileExporter
                         {
                             try
                             {
-                                if (Mypst != null)
-                                    Mypst.Dispose();
+                                if (treePst != null)
+                                    treePst.Dispose();
                             }
 
                             catch
@@ -728,18 +731,18 @@ namespace OstFileExporter
 
                             try
                             {
-                                Mypst = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(fileName);
+                                treePst = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(fileName);
                             }
                             catch
                             {
-                                Mypst = null;
+                                treePst = null;
                             }
 
 
-                            // If FromFile failed, Mypst is null here. The dereference throws, and
+                            // If FromFile failed, treePst is null here. The dereference throws, and
                             // the catch below skips this file and moves on to the next.
-                            ParentFolder = Mypst.RootFolder.DisplayName;
-                            mainFolderGlobal = Mypst.RootFolder;
+                            ParentFolder = treePst.RootFolder.DisplayName;
+                            mainFolderGlobal = treePst.RootFolder;
 
 
                             // The display name is forced to carry the input type's extension. Tree
@@ -771,6 +774,15 @@ namespace OstFileExporter
 
                     }
                 }
+            }
+            catch
+            {
+            }
+
+            try
+            {
+                if (treePst != null)
+                    treePst.Dispose();
             }
             catch
             {
@@ -1095,9 +1107,9 @@ namespace OstFileExporter
 
                 if (folderInfo == null) folderInfo = Mypst.RootFolder;
 
-                // The enumerator is not used for indexing. Each pass removes the first row, so the
-                // grid is emptied before the new folder is bound.
-                foreach (DataGridViewRow row in this.dataGridView1.Rows)
+                // Each pass removes the first row until none is left, so the grid is emptied
+                // before the new folder is bound.
+                while (this.dataGridView1.Rows.Count > 0)
                 {
                     dataGridView1.Rows.RemoveAt(0);
                 }
