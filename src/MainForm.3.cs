@@ -43,9 +43,13 @@ namespace OstFileExporter
                         try
                         {
                             // When a paged read throws, the whole folder is read in one call
-                            // instead. bl_Orginal then stops the outer loop after this pass so the
-                            // same items are not added again.
-                            infoCol = folderInfo.GetContents(true);
+                            // instead, and only the items from offset j on are kept, since the
+                            // earlier pages are already listed. bl_Orginal then stops the outer
+                            // loop after this pass so the same items are not added again.
+                            Aspose.Email.Storage.Pst.MessageInfoCollection allCol = folderInfo.GetContents(true);
+                            infoCol = new Aspose.Email.Storage.Pst.MessageInfoCollection();
+                            for (int k = j; k < allCol.Count; k++)
+                                infoCol.Add(allCol[k]);
                             bl_Orginal = true;
                         }
                         catch (Exception ex_full)
@@ -575,9 +579,8 @@ namespace OstFileExporter
 
                                 try
                                 {
-                                    // "hh" is the 12-hour clock with no AM/PM marker, so 14:30 is
-                                    // shown as 02:30. The mail branch uses "HH" instead.
-                                    StartTimeJ = contact.StartTime.ToString("dd-MM-yyyy hh:mm");
+                                    // "HH" is the 24-hour clock, as in the mail branch.
+                                    StartTimeJ = contact.StartTime.ToString("dd-MM-yyyy HH:mm");
                                 }
                                 catch (Exception ex)
                                 {
@@ -586,7 +589,7 @@ namespace OstFileExporter
 
                                 try
                                 {
-                                    EndTimeJ = contact.EndTime.ToString("dd-MM-yyyy hh:mm");
+                                    EndTimeJ = contact.EndTime.ToString("dd-MM-yyyy HH:mm");
                                 }
                                 catch (Exception ex)
                                 {
@@ -751,14 +754,11 @@ namespace OstFileExporter
                                 try
                                 {
                                     MapiProperty mp = null;
-                                    // The ANSI subject property is tried first, and the Unicode
-                                    // one is used when the ANSI one is missing. The size shown is
-                                    // the byte length of that property's data.
-                                    mp = messages.Properties[MapiPropertyTag.PR_SUBJECT];
-                                    if (mp == null)
-                                        mp = messages.Properties[MapiPropertyTag.PR_SUBJECT_W];
+                                    // The size shown is the message size property, a 32-bit
+                                    // byte count.
+                                    mp = messages.Properties[MapiPropertyTag.PR_MESSAGE_SIZE];
 
-                                    var Size = FileSizeFormatter.FormatSize(mp.Data.LongLength);
+                                    var Size = FileSizeFormatter.FormatSize(BitConverter.ToInt32(mp.Data, 0));
                                     ctCls.Size = Size;
                                 }
                                 catch { }

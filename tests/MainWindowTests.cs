@@ -59,6 +59,7 @@ namespace OstFileExporter.Tests
             Assert.Equal("erin@example.com", grid.Cell(1, "CCM"));
             Assert.Equal("frank@example.com", grid.Cell(1, "BCCM"));
             Assert.StartsWith("10-04-2024", grid.Cell(1, "SentC").ToString());
+            Assert.Equal("291 B", grid.Cell(1, "SizeC"));
 
             grid = form.Select("Contacts");
             Assert.Equal(2, grid.Rows.Count);
@@ -82,6 +83,7 @@ namespace OstFileExporter.Tests
             grid = form.Select("Journal");
             Assert.Equal("Example Ltd", grid.Cell(0, "Company"));
             Assert.Equal("30", grid.Cell(0, "Duration"));
+            Assert.Equal("15-03-2024 14:00", grid.Cell(0, "StartDate"));
             form.Dispose();
         }
     }

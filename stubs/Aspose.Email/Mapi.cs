@@ -29,8 +29,7 @@ namespace Aspose.Email.Mapi
 
     public static class MapiPropertyTag
     {
-        public const long PR_SUBJECT = 0x0037001E;
-        public const long PR_SUBJECT_W = 0x0037001F;
+        public const long PR_MESSAGE_SIZE = 0x0E080003;
     }
 
     public class MapiProperty
@@ -54,13 +53,13 @@ namespace Aspose.Email.Mapi
             this.owner = owner;
         }
 
-        /// <summary>The store is Unicode: the subject is held as PR_SUBJECT_W only.</summary>
+        /// <summary>PR_MESSAGE_SIZE of a mail: the byte count of its MIME text, as a 32-bit integer.</summary>
         public MapiProperty this[long tag]
         {
             get
             {
-                if (tag == MapiPropertyTag.PR_SUBJECT_W && owner.Subject != null)
-                    return new MapiProperty(tag, Encoding.Unicode.GetBytes(owner.Subject));
+                if (tag == MapiPropertyTag.PR_MESSAGE_SIZE && owner.MimeText != null)
+                    return new MapiProperty(tag, BitConverter.GetBytes(Encoding.UTF8.GetByteCount(owner.MimeText)));
                 return null;
             }
         }
