@@ -348,6 +348,8 @@ namespace OstFileExporter
             txtUName.Text = string.Empty;
             txtPWD.Text = string.Empty;
             drpFolders.Items.Clear();
+            // The folder list comes from the login, so the login is asked for again with it.
+            Program.isAuthenticated = false;
             chkManual.Checked = false;
             txtNewFolder.Text = string.Empty;
             txtFolder.Text = string.Empty;
@@ -611,9 +613,8 @@ namespace OstFileExporter
                     {
                         Program.isOldFolder = true;
                         Program.isNewFolder = false;
-                        // Taken whenever manual entry is off, so drpFolders must have a selected
-                        // item; it is emptied on every screen load, and a null SelectedItem throws
-                        // here outside any try block.
+                        // Taken whenever manual entry is off. drpFolders is filled by the login,
+                        // which every screen load asks for again after emptying the list.
                         Program.strNewFolder = drpFolders.SelectedItem.ToString();
                     }
 

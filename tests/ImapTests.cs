@@ -43,6 +43,21 @@ namespace OstFileExporter.Tests
                 Assert.Equal(4, imported.Count);
                 Assert.Contains(imported.Fetch(0, -1, MessageSummaryItems.Envelope), m => m.Envelope.Subject == "Quarterly report");
             }
+
+            // The screen opened again has no folder list: Convert asks for the login again.
+            form.Get<ToolStripMenuItem>("btnIMAP").PerformClick();
+            Exception error = null;
+            System.Threading.Thread click = new System.Threading.Thread(() =>
+            {
+                try { form.Call("btnConvert_Click", form, EventArgs.Empty); }
+                catch (Exception e) { error = e; }
+            });
+            click.Start();
+            int boxes = 0;
+            App.Wait(() => (boxes += App.CloseMessageBoxes()) > 0 || !click.IsAlive);
+            Assert.True(click.Join(10000));
+            Assert.Null(error);
+            Assert.Equal(1, boxes);
         }
 
         [Fact]
