@@ -78,7 +78,16 @@ namespace OstFileExporter
                                      writerSingle = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(SinglePath, false);
                                 }
                             }
-                            catch { }
+                            catch (Exception ex)
+                            {
+                                // No writer is left over from the file before.
+                                writerSingle = null;
+                                try
+                                {
+                                    System.IO.File.AppendAllText(Program.LogPATH, ex.ToString());
+                                }
+                                catch { }
+                            }
                         }
 
                         if (Program.outFileType == "PST")
@@ -105,11 +114,21 @@ namespace OstFileExporter
                         {
                             pst = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(myFileName);
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            // A file that cannot be opened is logged and left out; the export goes
+                            // on with the next file, and this file's outputs are still closed below.
+                            pst = null;
+                            try
+                            {
+                                System.IO.File.AppendAllText(Program.LogPATH, ex.ToString());
+                            }
+                            catch { }
+                        }
 
-                        TopFolder1 = pst.RootFolder.RetrieveFullPath();
                         try
                         {
+                            TopFolder1 = pst.RootFolder.RetrieveFullPath();
                             if (Program.outFileType == "NSF")
                             {
                                 START_NSF(results, myFileName, pst);
@@ -128,7 +147,14 @@ namespace OstFileExporter
                                 CrawlFolders(pst.RootFolder.GetSubFolders(), results, myFileName, pst, exportTextType, Singlefrompst);
                             }
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            try
+                            {
+                                System.IO.File.AppendAllText(Program.LogPATH, ex.ToString());
+                            }
+                            catch { }
+                        }
 
                         if (Program.outFileType == "TGZ")
                         {

@@ -80,6 +80,16 @@ namespace OstFileExporter.Tests
                 Assert.Contains("lunch is at noon", msg.BodyText);
                 Assert.Contains(msg.Recipients, r => r.Email == "erin@example.com");
             }
+
+            // A file that can no longer be opened when the export starts is left out; the next is still exported.
+            string broken = Path.Combine(App.NewFolder(), "broken.ost");
+            File.Copy(App.Sample("mailbox.ost"), broken);
+            MainForm form = App.Open("ost", broken, App.Sample("mailbox.ost"));
+            File.WriteAllText(broken, "damaged");
+            output = App.NewFolder();
+            form.Export("btnEML", output);
+            Assert.Equal(3, Directory.GetFiles(Path.Combine(output, "mailbox.ost", "Inbox"), "*.eml").Length);
+            Assert.False(Directory.Exists(Path.Combine(output, "broken.ost")));
         }
 
         [Fact]
