@@ -1119,6 +1119,9 @@ namespace OstFileExporter
                                         // empty after the type-specific branches, the DXL export
                                         // path below rebuilds it.
                                         string strBBody = string.Empty;
+                                        // Images taken out of the DXL body; they are linked to the
+                                        // final body view below.
+                                        ArrayList arrDxlImages = new ArrayList();
 
                                         // For non-MIME documents, only the rich-text Body item is
                                         // stored in the BODY member here. strBBody stays empty, so
@@ -1354,13 +1357,10 @@ namespace OstFileExporter
                                                                 // source text is left as it is.
                                                                 strBBody = strBBody.Replace(xn1.OuterXml, o11);
 
-                                                                // A new HTML view is added for each image, holding
-                                                                // the body as it stands after that swap, with the
-                                                                // image linked to it. Every image type is labelled
-                                                                // image/jpeg, whatever its actual format.
-                                                                AlternateView av2 = AlternateView.CreateAlternateViewFromString(strBBody, null, "text/html");
-                                                                av2.LinkedResources.Add(img);
-                                                                ms.AlternateViews.Add(av2);
+                                                                // The image is kept for the final body view. Every
+                                                                // image type is labelled image/jpeg, whatever its
+                                                                // actual format.
+                                                                arrDxlImages.Add(img);
                                                             }
                                                             catch { }
 
@@ -1392,9 +1392,7 @@ namespace OstFileExporter
                                                                 string o11 = "<div><img src=\"cid:" + str11 + "\"/></div>";
                                                                 strBBody = strBBody.Replace(xn1.OuterXml, o11);
 
-                                                                AlternateView av2 = AlternateView.CreateAlternateViewFromString(strBBody, null, "text/html");
-                                                                av2.LinkedResources.Add(img);
-                                                                ms.AlternateViews.Add(av2);
+                                                                arrDxlImages.Add(img);
                                                             }
                                                             catch { }
                                                         }
@@ -1423,9 +1421,7 @@ namespace OstFileExporter
                                                                 string o11 = "<div><img src=\"cid:" + str11 + "\"/></div>";
                                                                 strBBody = strBBody.Replace(xn1.OuterXml, o11);
 
-                                                                AlternateView av2 = AlternateView.CreateAlternateViewFromString(strBBody, null, "text/html");
-                                                                av2.LinkedResources.Add(img);
-                                                                ms.AlternateViews.Add(av2);
+                                                                arrDxlImages.Add(img);
                                                             }
                                                             catch { }
                                                         }
@@ -1514,10 +1510,10 @@ namespace OstFileExporter
                                                             try
                                                             {
                                                                 // URL links become anchors using their href
-                                                                // attribute and their text. A link without href
+                                                                // attribute and their text, both HTML-escaped. A link without href
                                                                 // throws and is left unchanged.
                                                                 strBBody = strBBody.Replace
-                                                                    (xn1.OuterXml, "<a href=\"" + xn1.Attributes["href"].Value + "\">" + xn1.InnerText + "</a>");
+                                                                    (xn1.OuterXml, "<a href=\"" + System.Net.WebUtility.HtmlEncode(xn1.Attributes["href"].Value) + "\">" + System.Net.WebUtility.HtmlEncode(xn1.InnerText) + "</a>");
                                                             }
                                                             catch { }
                                                         }
@@ -1769,10 +1765,12 @@ namespace OstFileExporter
                                             sub = "Subject Missing";
                                         }
 
-                                        // This view holds the final body. Inline rich-text objects
-                                        // are linked to it below, and it is added to the message
-                                        // last, after the per-image views.
+                                        // This view holds the final body. The DXL images and the
+                                        // inline rich-text objects are linked to it, and it is
+                                        // added to the message last.
                                         AlternateView av1 = AlternateView.CreateAlternateViewFromString(strBBody, null, "text/html");
+                                        foreach (LinkedResource dxlImage in arrDxlImages)
+                                            av1.LinkedResources.Add(dxlImage);
 
                                         ArrayList arrImgsGvs = new ArrayList();
                                         ArrayList arrImgsTmp = new ArrayList();
@@ -2105,10 +2103,16 @@ namespace OstFileExporter
             catch (Exception ex)
             {
                 // Any error outside the per-folder and per-item handlers is logged, and the export
-                // stops. No -2 progress call is made and no output is closed.
+                // stops. No -2 progress call is made; the outputs made so far are closed.
                 try
                 {
                     File.AppendAllText(Program.LogPATH, ex.ToString());
+                }
+                catch { }
+                try
+                {
+                    if (pst_gvar != null) pst_gvar.Dispose();
+                    if (mbox_gvar != null) mbox_gvar.Dispose();
                 }
                 catch { }
             }
