@@ -1085,10 +1085,10 @@ namespace OstFileExporter
                                                 try
                                                 {
                                                     // Other mail takes its date from PostedDate.
-                                                    // DeliveredDate is used only when reading or parsing
-                                                    // PostedDate throws, so a missing PostedDate leaves
-                                                    // the date unset.
+                                                    // DeliveredDate is used when PostedDate is missing,
+                                                    // empty or cannot be parsed.
                                                     Domino.NotesItem docPostedDate = doc.GetFirstItem("PostedDate");
+                                                    if (docPostedDate == null || docPostedDate.Text == string.Empty) throw new FormatException("No PostedDate.");
                                                     if (docPostedDate != null)
                                                         if (docPostedDate.Text != string.Empty)
                                                         {
@@ -1996,8 +1996,7 @@ namespace OstFileExporter
                                                 message.Save(strFileName, Aspose.Email.SaveOptions.DefaultEml);
                                                 break;
                                             case "EMLX":
-                                                // EMLX files are written with EML save options.
-                                                message.Save(strFileName, Aspose.Email.SaveOptions.DefaultEml);
+                                                message.Save(strFileName, Aspose.Email.SaveOptions.DefaultEmlx);
                                                 break;
                                             case "MSG":
                                                 message.Save(strFileName, Aspose.Email.SaveOptions.DefaultMsg);

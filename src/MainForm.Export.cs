@@ -90,9 +90,11 @@ namespace OstFileExporter
                         switch (Program.outFileType)
                         {
                             case "EML":
-                            case "EMLX":
                             case "TGZ":
                                 message.Save(file, SaveOptions.DefaultEml);
+                                break;
+                            case "EMLX":
+                                message.Save(file, SaveOptions.DefaultEmlx);
                                 break;
                             case "MSG":
                                 message.Save(file, SaveOptions.DefaultMsg);

@@ -113,6 +113,16 @@ namespace OstFileExporter.Tests
             return closed;
         }
 
+        /// <summary>Reads an .emlx file: the message's byte count on the first line, the message, then a property list.</summary>
+        public static MimeKit.MimeMessage Emlx(string path)
+        {
+            byte[] data = File.ReadAllBytes(path);
+            int eol = Array.IndexOf(data, (byte)'\n');
+            int length = int.Parse(System.Text.Encoding.ASCII.GetString(data, 0, eol));
+            Assert.StartsWith("<?xml", System.Text.Encoding.UTF8.GetString(data, eol + 1 + length, data.Length - eol - 1 - length));
+            return MimeKit.MimeMessage.Load(new MemoryStream(data, eol + 1, length));
+        }
+
         public static void Wait(Func<bool> done)
         {
             DateTime end = DateTime.Now.AddSeconds(30);

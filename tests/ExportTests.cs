@@ -69,6 +69,7 @@ namespace OstFileExporter.Tests
             output = App.NewFolder();
             Loaded().Export("btnEMLx", output);
             Assert.Equal(3, Files(Path.Combine(output, "mailbox.ost", "Inbox"), "*.emlx").Length - 1);
+            Assert.Contains(Files(output, "*.emlx").Select(App.Emlx), m => m.Subject == "Quarterly report");
 
             output = App.NewFolder();
             Loaded().Export("btnMSG", output);

@@ -84,6 +84,7 @@ namespace OstFileExporter.Tests
             Assert.Contains("Q2", rich.HtmlBody);
 
             Assert.Contains("<h1>Spring news</h1>", inbox.Single(m => m.Subject == "Newsletter March").HtmlBody);
+            Assert.Equal(new DateTime(2024, 3, 8, 8, 0, 0), inbox.Single(m => m.Subject == "Newsletter March").Date.LocalDateTime);
 
             MimePart file = (MimePart)inbox.Single(m => m.Subject == "Meeting notes attached").Attachments.Single();
             Assert.Equal("notes.txt", file.FileName);
@@ -95,6 +96,7 @@ namespace OstFileExporter.Tests
             output = App.NewFolder();
             Loaded().Export("btnEMLx", output);
             Assert.Equal(3, Directory.GetFiles(Path.Combine(output, "($Inbox)"), "*.emlx").Length);
+            Assert.Contains(Directory.GetFiles(Path.Combine(output, "($Inbox)"), "*.emlx").Select(App.Emlx), m => m.Subject == "Budget figures");
 
             output = App.NewFolder();
             Loaded().Export("btnMSG", output);

@@ -177,8 +177,10 @@ namespace Aspose.Email
     public class SaveOptions
     {
         internal bool Msg;
+        internal bool Emlx;
 
         public static SaveOptions DefaultEml { get { return new SaveOptions(); } }
+        public static SaveOptions DefaultEmlx { get { return new SaveOptions { Emlx = true }; } }
         public static SaveOptions DefaultMsg { get { return new SaveOptions { Msg = true }; } }
     }
 

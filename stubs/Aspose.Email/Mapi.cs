@@ -175,6 +175,21 @@ namespace Aspose.Email.Mapi
         public void Save(string path, SaveOptions options)
         {
             MimeMessage mime = Mime() ?? ToMailMessage(null).ToMime();
+            if (options.Emlx)
+            {
+                // EMLX: the message's byte count on the first line, the message, then a property list.
+                MemoryStream data = new MemoryStream();
+                mime.WriteTo(data);
+                using (FileStream file = File.Create(path))
+                {
+                    byte[] head = Encoding.ASCII.GetBytes(data.Length + "\n");
+                    file.Write(head, 0, head.Length);
+                    data.WriteTo(file);
+                    byte[] plist = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<plist version=\"1.0\">\n<dict>\n\t<key>flags</key>\n\t<integer>0</integer>\n</dict>\n</plist>\n");
+                    file.Write(plist, 0, plist.Length);
+                }
+                return;
+            }
             if (!options.Msg)
             {
                 mime.WriteTo(path);
