@@ -46,11 +46,14 @@ namespace OstFileExporter
                     {
                         try
                         {
-                            // This fallback returns the whole folder, so any page already bound
-                            // before a failure here would be bound again. If this call also
-                            // throws, messageInfoColl stays null. The foreach below then throws,
-                            // and the outer catch ends the whole read.
-                            messageInfoColl = folderInfo.GetContents(true);
+                            // This fallback reads the whole folder and keeps only the items
+                            // from the current offset on, since the earlier pages are already
+                            // bound. If this call also throws, messageInfoColl stays null. The
+                            // foreach below then throws, and the outer catch ends the whole read.
+                            Aspose.Email.Storage.Pst.MessageInfoCollection allColl = folderInfo.GetContents(true);
+                            messageInfoColl = new Aspose.Email.Storage.Pst.MessageInfoCollection();
+                            for (int k = totalCount_0_100; k < allColl.Count; k++)
+                                messageInfoColl.Add(allColl[k]);
                             _IS_GET_TRUE = true;
                         }
                         catch
@@ -499,15 +502,13 @@ namespace OstFileExporter
                                 catch { }
                                 try
                                 {
-                                    // "hh" is the 12-hour clock and there is no AM/PM marker, so
-                                    // 14:05 and 02:05 both show as 02:05. The mail dates below use
-                                    // "HH" instead.
-                                    gg_start = _jou.StartTime.ToString("dd-MM-yyyy hh:mm");
+                                    // "HH" is the 24-hour clock, as in the mail dates below.
+                                    gg_start = _jou.StartTime.ToString("dd-MM-yyyy HH:mm");
                                 }
                                 catch { }
                                 try
                                 {
-                                    gg_end = _jou.EndTime.ToString("dd-MM-yyyy hh:mm");
+                                    gg_end = _jou.EndTime.ToString("dd-MM-yyyy HH:mm");
                                 }
                                 catch { }
                                 try
@@ -666,14 +667,10 @@ namespace OstFileExporter
                                 {
                                     Aspose.Email.Mapi.MapiProperty m_SavedProperty = null;
 
-                                    // The Size column shows the byte length of the subject
-                                    // property, using the narrow tag first and the wide tag if
-                                    // that is missing. It does not show the size of the whole
-                                    // message.
-                                    m_SavedProperty = _mapiInbox.Properties[Aspose.Email.Mapi.MapiPropertyTag.PR_SUBJECT];
-                                    if (m_SavedProperty == null)
-                                        m_SavedProperty = _mapiInbox.Properties[Aspose.Email.Mapi.MapiPropertyTag.PR_SUBJECT_W];
-                                    string getHex = FileSizeFormatter.FormatSize(m_SavedProperty.Data.LongLength);
+                                    // The Size column shows the message size property, a 32-bit
+                                    // byte count.
+                                    m_SavedProperty = _mapiInbox.Properties[Aspose.Email.Mapi.MapiPropertyTag.PR_MESSAGE_SIZE];
+                                    string getHex = FileSizeFormatter.FormatSize(BitConverter.ToInt32(m_SavedProperty.Data, 0));
                                     _inb.Size = getHex;
                                 }
                                 catch { }

@@ -219,6 +219,8 @@ namespace OstFileExporter
                               // The per-folder mbox file is named after the view's last segment
                               // plus three GUID characters. It is placed in a directory that
                               // mirrors the folder path.
+                              if (mboxStorage != null)
+                                  mboxStorage.Dispose();
                               mboxStorage = new MboxrdStorageWriter(output + "\\" + selectedFolder + "_" + Guid.NewGuid().ToString().Substring(0, 3).Trim() + ".mbox", false);
                           }
                           
@@ -240,6 +242,8 @@ namespace OstFileExporter
                               NotesDocument doc = (NotesDocument)entry2.Document; // OPen ith as document
 
                               String sHTML = String.Empty;
+                              // Each document starts without a subject of its own.
+                              subjectText = String.Empty;
 
                               // For Body text
                               try
@@ -627,7 +631,7 @@ namespace OstFileExporter
                                               if (subject != null && subject.Text != String.Empty)
                                               {
                                                   Sub = subject.Text.Trim();
-                                                  // subjectText is shared across documents. It is used
+                                                  // subjectText is reset for each document. It is used
                                                   // by the subject filter and the file naming of mail
                                                   // items.
                                                   subjectText = Sub;
@@ -1095,8 +1099,9 @@ namespace OstFileExporter
                                               try
                                               {
                                                   // PostedDate is preferred. DeliveredDate is used
-                                                  // only when reading PostedDate throws.
+                                                  // when PostedDate is missing, empty or unreadable.
                                                   NotesItem datetime = tempDoc.GetFirstItem("PostedDate");
+                                                  if (datetime == null || datetime.Text == String.Empty) throw new FormatException("No PostedDate.");
                                                   if (datetime != null && datetime.Text != String.Empty)
                                                   {
                                                       DateTime sDate = Convert.ToDateTime(datetime.Text);
@@ -1121,6 +1126,7 @@ namespace OstFileExporter
                                                           // culture-dependent conversion has failed.
                                                           CultureInfo culture = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
                                                           DateTime returnValue = DateTime.Parse(datetime.Text, culture);
+                                                          message.Date = returnValue;
                                                       }
                                                       catch
                                                       {
@@ -1136,6 +1142,9 @@ namespace OstFileExporter
 
                                       #region BODY
                                       string finalBodyText = string.Empty;
+                                      // Images taken out of the DXL body; they are linked to the
+                                      // final body view below.
+                                      ArrayList arrDxlImages = new ArrayList();
                                       // There are three body paths. Non-MIME documents go to the
                                       // rich-text or DXL handling. isSMTP documents use the plain
                                       // text as HTML. All other MIME documents are read from the
@@ -1326,9 +1335,7 @@ namespace OstFileExporter
                                                   {
                                                       // A "//" path searches the whole document, not only
                                                       // the first richtext node. Each image is replaced by
-                                                      // a cid <img> tag, and a new HTML view holding the
-                                                      // body as it is at that moment is added together
-                                                      // with that image.
+                                                      // a cid <img> tag and kept for the final body view.
                                                       XmlNodeList img = richt[0].SelectNodes("//gif");
                                                       foreach (XmlNode attach in img)
                                                       {
@@ -1347,9 +1354,7 @@ namespace OstFileExporter
                                                               string attach1 = "<img src=\"cid:" + cID + "\"/>";
                                                               finalBodyText = finalBodyText.Replace(attach.OuterXml, attach1);
 
-                                                              AlternateView attView = AlternateView.CreateAlternateViewFromString(finalBodyText, null, @"text/html");
-                                                              attView.LinkedResources.Add(aspImg);
-                                                              message.AlternateViews.Add(attView);
+                                                              arrDxlImages.Add(aspImg);
                                                           }
                                                           catch
                                                           {
@@ -1376,9 +1381,7 @@ namespace OstFileExporter
 
                                                               string attach1 = "<div><img src=\"cid:" + cID + "\"/></div>";
                                                               finalBodyText = finalBodyText.Replace(attach.OuterXml, attach1);
-                                                              AlternateView attView = AlternateView.CreateAlternateViewFromString(finalBodyText, null, @"text/html");
-                                                              attView.LinkedResources.Add(aspImg);
-                                                              message.AlternateViews.Add(attView);
+                                                              arrDxlImages.Add(aspImg);
                                                           }
                                                           catch
                                                           {
@@ -1406,9 +1409,7 @@ namespace OstFileExporter
                                                               string attach1 = "<div><img src=\"cid:" + cID + "\"/></div>";
                                                               finalBodyText = finalBodyText.Replace(attach.OuterXml, attach1);
 
-                                                              AlternateView attView = AlternateView.CreateAlternateViewFromString(finalBodyText, null, @"text/html");
-                                                              attView.LinkedResources.Add(aspImg);
-                                                              message.AlternateViews.Add(attView);
+                                                              arrDxlImages.Add(aspImg);
                                                           }
                                                           catch
                                                           {
@@ -1751,10 +1752,12 @@ namespace OstFileExporter
                                       if (subjectText == string.Empty)
                                           subjectText = "_";
 
-                                      // This view takes the body text as it is now. Rich-text
-                                      // images are linked to it, and it is added to the message
-                                      // last, after the attachments are collected.
+                                      // This view takes the body text as it is now. The DXL and
+                                      // rich-text images are linked to it, and it is added to the
+                                      // message last, after the attachments are collected.
                                       AlternateView finalHTML = AlternateView.CreateAlternateViewFromString(finalBodyText, null, @"text/html");
+                                      foreach (LinkedResource dxlImage in arrDxlImages)
+                                          finalHTML.LinkedResources.Add(dxlImage);
                                       ArrayList arrImg = new ArrayList();
                                       ArrayList arrAtt = new ArrayList();
                                       foreach (object items1 in items)
@@ -2041,7 +2044,7 @@ namespace OstFileExporter
                                               if (Program.outFileType == "EML")
                                                   msgAsPstMessage.Save(mailfile, SaveOptions.DefaultEml);
                                               else if (Program.outFileType == "EMLX")
-                                                  msgAsPstMessage.Save(mailfile, SaveOptions.DefaultEml);
+                                                  msgAsPstMessage.Save(mailfile, SaveOptions.DefaultEmlx);
                                               else if (Program.outFileType == "MSG")
                                                   msgAsPstMessage.Save(mailfile, SaveOptions.DefaultMsg);
                                               else if (Program.outFileType == "HTML")
@@ -2112,8 +2115,9 @@ namespace OstFileExporter
               }
               if (Program.outFileType == "MBOX")
               {
-                  // Only the shared writer of single mode is disposed here.
-                  if(Program.mboxType=="single")
+                  // This closes the shared writer of single mode, or the last folder's writer of
+                  // multiple mode.
+                  if(mboxStorage != null)
                   mboxStorage.Dispose();
               }
 
@@ -2136,6 +2140,15 @@ namespace OstFileExporter
               try
               {
                   File.AppendAllText(Program.LogPATH, ex.ToString());
+              }
+              catch
+              {
+              }
+              // The outputs made so far are closed.
+              try
+              {
+                  if (storageType != null) storageType.Dispose();
+                  if (mboxStorage != null) mboxStorage.Dispose();
               }
               catch
               {
