@@ -1088,13 +1088,13 @@ namespace OstFileExporter
                                                     // DeliveredDate is used when PostedDate is missing,
                                                     // empty or cannot be parsed.
                                                     Domino.NotesItem docPostedDate = doc.GetFirstItem("PostedDate");
-                                                    if (docPostedDate == null || docPostedDate.Text == string.Empty) throw new FormatException("No PostedDate.");
-                                                    if (docPostedDate != null)
-                                                        if (docPostedDate.Text != string.Empty)
+                                                    if (docPostedDate != null && docPostedDate.Text != string.Empty)
                                                         {
                                                             DateTime time = Convert.ToDateTime(docPostedDate.Text);
                                                             ms.Date = time;
                                                         }
+                                                    else
+                                                        throw new FormatException("No PostedDate.");
 
                                                 }
                                                 catch

@@ -1101,12 +1101,13 @@ namespace OstFileExporter
                                                   // PostedDate is preferred. DeliveredDate is used
                                                   // when PostedDate is missing, empty or unreadable.
                                                   NotesItem datetime = tempDoc.GetFirstItem("PostedDate");
-                                                  if (datetime == null || datetime.Text == String.Empty) throw new FormatException("No PostedDate.");
                                                   if (datetime != null && datetime.Text != String.Empty)
                                                   {
                                                       DateTime sDate = Convert.ToDateTime(datetime.Text);
                                                       message.Date = sDate;
                                                   }
+                                                  else
+                                                      throw new FormatException("No PostedDate.");
                                               }
                                               catch
                                               {
