@@ -1,9 +1,0 @@
-using System.Windows.Forms;
-
-namespace OstFileExporter
-{
-    public partial class MainFormNSF : Form
-    {
-       
-    }
-}
