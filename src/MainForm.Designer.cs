@@ -732,10 +732,10 @@ namespace OstFileExporter
             this.btnTGZ.Click += new System.EventHandler(this.convertToTGZToolStripMenuItem_Click);
             this.btnHTML.Name = "btnHTML";
             this.btnHTML.Text = "HTML";
-            this.btnHTML.Click += new System.EventHandler(this.convertToMBoxToolStripMenuItem1_Click);
+            this.btnHTML.Click += new System.EventHandler(this.convertToHTMLToolStripMenuItem_Click);
             this.btnMHTML.Name = "btnMHTML";
             this.btnMHTML.Text = "MHTML";
-            this.btnMHTML.Click += new System.EventHandler(this.convertToToolStripMenuItem_Click);
+            this.btnMHTML.Click += new System.EventHandler(this.convertToMHTMLToolStripMenuItem_Click);
             this.btnPDF.Name = "btnPDF";
             this.btnPDF.Text = "PDF";
             this.btnPDF.Click += new System.EventHandler(this.convertToPDFToolStripMenuItem_Click);

@@ -399,7 +399,6 @@ namespace OstFileExporter
                     Program.LogPATH = Path.GetTempPath() + "imap_" + Guid.NewGuid().ToString().Substring(0, 3) + ".txt";
 
                     OutputLocationLogs = Program.LogPATH;
-                    Program.LogPATH = OutputLocationLogs;
                     lblLogs.Text = OutputLocationLogs;
 
                     btnConvert.Text = "Upload Now";
@@ -469,7 +468,7 @@ namespace OstFileExporter
             chkSubjectFilter.Location = new Point(grpSubjectFilter.Left + 5, grpSubjectFilter.Top - 1);
 
         }
-        private void convertToMBoxToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void convertToHTMLToolStripMenuItem_Click(object sender, EventArgs e)
         {
             LoadExportScreen("HTML");
         }
@@ -498,7 +497,7 @@ namespace OstFileExporter
         {
             LoadExportScreen("TGZ");
         }
-        private void convertToToolStripMenuItem_Click(object sender, EventArgs e)
+        private void convertToMHTMLToolStripMenuItem_Click(object sender, EventArgs e)
         {
             LoadExportScreen("MHTML");
         }
@@ -624,13 +623,13 @@ namespace OstFileExporter
                 }
 
                 SaveSettings();
-                // TH is replaced without checking for a run that is still going, so a second click
-                // starts a second Save over the same shared fields.
+                // ExportThread is replaced without checking for a run that is still going, so a
+                // second click starts a second Save over the same shared fields.
                 incr = 0;
                 // Save runs on its own thread so the UI stays responsive, and its finally block
                 // always reports completion through ShowMessage(-2).
-                TH = new Thread(Save);
-                TH.Start();
+                ExportThread = new Thread(Save);
+                ExportThread.Start();
             }
         }
  

@@ -54,7 +54,7 @@ namespace OstFileExporter
 
         String crawlFolder = string.Empty;
 
-        Thread THXYZ = null;
+        Thread AfterSelectThread = null;
 
         PersonalStorage Mypst = null;
         Aspose.Email.Storage.Pst.FolderInfo Global_folderInfo = null;
@@ -136,14 +136,14 @@ namespace OstFileExporter
 
         public String GPSTName
         {
-            get { return p; }
-            set { p = value; }
+            get { return gpstName; }
+            set { gpstName = value; }
         }
 
         public String OldGPSTName
         {
-            get { return q; }
-            set { q = value; }
+            get { return oldGpstName; }
+            set { oldGpstName = value; }
         }
 
         private void checkLicense()
@@ -536,8 +536,8 @@ namespace OstFileExporter
             {
                 tview.Nodes.Clear();
 
-                Thread THX = new Thread(new ThreadStart(CreateTreeView));
-                THX.Start();
+                Thread loaderThread = new Thread(new ThreadStart(CreateTreeView));
+                loaderThread.Start();
             }
             catch
             {
@@ -803,7 +803,6 @@ namespace OstFileExporter
                 int FolderContentCount;
                 TreeNode ftNode;
 
-                int IcountPST;
 
                 // This runs on the UI thread through DisplayTV and recurses depth first. A failure
                 // in one subfolder is caught, so its siblings are still added.
@@ -828,8 +827,6 @@ namespace OstFileExporter
                         }
 
                         lblFolderName.Text = subFolder.DisplayName;
-
-                        IcountPST = FolderContentCount;
 
                         // The icon is chosen by container class first and then by an "rss" name
                         // match. Only the final branch adds the folder to arrMailsFolder, so
@@ -871,9 +868,8 @@ namespace OstFileExporter
                             arrMailsFolder.Add(subFolder.RetrieveFullPath());
                         }
 
-                        // Recursion happens only when there are subfolders. The cast assumes
-                        // GetSubFolders returns a List<FolderInfo>.
-                        if (((List<FolderInfo>)subFolder.GetSubFolders()).Count > 0)
+                        // Recursion happens only when there are subfolders.
+                        if (subFolder.GetSubFolders().Count > 0)
                         {
                             lblFolderName.Text = subFolder.DisplayName;
 
@@ -932,7 +928,7 @@ namespace OstFileExporter
                         finfo.folderName = "Loading...." + subFolder.DisplayName + "...please wait...";
 
                         arrFolderColl.Add(finfo);
-                        if (((List<FolderInfo>)subFolder.GetSubFolders()).Count > 0)
+                        if (subFolder.GetSubFolders().Count > 0)
                         {
                             MakeArrayList(subFolder, FFileName);
                         }
@@ -957,13 +953,13 @@ namespace OstFileExporter
 
                 try
                 {
-                    THXYZ.Abort();
+                    AfterSelectThread.Abort();
                 }
                 catch
                 { }
 
-                THXYZ = new Thread(new ThreadStart(AfterSelect));
-                THXYZ.Start();
+                AfterSelectThread = new Thread(new ThreadStart(AfterSelect));
+                AfterSelectThread.Start();
             }
             else
             {
@@ -1060,8 +1056,7 @@ namespace OstFileExporter
                 {
                     if (FolderName.Trim() != String.Empty)
                     {
-                        string mFolderName = string.Empty;
-                        mFolderName = FolderName.Trim();
+                        string mFolderName = FolderName.Trim();
 
                         // Segments equal to the store's root display name are dropped, so the path
                         // that is walked only starts below the root.

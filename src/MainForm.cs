@@ -211,9 +211,9 @@ namespace OstFileExporter
         /// Thread handle kept at form level, so the form can reach a background run after the
         /// method that started it has returned. Nothing in this file starts, joins or stops it.
         /// </summary>
-        private Thread TH;
-        private string p;
-        private string q;
+        private Thread ExportThread;
+        private string gpstName;
+        private string oldGpstName;
         private string r;
         private string s;
 

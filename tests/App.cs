@@ -74,7 +74,7 @@ namespace OstFileExporter.Tests
         public static DataGridView Select(this MainForm form, string text)
         {
             form.Call("treeViewLeftMenu_AfterSelect", form, new TreeViewEventArgs(form.Node(text)));
-            Thread worker = form.Get<Thread>(Program.inputFileType == "nsf" ? "THXYZ" : "MainThread");
+            Thread worker = form.Get<Thread>(Program.inputFileType == "nsf" ? "AfterSelectThread" : "MainThread");
             if (worker != null) Assert.True(worker.Join(20000));
             return form.Get<DataGridView>("dataGridView1");
         }
@@ -91,7 +91,7 @@ namespace OstFileExporter.Tests
             form.Get<TextBox>("txtOutput").Text = output;
             if (options != null) options(form);
             form.Call("btnConvert_Click", form, EventArgs.Empty);
-            Thread worker = form.Get<Thread>("TH");
+            Thread worker = form.Get<Thread>("ExportThread");
             DateTime end = DateTime.Now.AddSeconds(120);
             while (!worker.Join(100))
             {

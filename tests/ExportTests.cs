@@ -170,7 +170,7 @@ namespace OstFileExporter.Tests
             click.Start();
             App.Wait(() => App.CloseMessageBoxes() > 0);
             Assert.True(click.Join(10000));
-            Assert.Null(form.Get<System.Threading.Thread>("TH"));
+            Assert.Null(form.Get<System.Threading.Thread>("ExportThread"));
         }
     }
 }

@@ -76,7 +76,7 @@ namespace OstFileExporter.Tests
             App.Wait(() => (boxes += App.CloseMessageBoxes()) >= 2);
             Assert.True(click.Join(10000));
             Assert.False(Program.isAuthenticated);
-            Assert.Null(form.Get<System.Threading.Thread>("TH"));
+            Assert.Null(form.Get<System.Threading.Thread>("ExportThread"));
         }
     }
 }
