@@ -22,12 +22,12 @@ namespace OstFileExporter
         {
             try
             {
-                bool bl_First = false;
+                bool firstRowShown = false;
                 Global_folderInfo = folderInfo;
                 int count = folderInfo.ContentCount;
                 int j = 0;
-                bool bl_Orginal = false;
-                bool ChkContacts = false;
+                bool readWhole = false;
+                bool headerBound = false;
                 while (j < count)
                 {
                     Aspose.Email.Storage.Pst.MessageInfoCollection infoCol = null;
@@ -44,13 +44,13 @@ namespace OstFileExporter
                         {
                             // When a paged read throws, the whole folder is read in one call
                             // instead, and only the items from offset j on are kept, since the
-                            // earlier pages are already listed. bl_Orginal then stops the outer
+                            // earlier pages are already listed. readWhole then stops the outer
                             // loop after this pass so the same items are not added again.
                             Aspose.Email.Storage.Pst.MessageInfoCollection allCol = folderInfo.GetContents(true);
                             infoCol = new Aspose.Email.Storage.Pst.MessageInfoCollection();
                             for (int k = j; k < allCol.Count; k++)
                                 infoCol.Add(allCol[k]);
-                            bl_Orginal = true;
+                            readWhole = true;
                         }
                         catch (Exception ex_full)
                         {
@@ -71,24 +71,24 @@ namespace OstFileExporter
                             {
                                 if (info.MessageClass == "IPM.Contact")
                                 {
-                                    // ChkContacts is shared by every branch. It makes the header
+                                    // headerBound is shared by every branch. It makes the header
                                     // call run once per folder read, before the first data row.
                                     // The call uses a marker object (Incr = -11, or a null item
                                     // with -1 or "-11") rather than a real item.
-                                    if (!ChkContacts)
+                                    if (!headerBound)
                                     {
-                                        ChkContacts = true;
-                                        ContactsClass ctr = new ContactsClass();
+                                        headerBound = true;
+                                        ContactsClass header = new ContactsClass();
                                         // -11 is the marker value that BindGridContacts is given
                                         // for the header call.
-                                        ctr.Incr = -11;
-                                        BindGridContacts(ctr);
+                                        header.Incr = -11;
+                                        BindGridContacts(header);
                                     }
-                                    MapiMessage messages = Mypst.ExtractMessage(info);
+                                    MapiMessage message = Mypst.ExtractMessage(info);
                                     MapiContact contact = null;
                                     try
                                     {
-                                        contact = (MapiContact)messages.ToMapiMessageItem();
+                                        contact = (MapiContact)message.ToMapiMessageItem();
                                     }
                                     catch (Exception ex) { }
                                     ContactsClass ctCls = new ContactsClass();
@@ -331,36 +331,36 @@ namespace OstFileExporter
                             }
                             else if (folderInfo.ContainerClass == "IPF.Appointment")
                             {
-                                if (!ChkContacts)
+                                if (!headerBound)
                                 {
-                                    ChkContacts = true;
-                                    CalendarClass ctr = new CalendarClass();
-                                    ctr.Incr = -11;
-                                    BindGridCalendar(ctr);
+                                    headerBound = true;
+                                    CalendarClass header = new CalendarClass();
+                                    header.Incr = -11;
+                                    BindGridCalendar(header);
                                 }
-                                MapiCalendar contact = null;
-                                MapiMessage messages = Mypst.ExtractMessage(info);
+                                MapiCalendar calendar = null;
+                                MapiMessage message = Mypst.ExtractMessage(info);
 
                                 try
                                 {
-                                    contact = (MapiCalendar)messages.ToMapiMessageItem();
+                                    calendar = (MapiCalendar)message.ToMapiMessageItem();
                                 }
                                 catch (Exception ex) { }
                                 CalendarClass ctCls = new CalendarClass();
-                                var SenderName = messages.SenderName;
-                                var Subject = contact.Subject;
+                                var SenderName = message.SenderName;
+                                var Subject = calendar.Subject;
                                 // If there is no sender display name, the sender address is used,
                                 // and if that is also missing the field becomes "". The result is
                                 // never null.
                                 if (SenderName == null)
-                                    SenderName = messages.SenderEmailAddress;
+                                    SenderName = message.SenderEmailAddress;
                                 if (SenderName == null) SenderName = string.Empty;
                                 if (Subject == null) Subject = string.Empty;
                                 ctCls.SenderName = SenderName;
                                 ctCls.Subject = Subject;
                                 try
                                 {
-                                    ctCls.Body = contact.Body;
+                                    ctCls.Body = calendar.Body;
                                 }
                                 catch (Exception ex)
                                 { }
@@ -369,7 +369,7 @@ namespace OstFileExporter
                                     // The plain-text body is preferred, and the HTML body is used
                                     // only when the plain body is empty or null.
                                     if (ctCls.Body == string.Empty || ctCls.Body == null)
-                                        ctCls.Body = contact.BodyHtml;
+                                        ctCls.Body = calendar.BodyHtml;
                                 }
                                 catch (Exception ex)
                                 { }
@@ -379,21 +379,21 @@ namespace OstFileExporter
                                     // The start time is converted to local time before it is
                                     // formatted. If that conversion throws, the raw value is
                                     // formatted as a fallback.
-                                    DateTime dtutc = contact.StartDate.ToLocalTime();
-                                    ctCls.StartDate = dtutc.ToString();
+                                    DateTime localTime = calendar.StartDate.ToLocalTime();
+                                    ctCls.StartDate = localTime.ToString();
                                 }
                                 catch (Exception ex)
                                 {
                                     try
                                     {
-                                        ctCls.StartDate = contact.StartDate.ToString();
+                                        ctCls.StartDate = calendar.StartDate.ToString();
                                     }
                                     catch (Exception ex1)
                                     { }
                                 }
                                 try
                                 {
-                                    ctCls.Location = contact.Location;
+                                    ctCls.Location = calendar.Location;
                                 }
                                 catch (Exception ex)
                                 { }
@@ -401,14 +401,14 @@ namespace OstFileExporter
                                 {
                                     // The end time follows the same rule as the start time: local
                                     // time first, then the raw value if that fails.
-                                    DateTime dtutc = contact.EndDate.ToLocalTime();
-                                    ctCls.EndDate = dtutc.ToString();
+                                    DateTime localTime = calendar.EndDate.ToLocalTime();
+                                    ctCls.EndDate = localTime.ToString();
                                 }
                                 catch (Exception ex)
                                 {
                                     try
                                     {
-                                        ctCls.EndDate = contact.EndDate.ToString();
+                                        ctCls.EndDate = calendar.EndDate.ToString();
                                     }
                                     catch (Exception ex1)
                                     { }
@@ -418,19 +418,19 @@ namespace OstFileExporter
                             }
                             else if (folderInfo.ContainerClass == "IPF.Task")
                             {
-                                if (!ChkContacts)
+                                if (!headerBound)
                                 {
-                                    ChkContacts = true;
+                                    headerBound = true;
                                     // Tasks, notes and journal use (null, -1) as the header call,
                                     // while mail uses (null, "-11").
                                     BindGridTasks(null, -1);
                                 }
-                                MapiMessage messages = Mypst.ExtractMessage(info);
+                                MapiMessage message = Mypst.ExtractMessage(info);
 
-                                MapiTask contact = null;
+                                MapiTask task = null;
                                 try
                                 {
-                                    contact = (MapiTask)messages.ToMapiMessageItem();
+                                    task = (MapiTask)message.ToMapiMessageItem();
                                 }
                                 catch (Exception ex) { }
 
@@ -445,7 +445,7 @@ namespace OstFileExporter
 
                                 try
                                 {
-                                    Body = contact.Body.Trim();
+                                    Body = task.Body.Trim();
                                 }
                                 catch (Exception ex) { }
 
@@ -453,24 +453,24 @@ namespace OstFileExporter
                                 {
                                     // Task dates use the short date form of the current culture,
                                     // so the text can differ from one machine to another.
-                                    StartDate = contact.StartDate.ToShortDateString();
+                                    StartDate = task.StartDate.ToShortDateString();
                                 }
                                 catch (Exception ex) { }
 
                                 try
                                 {
-                                    DueDate = contact.DueDate.ToShortDateString();
+                                    DueDate = task.DueDate.ToShortDateString();
                                 }
                                 catch (Exception ex) { }
 
                                 try
                                 {
-                                    Status = contact.Status.ToString();
+                                    Status = task.Status.ToString();
                                 }
                                 catch (Exception ex) { }
                                 try
                                 {
-                                    Subject = contact.Subject;
+                                    Subject = task.Subject;
                                 }
                                 catch (Exception ex) { }
 
@@ -488,19 +488,19 @@ namespace OstFileExporter
                             }
                             else if (folderInfo.ContainerClass == "IPF.StickyNote")
                             {
-                                if (!ChkContacts)
+                                if (!headerBound)
                                 {
-                                    ChkContacts = true;
+                                    headerBound = true;
                                     BindGridNotes(null, -1);
                                 }
-                                var messages = Mypst.ExtractMessage(info);
+                                var message = Mypst.ExtractMessage(info);
                                 // The converted mail message is built here but is not read again
                                 // in this branch.
-                                var mailMessage = messages.ToMailMessage(new Aspose.Email.Mapi.MailConversionOptions());
+                                var mailMessage = message.ToMailMessage(new Aspose.Email.Mapi.MailConversionOptions());
                                 MapiNote note = null;
                                 try
                                 {
-                                    note = (MapiNote)messages.ToMapiMessageItem();
+                                    note = (MapiNote)message.ToMapiMessageItem();
                                 }
                                 catch (Exception ex) { }
 
@@ -537,18 +537,18 @@ namespace OstFileExporter
                             }
                             else if (folderInfo.ContainerClass == "IPF.Journal")
                             {
-                                if (!ChkContacts)
+                                if (!headerBound)
                                 {
-                                    ChkContacts = true;
+                                    headerBound = true;
                                     BindGridJournal(null, -1);
                                 }
-                                MapiMessage messages = Mypst.ExtractMessage(info);
+                                MapiMessage message = Mypst.ExtractMessage(info);
 
-                                MapiJournal contact = null;
+                                MapiJournal journal = null;
 
                                 try
                                 {
-                                    contact = (MapiJournal)messages.ToMapiMessageItem();
+                                    journal = (MapiJournal)message.ToMapiMessageItem();
                                 }
                                 catch (Exception ex) { }
 
@@ -564,13 +564,13 @@ namespace OstFileExporter
                                 {
                                     // Only the first company is shown. An empty or null Companies
                                     // list throws, and the catch leaves the field as "".
-                                    CompaniesJ = contact.Companies[0].Trim();
+                                    CompaniesJ = journal.Companies[0].Trim();
                                 }
                                 catch (Exception ex) { }
 
                                 try
                                 {
-                                    SubjectJ = contact.Subject.Trim();
+                                    SubjectJ = journal.Subject.Trim();
                                 }
                                 catch (Exception ex)
                                 {
@@ -580,7 +580,7 @@ namespace OstFileExporter
                                 try
                                 {
                                     // "HH" is the 24-hour clock, as in the mail branch.
-                                    StartTimeJ = contact.StartTime.ToString("dd-MM-yyyy HH:mm");
+                                    StartTimeJ = journal.StartTime.ToString("dd-MM-yyyy HH:mm");
                                 }
                                 catch (Exception ex)
                                 {
@@ -589,7 +589,7 @@ namespace OstFileExporter
 
                                 try
                                 {
-                                    EndTimeJ = contact.EndTime.ToString("dd-MM-yyyy HH:mm");
+                                    EndTimeJ = journal.EndTime.ToString("dd-MM-yyyy HH:mm");
                                 }
                                 catch (Exception ex)
                                 {
@@ -597,7 +597,7 @@ namespace OstFileExporter
                                 }
                                 try
                                 {
-                                    BodyJ = contact.Body.Trim();
+                                    BodyJ = journal.Body.Trim();
                                 }
                                 catch (Exception ex)
                                 {
@@ -605,7 +605,7 @@ namespace OstFileExporter
                                 }
                                 try
                                 {
-                                    DurationJ = contact.Duration.ToString();
+                                    DurationJ = journal.Duration.ToString();
                                 }
                                 catch (Exception ex)
                                 {
@@ -613,7 +613,7 @@ namespace OstFileExporter
                                 }
                                 try
                                 {
-                                    DescriptionJ = contact.Description.Trim();
+                                    DescriptionJ = journal.Description.Trim();
                                 }
                                 catch (Exception ex)
                                 {
@@ -637,17 +637,17 @@ namespace OstFileExporter
                             }
                             else
                             {
-                                if (!ChkContacts)
+                                if (!headerBound)
                                 {
-                                    ChkContacts = true;
+                                    headerBound = true;
                                     BindGridInbox(null, "-11");
                                 }
 
                                 // Mail is pulled by EntryIdString, while every other branch passes
                                 // the MessageInfo itself.
-                                var messages = Mypst.ExtractMessage(info.EntryIdString);
+                                var message = Mypst.ExtractMessage(info.EntryIdString);
 
-                                var mailMessage = messages.ToMailMessage(new Aspose.Email.Mapi.MailConversionOptions());
+                                var mailMessage = message.ToMailMessage(new Aspose.Email.Mapi.MailConversionOptions());
 
                                 // intAllCount counts mail items only while it is at least 0. A
                                 // negative value switches the counting off.
@@ -685,8 +685,8 @@ namespace OstFileExporter
                                 try
                                 {
                                     // Received time first comes from the "Date" header, parsed
-                                    // with the current culture. Line 691 later overwrites it with
-                                    // the delivery time whenever that can be read.
+                                    // with the current culture. The delivery time below later
+                                    // overwrites it whenever that can be read.
                                     var dt = System.Convert.ToDateTime(mailMessage.Headers.Get("Date"));
                                     // Dates are shown as day-month-year with a 24-hour clock, for
                                     // example "05-03-2021 14:07".
@@ -756,7 +756,7 @@ namespace OstFileExporter
                                     MapiProperty mp = null;
                                     // The size shown is the message size property, a 32-bit
                                     // byte count.
-                                    mp = messages.Properties[MapiPropertyTag.PR_MESSAGE_SIZE];
+                                    mp = message.Properties[MapiPropertyTag.PR_MESSAGE_SIZE];
 
                                     var Size = FileSizeFormatter.FormatSize(BitConverter.ToInt32(mp.Data, 0));
                                     ctCls.Size = Size;
@@ -783,7 +783,7 @@ namespace OstFileExporter
                                 {
                                     // This replaces the header-based date set above. It uses the
                                     // default ToString format instead of dd-MM-yyyy HH:mm.
-                                    ctCls.DDate = messages.DeliveryTime.ToString();
+                                    ctCls.DDate = message.DeliveryTime.ToString();
                                 }
                                 catch (Exception ex1)
                                 {
@@ -801,13 +801,13 @@ namespace OstFileExporter
                         try
                         {
                             // After the first item has been added, the details pane is shown for
-                            // row 0 and then called with -1. bl_First makes sure this happens only
+                            // row 0 and then called with -1. firstRowShown makes sure this happens only
                             // once per folder read.
-                            if (bl_First == false)
+                            if (firstRowShown == false)
                             {
                                 DisplayMessageDetails(0);
                                 DisplayMessageDetails(-1);
-                                bl_First = true;
+                                firstRowShown = true;
                             }
                         }
                         catch (Exception ex)
@@ -816,7 +816,7 @@ namespace OstFileExporter
                     }
                     // After a fallback full read, every item has already been listed, so paging
                     // stops here.
-                    if (bl_Orginal)
+                    if (readWhole)
                         break;
                 }
             }
