@@ -372,10 +372,10 @@ namespace OstFileExporter
                     {
                     }
 
-                    string attt = string.Empty;
+                    string attachmentText = string.Empty;
                     try
                     {
-                        attt = this.dataGridView1.Rows[RowIndex].Cells["ATTM"].Value.ToString();
+                        attachmentText = this.dataGridView1.Rows[RowIndex].Cells["ATTM"].Value.ToString();
                     }
                     catch
                     {
@@ -433,15 +433,14 @@ namespace OstFileExporter
                     }
                     try
                     {
-                        string sAtt = "Attachments:- " + Environment.NewLine;
-                        lblAttachment.Text = sAtt;
+                        lblAttachment.Text = "Attachments:- " + Environment.NewLine;
 
                         this.pnlAtt.Controls.Clear();
-                        string[] attachments2 = attt.Split(';');
+                        string[] attachmentNames = attachmentText.Split(';');
                         int ylocation = 10;
-                        foreach (string FP in attachments2)
+                        foreach (string attachmentName in attachmentNames)
                         {
-                            if (FP.Trim() != string.Empty)
+                            if (attachmentName.Trim() != string.Empty)
                             {
                                 PictureBox picEdit = new PictureBox();
                                 picEdit.Name = "pictureBox";
@@ -451,12 +450,12 @@ namespace OstFileExporter
                                 Label lbl = new Label();
                                 lbl.Size = new Size(200, 20);
                                 lbl.Location = new Point(92, ylocation);
-                                lbl.Text = FP;
+                                lbl.Text = attachmentName;
 
                                 this.pnlAtt.Controls.Add(lbl);
 
                                 ylocation += 24;
-                                string extn = System.IO.Path.GetExtension(FP).ToLower().Trim();
+                                string extn = System.IO.Path.GetExtension(attachmentName).ToLower().Trim();
                                 if (extn == ".pdf")
                                     picEdit.Image = OstFileExporter.Properties.Resources.pdf;
                                 else if (extn == ".rar" || extn == ".zip")
@@ -659,7 +658,7 @@ namespace OstFileExporter
                             dataGridView1.Rows[r - 1].Cells["HomeAddress_StateOrProvince"].Value = obj.HomeAddress_StateOrProvince;
                             dataGridView1.Rows[r - 1].Cells["HomeAddress_Street"].Value = obj.HomeAddress_Street;
                             dataGridView1.Rows[r - 1].Cells["HomeFax"].Value = obj.HomeFax;
-                            ((DataGridViewImageCell)dataGridView1.Rows[r - 1].Cells["MessageC"]).Value = OstFileExporter.Properties.Resources.contacts;
+                            dataGridView1.Rows[r - 1].Cells["MessageC"].Value = OstFileExporter.Properties.Resources.contacts;
                             splitContainer3.Panel1Collapsed = true;
                         }
                     }
@@ -717,9 +716,9 @@ namespace OstFileExporter
                             dataGridView1.Rows[r - 1].Cells["BCCM"].Value = obj.BCC;
                             dataGridView1.Rows[r - 1].Cells["ATTM"].Value = obj.ATT;
                             if (obj.ATT != string.Empty)
-                                ((DataGridViewImageCell)dataGridView1.Rows[r - 1].Cells["AttachmentC"]).Value = OstFileExporter.Properties.Resources.attR;
+                                dataGridView1.Rows[r - 1].Cells["AttachmentC"].Value = OstFileExporter.Properties.Resources.attR;
                             else
-                                ((DataGridViewImageCell)dataGridView1.Rows[r - 1].Cells["AttachmentC"]).Value = OstFileExporter.Properties.Resources.blank;
+                                dataGridView1.Rows[r - 1].Cells["AttachmentC"].Value = OstFileExporter.Properties.Resources.blank;
 
 
                         }
@@ -772,7 +771,7 @@ namespace OstFileExporter
                             dataGridView1.Rows[r - 1].Cells["StartDate"].Value = obj.StartDate;
                             dataGridView1.Rows[r - 1].Cells["EndDate"].Value = obj.EndDate;
                             dataGridView1.Rows[r - 1].Cells["Location"].Value = obj.Location;
-                            ((DataGridViewImageCell)dataGridView1.Rows[r - 1].Cells["MessageC"]).Value = OstFileExporter.Properties.Resources.calendars;
+                            dataGridView1.Rows[r - 1].Cells["MessageC"].Value = OstFileExporter.Properties.Resources.calendars;
 
                         }
                     }

@@ -36,9 +36,7 @@ namespace OstFileExporter
               
                 ShowMessage(0, string.Empty);
 
-                Aspose.Email.Storage.Pst.PersonalStorage Singlefrompst;
-             
-                Singlefrompst = null;
+                Aspose.Email.Storage.Pst.PersonalStorage outputPst = null;
              
                 if (Program.inputFileType == "nsf")
                 {
@@ -95,8 +93,8 @@ namespace OstFileExporter
                             try
                             {
                                 ShowMessage(0, string.Empty);
-                                string pstoutputFolder = OutputLocation + "\\" + GetSafeFilename(Path.GetFileNameWithoutExtension(myFileName).Trim()) + "_" + Guid.NewGuid().ToString().Substring(0, 2).Trim() + ".pst";
-                                Singlefrompst = Aspose.Email.Storage.Pst.PersonalStorage.Create(pstoutputFolder, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                                string pstOutputFile = OutputLocation + "\\" + GetSafeFilename(Path.GetFileNameWithoutExtension(myFileName).Trim()) + "_" + Guid.NewGuid().ToString().Substring(0, 2).Trim() + ".pst";
+                                outputPst = Aspose.Email.Storage.Pst.PersonalStorage.Create(pstOutputFile, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
 
                             }
                             catch (Exception ex)
@@ -141,10 +139,9 @@ namespace OstFileExporter
                                 else if (Program.outType == Program.outTypeEnum.calendars.ToString()) exportTextType = "calendars";
 
                                 SBContact = new StringBuilder();
-                                SBContact.Clear();
 
                                 Program.PSTRootFolder = pst.RootFolder.DisplayName;
-                                CrawlFolders(pst.RootFolder.GetSubFolders(), results, myFileName, pst, exportTextType, Singlefrompst);
+                                CrawlFolders(pst.RootFolder.GetSubFolders(), results, myFileName, pst, exportTextType, outputPst);
                             }
                         }
                         catch (Exception ex)
@@ -158,7 +155,7 @@ namespace OstFileExporter
 
                         if (Program.outFileType == "TGZ")
                         {
-                            String tgzpath = OutputLocation + "\\" + GetSafeFilename(Path.GetFileNameWithoutExtension(myFileName) + "_" + Guid.NewGuid().ToString().Substring(0, 2).ToString().Trim()) + ".tgz";
+                            String tgzpath = OutputLocation + "\\" + GetSafeFilename(Path.GetFileNameWithoutExtension(myFileName) + "_" + Guid.NewGuid().ToString().Substring(0, 2).Trim()) + ".tgz";
                             CreateTGZ(TGZ_Extract_Path, tgzpath);
                         }
                         try
@@ -170,9 +167,9 @@ namespace OstFileExporter
                     // Each input file's output store and single mbox are closed when that file is done.
                     try
                     {
-                        if (Singlefrompst != null)
+                        if (outputPst != null)
                         {
-                            Singlefrompst.Dispose();
+                            outputPst.Dispose();
                         }
                     }
                     catch
@@ -232,7 +229,7 @@ namespace OstFileExporter
             try
             {
                 NodeClass currentResult;
-                FolderInfoCollection SubCollection0;
+                FolderInfoCollection subFolders;
 
                 foreach (FolderInfo folder in collection)
                 {
@@ -247,10 +244,10 @@ namespace OstFileExporter
 
                         }
                     }
-                    SubCollection0 = folder.GetSubFolders();
-                    if (SubCollection0.Count > 0)
+                    subFolders = folder.GetSubFolders();
+                    if (subFolders.Count > 0)
                     {
-                        CrawlFolders(SubCollection0, results, fileName, Frompst, exportType, toPst);
+                        CrawlFolders(subFolders, results, fileName, Frompst, exportType, toPst);
 
                     }
                 }
