@@ -116,11 +116,11 @@ namespace OstFileExporter
                 // "Subject Missing" while it is still empty.
                 string sub = string.Empty;
 
-                foreach (NodeClass ss in Program.arrSelectedFolders)
+                foreach (NodeClass selectedFolder in Program.arrSelectedFolders)
                 {
                     try
                     {
-                        string fileName = ss.NodeFullPath;
+                        string fileName = selectedFolder.NodeFullPath;
 
                         // A trailing backslash is dropped so the value works as a view name, and
                         // so Split below does not produce an empty last segment. A path that is
@@ -194,8 +194,7 @@ namespace OstFileExporter
 
                             foreach (string strTmp in strtsplt)
                             {
-                                string strMainTmp = strTmp;
-                                strMainTmp = strMainTmp.Replace("(", string.Empty).Replace(")", string.Empty).Replace("$", string.Empty);
+                                string strMainTmp = strTmp.Replace("(", string.Empty).Replace(")", string.Empty).Replace("$", string.Empty);
 
                                 Aspose.Email.Storage.Pst.FolderInfo currentFolder = pst_mainFolder.GetSubFolder(strMainTmp);
 
@@ -231,26 +230,25 @@ namespace OstFileExporter
                             }
                         }
 
-                        // srNum1 counts the items of this folder only, and only in demo mode.
-                        int srNum1 = 0;
+                        // itemNumber counts the items of this folder only, and only in demo mode.
+                        int itemNumber = 0;
 
                         while (ve != null)
                         {
                             try
                             {
-                                // The demo limit is counted per folder, because srNum1 is reset to
+                                // The demo limit is counted per folder, because itemNumber is reset to
                                 // 0 for every selected folder.
                                 if (Program.isDemo)
                                 {
-                                    if (srNum1 >= 10) break;
+                                    if (itemNumber >= 10) break;
                                 }
 
                                 // The plain-text body comes from the converting session s1. It is
                                 // the fallback for non-MIME bodies, the SMTP path and the DXL
                                 // marker case below. If the document has no Body item, the
                                 // exception is swallowed and strBody stays empty.
-                                Domino.NotesDocument doc1 = null;
-                                doc1 = ve1.Document;
+                                Domino.NotesDocument doc1 = ve1.Document;
 
                                 string strBody = string.Empty;
 
@@ -282,14 +280,14 @@ namespace OstFileExporter
                                 // makes the mail date come from StartDateTime instead of
                                 // PostedDate.
                                 object[] docItems = (object[])doc.Items;
-                                foreach (object nn in docItems)
+                                foreach (object itemObject in docItems)
                                 {
                                     try
                                     {
-                                        Domino.NotesItem oo = (Domino.NotesItem)nn;
+                                        Domino.NotesItem item = (Domino.NotesItem)itemObject;
 
-                                        if (oo.Name.Contains("Transcript"))
-                                            if (oo.Text == "1")
+                                        if (item.Name.Contains("Transcript"))
+                                            if (item.Text == "1")
                                                 isMeetingAccepted = true;
 
                                     }
@@ -311,8 +309,8 @@ namespace OstFileExporter
                                 if (docForm.Text.ToLower().Trim() == "appointment") isAppointment = true;
                                 if (docForm.Text.ToLower().Trim() == "person") isPerson = true;
 
-                                Aspose.Email.Mapi.MapiContact c = new MapiContact();
-                                MailMessage ms = new MailMessage();
+                                Aspose.Email.Mapi.MapiContact contact = new MapiContact();
+                                MailMessage mailMessage = new MailMessage();
 
                                 object[] arrItems = (object[])doc.Items;
 
@@ -345,7 +343,7 @@ namespace OstFileExporter
                                                 if (docfullName != null)
                                                     if (docfullName.Text != string.Empty)
                                                     {
-                                                        c.NameInfo.DisplayName = docfullName.Text;
+                                                        contact.NameInfo.DisplayName = docfullName.Text;
                                                         onlyfullname = true;
                                                     }
                                             }
@@ -361,7 +359,7 @@ namespace OstFileExporter
                                                 if (docfirstname != null)
                                                     if (docfirstname.Text != string.Empty)
                                                     {
-                                                        c.NameInfo.GivenName = docfirstname.Text;
+                                                        contact.NameInfo.GivenName = docfirstname.Text;
                                                         dispname = dispname + docfirstname.Text.Trim() + " ";
                                                     }
                                             }
@@ -375,19 +373,19 @@ namespace OstFileExporter
                                                         // The whole Categories text is stored as a single
                                                         // category string. Multi-value text is not split.
                                                         string[] cat = { doccat.Text };
-                                                        c.Categories = cat;
+                                                        contact.Categories = cat;
                                                     }
                                             }
                                             catch { }
 
                                             try
                                             {
-                                                Domino.NotesItem doccst = doc.GetFirstItem("MiddleInitial");
-                                                if (doccst != null)
-                                                    if (doccst.Text != string.Empty)
+                                                Domino.NotesItem docmiddleinitial = doc.GetFirstItem("MiddleInitial");
+                                                if (docmiddleinitial != null)
+                                                    if (docmiddleinitial.Text != string.Empty)
                                                     {
-                                                        c.NameInfo.MiddleName = doccst.Text;
-                                                        dispname = dispname + doccst.Text.Trim() + " ";
+                                                        contact.NameInfo.MiddleName = docmiddleinitial.Text;
+                                                        dispname = dispname + docmiddleinitial.Text.Trim() + " ";
                                                     }
                                             }
                                             catch { }
@@ -398,7 +396,7 @@ namespace OstFileExporter
                                                 if (doclastname != null)
                                                     if (doclastname.Text != string.Empty)
                                                     {
-                                                        c.NameInfo.Surname = doclastname.Text;
+                                                        contact.NameInfo.Surname = doclastname.Text;
                                                         dispname = dispname + doclastname.Text.Trim();
                                                     }
                                             }
@@ -408,35 +406,35 @@ namespace OstFileExporter
                                                 // The built name is used only when FullName gave
                                                 // nothing. If no name field has text, the display
                                                 // name ends up as an empty string.
-                                                if (!onlyfullname) c.NameInfo.DisplayName = dispname.Trim();
+                                                if (!onlyfullname) contact.NameInfo.DisplayName = dispname.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docjobtitle = doc.GetFirstItem("JobTitle");
                                                 if (docjobtitle != null)
-                                                    if (docjobtitle.Text != string.Empty) c.ProfessionalInfo.Title = docjobtitle.Text.Trim();
+                                                    if (docjobtitle.Text != string.Empty) contact.ProfessionalInfo.Title = docjobtitle.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem doccellphone = doc.GetFirstItem("CellPhoneNumber");
                                                 if (doccellphone != null)
-                                                    if (doccellphone.Text != string.Empty) c.Telephones.MobileTelephoneNumber = doccellphone.Text;
+                                                    if (doccellphone.Text != string.Empty) contact.Telephones.MobileTelephoneNumber = doccellphone.Text;
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem doccity = doc.GetFirstItem("OfficeCity");
                                                 if (doccity != null)
-                                                    if (doccity.Text != string.Empty) c.PhysicalAddresses.WorkAddress.City = doccity.Text;
+                                                    if (doccity.Text != string.Empty) contact.PhysicalAddresses.WorkAddress.City = doccity.Text;
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docemail = doc.GetFirstItem("MailAddress");
                                                 if (docemail != null)
-                                                    if (docemail.Text != string.Empty) c.ElectronicAddresses.Email1 = docemail.Text;
+                                                    if (docemail.Text != string.Empty) contact.ElectronicAddresses.Email1 = docemail.Text;
                                             }
                                             catch { }
                                             // Title is read after JobTitle. When both have text,
@@ -445,63 +443,63 @@ namespace OstFileExporter
                                             {
                                                 Domino.NotesItem doctitle = doc.GetFirstItem("Title");
                                                 if (doctitle != null)
-                                                    if (doctitle.Text != string.Empty) c.ProfessionalInfo.Title = doctitle.Text;
+                                                    if (doctitle.Text != string.Empty) contact.ProfessionalInfo.Title = doctitle.Text;
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docofccompname = doc.GetFirstItem("CompanyName");
                                                 if (docofccompname != null)
-                                                    if (docofccompname.Text != string.Empty) c.ProfessionalInfo.CompanyName = docofccompname.Text;
+                                                    if (docofccompname.Text != string.Empty) contact.ProfessionalInfo.CompanyName = docofccompname.Text;
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docofccountry = doc.GetFirstItem("OfficeCountry");
                                                 if (docofccountry != null)
-                                                    if (docofccountry.Text != string.Empty) c.PhysicalAddresses.WorkAddress.Country = docofccountry.Text;
+                                                    if (docofccountry.Text != string.Empty) contact.PhysicalAddresses.WorkAddress.Country = docofccountry.Text;
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docofczip = doc.GetFirstItem("OfficeZip");
                                                 if (docofczip != null)
-                                                    if (docofczip.Text != string.Empty) c.PhysicalAddresses.WorkAddress.PostalCode = docofczip.Text.Trim();
+                                                    if (docofczip.Text != string.Empty) contact.PhysicalAddresses.WorkAddress.PostalCode = docofczip.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docofcstate = doc.GetFirstItem("OfficeState");
                                                 if (docofcstate != null)
-                                                    if (docofcstate.Text != string.Empty) c.PhysicalAddresses.WorkAddress.StateOrProvince = docofcstate.Text.Trim();
+                                                    if (docofcstate.Text != string.Empty) contact.PhysicalAddresses.WorkAddress.StateOrProvince = docofcstate.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docofcstrtadd = doc.GetFirstItem("OfficeStreetAddress");
                                                 if (docofcstrtadd != null)
-                                                    if (docofcstrtadd.Text != string.Empty) c.PhysicalAddresses.WorkAddress.Street = docofcstrtadd.Text.Trim();
+                                                    if (docofcstrtadd.Text != string.Empty) contact.PhysicalAddresses.WorkAddress.Street = docofcstrtadd.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docofcfax = doc.GetFirstItem("OfficeFaxPhoneNumber");
                                                 if (docofcfax != null)
-                                                    if (docofcfax.Text != string.Empty) c.ElectronicAddresses.BusinessFax.FaxNumber = docofcfax.Text.Trim();
+                                                    if (docofcfax.Text != string.Empty) contact.ElectronicAddresses.BusinessFax.FaxNumber = docofcfax.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docofcphone = doc.GetFirstItem("OfficePhoneNumber");
                                                 if (docofcphone != null)
-                                                    if (docofcphone.Text != string.Empty) c.Telephones.BusinessTelephoneNumber = docofcphone.Text.Trim();
+                                                    if (docofcphone.Text != string.Empty) contact.Telephones.BusinessTelephoneNumber = docofcphone.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
-                                                Domino.NotesItem doccomdep = doc.GetFirstItem("Department");
-                                                if (doccomdep != null)
-                                                    if (doccomdep.Text != string.Empty) c.ProfessionalInfo.DepartmentName = doccomdep.Text.Trim();
+                                                Domino.NotesItem docdepartment = doc.GetFirstItem("Department");
+                                                if (docdepartment != null)
+                                                    if (docdepartment.Text != string.Empty) contact.ProfessionalInfo.DepartmentName = docdepartment.Text.Trim();
                                             }
                                             catch { }
 
@@ -512,42 +510,42 @@ namespace OstFileExporter
                                             {
                                                 Domino.NotesItem homecity = doc.GetFirstItem("City");
                                                 if (homecity != null)
-                                                    if (homecity.Text != string.Empty) c.PhysicalAddresses.HomeAddress.City = homecity.Text.Trim();
+                                                    if (homecity.Text != string.Empty) contact.PhysicalAddresses.HomeAddress.City = homecity.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem homecountry = doc.GetFirstItem("Country");
                                                 if (homecountry != null)
-                                                    if (homecountry.Text != string.Empty) c.PhysicalAddresses.HomeAddress.Country = homecountry.Text.Trim();
+                                                    if (homecountry.Text != string.Empty) contact.PhysicalAddresses.HomeAddress.Country = homecountry.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem homezip = doc.GetFirstItem("Zip");
                                                 if (homezip != null)
-                                                    if (homezip.Text != string.Empty) c.PhysicalAddresses.HomeAddress.PostalCode = homezip.Text.Trim();
+                                                    if (homezip.Text != string.Empty) contact.PhysicalAddresses.HomeAddress.PostalCode = homezip.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem homestate = doc.GetFirstItem("State");
                                                 if (homestate != null)
-                                                    if (homestate.Text != string.Empty) c.PhysicalAddresses.HomeAddress.StateOrProvince = homestate.Text.Trim();
+                                                    if (homestate.Text != string.Empty) contact.PhysicalAddresses.HomeAddress.StateOrProvince = homestate.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem homestrtadd = doc.GetFirstItem("StreetAddress");
                                                 if (homestrtadd != null)
-                                                    if (homestrtadd.Text != string.Empty) c.PhysicalAddresses.HomeAddress.Street = homestrtadd.Text.Trim();
+                                                    if (homestrtadd.Text != string.Empty) contact.PhysicalAddresses.HomeAddress.Street = homestrtadd.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem homefax = doc.GetFirstItem("HomeFAXPhoneNumber");
                                                 if (homefax != null)
-                                                    if (homefax.Text != string.Empty) c.ElectronicAddresses.HomeFax.FaxNumber = homefax.Text.Trim();
+                                                    if (homefax.Text != string.Empty) contact.ElectronicAddresses.HomeFax.FaxNumber = homefax.Text.Trim();
                                             }
                                             catch { }
 
@@ -558,14 +556,14 @@ namespace OstFileExporter
                                             {
                                                 Domino.NotesItem homephone = doc.GetFirstItem("PhoneNumber");
                                                 if (homephone != null)
-                                                    if (homephone.Text != string.Empty) c.Telephones.HomeTelephoneNumber = homephone.Text.Trim();
+                                                    if (homephone.Text != string.Empty) contact.Telephones.HomeTelephoneNumber = homephone.Text.Trim();
                                             }
                                             catch { }
                                             try
                                             {
                                                 Domino.NotesItem docofcwebsite = doc.GetFirstItem("WebSite");
                                                 if (docofcwebsite != null)
-                                                    if (docofcwebsite.Text != string.Empty) c.PersonalInfo.BusinessHomePage = docofcwebsite.Text.Trim();
+                                                    if (docofcwebsite.Text != string.Empty) contact.PersonalInfo.BusinessHomePage = docofcwebsite.Text.Trim();
                                             }
                                             catch { }
 
@@ -632,7 +630,7 @@ namespace OstFileExporter
                                             {
                                                 Domino.NotesItem docBody = doc.GetFirstItem("Body");
                                                 if (docBody != null)
-                                                    if (docBody.Text != string.Empty) strBd = Convert.ToString(docBody.Text.Trim());
+                                                    if (docBody.Text != string.Empty) strBd = docBody.Text.Trim();
                                             }
                                             catch { }
 
@@ -652,11 +650,11 @@ namespace OstFileExporter
                                                 // one hash. arrDUP is not cleared between folders,
                                                 // so an identical entry seen in another view is
                                                 // skipped.
-                                                string dupstr = strStartDtme.Trim() + "_" + strEndDte.Trim() + "_" + strSub.Trim();
-                                                string strhs = GetMD5Hash(dupstr.Trim());
-                                                if (!arrDUP.Contains(strhs))
+                                                string duplicateKey = strStartDtme.Trim() + "_" + strEndDte.Trim() + "_" + strSub.Trim();
+                                                string duplicateHash = GetMD5Hash(duplicateKey.Trim());
+                                                if (!arrDUP.Contains(duplicateHash))
                                                 {
-                                                    arrDUP.Add(strhs);
+                                                    arrDUP.Add(duplicateHash);
                                                     try
                                                     {
                                                         if (strStartDtme != string.Empty)
@@ -681,14 +679,14 @@ namespace OstFileExporter
                                                     {
                                                         if (strSub != string.Empty)
                                                         {
-                                                            cal.Subject = Convert.ToString(strSub);
+                                                            cal.Subject = strSub;
                                                             sub = cal.Subject;
                                                         }
                                                     }
                                                     catch { }
                                                     try
                                                     {
-                                                        cal.Body = Convert.ToString(strBd);
+                                                        cal.Body = strBd;
                                                     }
                                                     catch { }
 
@@ -710,9 +708,9 @@ namespace OstFileExporter
                                             {
                                                 // Start and end lists are matched by index. If the
                                                 // end list has fewer entries than the start list,
-                                                // strEndArr[iss] throws. The surrounding catch then
-                                                // ends the loop, and the remaining instances are not
-                                                // added.
+                                                // strEndArr[occurrence] throws. The surrounding catch
+                                                // then ends the loop, and the remaining instances are
+                                                // not added.
                                                 string[] strStartArr = strStartDtme.Split(';');
                                                 string[] strEndArr = strEndDte.Split(';');
 
@@ -720,18 +718,18 @@ namespace OstFileExporter
                                                 // each instance, so every stored item takes the
                                                 // dates of its own pass. A field that fails to parse
                                                 // keeps the value from the previous instance.
-                                                for (int iss = 0; iss < strStartArr.Length; iss++)
+                                                for (int occurrence = 0; occurrence < strStartArr.Length; occurrence++)
                                                 {
-                                                    strStartDtme = strStartArr[iss].Trim();
-                                                    strEndDte = strEndArr[iss].Trim();
-                                                    string dupstr = strStartDtme.Trim() + "_" + strEndDte.Trim() + "_" + strSub.Trim();
-                                                    string strhs = GetMD5Hash(dupstr.Trim());
+                                                    strStartDtme = strStartArr[occurrence].Trim();
+                                                    strEndDte = strEndArr[occurrence].Trim();
+                                                    string duplicateKey = strStartDtme.Trim() + "_" + strEndDte.Trim() + "_" + strSub.Trim();
+                                                    string duplicateHash = GetMD5Hash(duplicateKey.Trim());
                                                     // Every instance is deduplicated on its own, so a
                                                     // series that was already partly exported adds only
                                                     // the instances not seen yet.
-                                                    if (!arrDUP.Contains(strhs))
+                                                    if (!arrDUP.Contains(duplicateHash))
                                                     {
-                                                        arrDUP.Add(strhs);
+                                                        arrDUP.Add(duplicateHash);
                                                         try
                                                         {
                                                             if (strStartDtme != string.Empty)
@@ -752,14 +750,14 @@ namespace OstFileExporter
                                                         {
                                                             if (strSub != string.Empty)
                                                             {
-                                                                cal.Subject = Convert.ToString(strSub);
+                                                                cal.Subject = strSub;
                                                                 sub = cal.Subject;
                                                             }
                                                         }
                                                         catch { }
                                                         try
                                                         {
-                                                            cal.Body = Convert.ToString(strBd);
+                                                            cal.Body = strBd;
                                                         }
                                                         catch { }
 
@@ -791,7 +789,7 @@ namespace OstFileExporter
                                     {
                                         try
                                         {
-                                            ms.IsDraft = false;
+                                            mailMessage.IsDraft = false;
                                         }
                                         catch { }
 
@@ -806,9 +804,9 @@ namespace OstFileExporter
                                             {
                                                 if (strSendTo == string.Empty)
                                                 {
-                                                    Domino.NotesItem docReportTime = doc.GetFirstItem("SendTo");
-                                                    if (docReportTime != null)
-                                                        if (docReportTime.Text != string.Empty) strSendTo = docReportTime.Text.Trim();
+                                                    Domino.NotesItem docSendTo = doc.GetFirstItem("SendTo");
+                                                    if (docSendTo != null)
+                                                        if (docSendTo.Text != string.Empty) strSendTo = docSendTo.Text.Trim();
                                                     // Notes hierarchical names such as "CN=Ann
                                                     // Lee/OU=Sales/O=Org" lose their "CN=", "OU=" and
                                                     // "O=" labels and become "Ann Lee/Sales/Org". ".;"
@@ -824,9 +822,9 @@ namespace OstFileExporter
                                             {
                                                 try
                                                 {
-                                                    Domino.NotesItem docInetReportTime = doc.GetFirstItem("InetSendTo");
-                                                    if (docInetReportTime != null)
-                                                        if (docInetReportTime.Text != string.Empty) strSendTo = docInetReportTime.Text.Trim();
+                                                    Domino.NotesItem docInetSendTo = doc.GetFirstItem("InetSendTo");
+                                                    if (docInetSendTo != null)
+                                                        if (docInetSendTo.Text != string.Empty) strSendTo = docInetSendTo.Text.Trim();
                                                 }
                                                 catch { }
                                                 strSendTo = strSendTo.Replace("CN=", string.Empty).Replace("OU=", string.Empty).Replace("O=", string.Empty);
@@ -834,7 +832,7 @@ namespace OstFileExporter
                                             }
 
                                             strSendTo = strSendTo.Replace("\"", string.Empty).Trim();
-                                            ms.To = strSendTo;
+                                            mailMessage.To = strSendTo;
                                         }
                                         catch { }
 
@@ -866,8 +864,8 @@ namespace OstFileExporter
                                                     Domino.NotesItem docInetCopTo = doc.GetFirstItem("InetCopyTo");
                                                     // For Cc, the Internet-address item is used only
                                                     // when its trimmed text is longer than 3 characters.
-                                                    // Shorter values are treated as empty, so ms.CC ends
-                                                    // up as an empty string.
+                                                    // Shorter values are treated as empty, so
+                                                    // mailMessage.CC ends up as an empty string.
                                                     if (docInetCopTo != null)
                                                         if (docInetCopTo.Text != string.Empty && docInetCopTo.Text.Trim().Length > 3) strSendCc = docInetCopTo.Text.Trim();
                                                 }
@@ -877,7 +875,7 @@ namespace OstFileExporter
                                             }
 
                                             strSendCc = strSendCc.Replace("\"", string.Empty).Trim();
-                                            ms.CC = strSendCc;
+                                            mailMessage.CC = strSendCc;
 
                                         }
                                         catch { }
@@ -919,7 +917,7 @@ namespace OstFileExporter
                                             }
 
                                             strSendBCc = strSendBCc.Replace("\"", string.Empty).Trim();
-                                            ms.Bcc = strSendBCc;
+                                            mailMessage.Bcc = strSendBCc;
                                         }
                                         catch { }
 
@@ -933,7 +931,7 @@ namespace OstFileExporter
                                             if (docSubject != null)
                                                 if (docSubject.Text != string.Empty)
                                                 {
-                                                    ms.Subject = docSubject.Text;
+                                                    mailMessage.Subject = docSubject.Text;
                                                     sub = docSubject.Text;
                                                 }
                                         }
@@ -952,12 +950,12 @@ namespace OstFileExporter
 
                                         try
                                         {
-                                            Domino.NotesItem docMailSenderType = doc.GetFirstItem("From");
+                                            Domino.NotesItem docFrom = doc.GetFirstItem("From");
                                             try
                                             {
-                                                if (docMailSenderType != null)
-                                                    if (docMailSenderType.Text != string.Empty)
-                                                        ms.From = docMailSenderType.Text.Replace("\"", string.Empty).Trim();
+                                                if (docFrom != null)
+                                                    if (docFrom.Text != string.Empty)
+                                                        mailMessage.From = docFrom.Text.Replace("\"", string.Empty).Trim();
                                             }
                                             catch { isMsg = true; isLotus = true; }
 
@@ -970,10 +968,10 @@ namespace OstFileExporter
                                                         // After a failed From assignment, the raw From text
                                                         // is added as a header, so the Notes-style sender is
                                                         // kept without being parsed as an address.
-                                                        if (docMailSenderType.Text.Trim() != string.Empty) isMailSenderType = true;
-                                                        string s1f = docMailSenderType.Text.Trim();
+                                                        if (docFrom.Text.Trim() != string.Empty) isMailSenderType = true;
+                                                        string fromText = docFrom.Text.Trim();
 
-                                                        ms.Headers.Add("From", s1f.Replace("\"", string.Empty).Trim());
+                                                        mailMessage.Headers.Add("From", fromText.Replace("\"", string.Empty).Trim());
                                                     }
                                                 }
                                             }
@@ -987,12 +985,12 @@ namespace OstFileExporter
                                             {
                                                 try
                                                 {
-                                                    docMailSenderType = doc.GetFirstItem("INetFrom");
+                                                    docFrom = doc.GetFirstItem("INetFrom");
 
-                                                    if (docMailSenderType != null)
-                                                        if (docMailSenderType.Text != string.Empty)
+                                                    if (docFrom != null)
+                                                        if (docFrom.Text != string.Empty)
                                                         {
-                                                            ms.From = docMailSenderType.Text.Replace("\"", string.Empty).Trim();
+                                                            mailMessage.From = docFrom.Text.Replace("\"", string.Empty).Trim();
 
                                                             isMailSenderType = false;
                                                         }
@@ -1004,13 +1002,13 @@ namespace OstFileExporter
                                                 {
                                                     try
                                                     {
-                                                        docMailSenderType = doc.GetFirstItem("INetFrom");
+                                                        docFrom = doc.GetFirstItem("INetFrom");
 
-                                                        string s1f = docMailSenderType.Text.Trim();
+                                                        string fromText = docFrom.Text.Trim();
 
-                                                        if (s1f != string.Empty) isMailSenderType = true;
+                                                        if (fromText != string.Empty) isMailSenderType = true;
 
-                                                        ms.Headers.Add("From", s1f.Replace("\"", string.Empty).Trim());
+                                                        mailMessage.Headers.Add("From", fromText.Replace("\"", string.Empty).Trim());
 
 
                                                     }
@@ -1030,13 +1028,13 @@ namespace OstFileExporter
                                             // Sender falls back to From when the Sender item is
                                             // missing or empty. If setting Sender throws, From is
                                             // copied there as well.
-                                            if (docMailSender != null && docMailSender.Text != string.Empty) ms.Sender = docMailSender.Text.Replace("\"", string.Empty).Trim(); else ms.Sender = ms.From;
+                                            if (docMailSender != null && docMailSender.Text != string.Empty) mailMessage.Sender = docMailSender.Text.Replace("\"", string.Empty).Trim(); else mailMessage.Sender = mailMessage.From;
                                         }
                                         catch
                                         {
                                             try
                                             {
-                                                ms.Sender = ms.From;
+                                                mailMessage.Sender = mailMessage.From;
                                             }
                                             catch { }
                                         }
@@ -1050,7 +1048,7 @@ namespace OstFileExporter
                                         // Accepted meeting notices take their date from
                                         // StartDateTime. EndDateTime is tried only when that parse
                                         // throws, not when the item is missing or empty. In those
-                                        // cases ms.Date keeps its default value.
+                                        // cases mailMessage.Date keeps its default value.
                                         if (isMeetingAccepted)
                                         {
                                             try
@@ -1060,19 +1058,19 @@ namespace OstFileExporter
                                                     if (docStartDateTime.Text != string.Empty)
                                                     {
                                                         DateTime time = Convert.ToDateTime(docStartDateTime.Text);
-                                                        ms.Date = time;
+                                                        mailMessage.Date = time;
                                                     }
                                             }
                                             catch
                                             {
                                                 try
                                                 {
-                                                    Domino.NotesItem docStartDateTime = doc.GetFirstItem("EndDateTime");
-                                                    if (docStartDateTime != null)
-                                                        if (docStartDateTime.Text != string.Empty)
+                                                    Domino.NotesItem docEndDateTime = doc.GetFirstItem("EndDateTime");
+                                                    if (docEndDateTime != null)
+                                                        if (docEndDateTime.Text != string.Empty)
                                                         {
-                                                            DateTime time = Convert.ToDateTime(docStartDateTime.Text);
-                                                            ms.Date = time;
+                                                            DateTime time = Convert.ToDateTime(docEndDateTime.Text);
+                                                            mailMessage.Date = time;
                                                         }
                                                 }
                                                 catch { }
@@ -1091,7 +1089,7 @@ namespace OstFileExporter
                                                     if (docPostedDate != null && docPostedDate.Text != string.Empty)
                                                         {
                                                             DateTime time = Convert.ToDateTime(docPostedDate.Text);
-                                                            ms.Date = time;
+                                                            mailMessage.Date = time;
                                                         }
                                                     else
                                                         throw new FormatException("No PostedDate.");
@@ -1103,7 +1101,7 @@ namespace OstFileExporter
                                                     {
                                                         Domino.NotesItem docReportTime = doc.GetFirstItem("DeliveredDate");
                                                         if (docReportTime != null)
-                                                            if (docReportTime.Text != string.Empty) ms.Date = Convert.ToDateTime(docReportTime.Text);
+                                                            if (docReportTime.Text != string.Empty) mailMessage.Date = Convert.ToDateTime(docReportTime.Text);
                                                     }
                                                     catch { }
                                                 }
@@ -1139,8 +1137,8 @@ namespace OstFileExporter
                                                 try
                                                 {
                                                     strBBody = strBody.Trim().Replace("\r\n", "<br />").Replace("<break />", "<br />");
-                                                    ms.IsBodyHtml = true;
-                                                    ms.HtmlBody = strBBody;
+                                                    mailMessage.IsBodyHtml = true;
+                                                    mailMessage.HtmlBody = strBBody;
                                                 }
                                                 catch { }
                                             }
@@ -1159,11 +1157,11 @@ namespace OstFileExporter
                                                 // The message body encoding is Windows-1252, but the
                                                 // HTML view added here declares UTF-8 as its
                                                 // charset.
-                                                ms.BodyEncoding = Encoding.GetEncoding(1252);
-                                                ms.IsBodyHtml = true;
+                                                mailMessage.BodyEncoding = Encoding.GetEncoding(1252);
+                                                mailMessage.IsBodyHtml = true;
                                                 AlternateView av2 = AlternateView.CreateAlternateViewFromString(strBBody, new Aspose.Email.Mime.ContentType("text/html"));
                                                 av2.ContentType.CharSet = Encoding.UTF8.WebName;
-                                                ms.AlternateViews.Add(av2);
+                                                mailMessage.AlternateViews.Add(av2);
                                             }
                                             catch
                                             {
@@ -1184,12 +1182,12 @@ namespace OstFileExporter
 
                                                 newStream = s.CreateStream();
 
-                                                Domino.NotesMIMEEntity entityt;
-                                                entityt = doc.GetMIMEEntity("Body");
+                                                Domino.NotesMIMEEntity bodyEntity;
+                                                bodyEntity = doc.GetMIMEEntity("Body");
 
-                                                if (entityt != null)
+                                                if (bodyEntity != null)
                                                 {
-                                                    if (entityt.ContentType == "multipart")
+                                                    if (bodyEntity.ContentType == "multipart")
                                                     {
                                                         Domino.NotesMIMEEntity nextEntity;
                                                         // This walks the MIME tree depth-first without
@@ -1202,7 +1200,7 @@ namespace OstFileExporter
                                                         // climb goes up only one level, so parts nested
                                                         // deeper than that after the last child are not
                                                         // visited.
-                                                        for (Domino.NotesMIMEEntity entity = entityt.GetFirstChildEntity(); entity != null; entity = nextEntity)
+                                                        for (Domino.NotesMIMEEntity entity = bodyEntity.GetFirstChildEntity(); entity != null; entity = nextEntity)
                                                         {
                                                             if (entity.ContentType == "text")
                                                             {
@@ -1228,10 +1226,10 @@ namespace OstFileExporter
                                                     {
                                                         try
                                                         {
-                                                            entityt.DecodeContent();
+                                                            bodyEntity.DecodeContent();
 
-                                                            entityt.GetContentAsText(newStream, true);
-                                                            strBBody = entityt.ContentAsText;
+                                                            bodyEntity.GetContentAsText(newStream, true);
+                                                            strBBody = bodyEntity.ContentAsText;
                                                             // Content that already contains "<html" keeps its
                                                             // line breaks. Plain text has each CRLF turned into
                                                             // <br /> so it keeps its layout when shown as HTML.
@@ -1242,15 +1240,15 @@ namespace OstFileExporter
                                                         {
                                                             try
                                                             {
-                                                                strBBody = entityt.ContentAsText.Replace("\r\n", "<br />");
+                                                                strBBody = bodyEntity.ContentAsText.Replace("\r\n", "<br />");
                                                             }
                                                             catch { }
 
                                                         }
                                                     }
                                                 }
-                                                ms.HtmlBody = strBBody;
-                                                ms.IsBodyHtml = true;
+                                                mailMessage.HtmlBody = strBBody;
+                                                mailMessage.IsBodyHtml = true;
 
                                             }
                                             catch
@@ -1266,11 +1264,11 @@ namespace OstFileExporter
                                         {
                                             try
                                             {
-                                                Domino.NotesDXLExporter ex = s.CreateDXLExporter();
+                                                Domino.NotesDXLExporter exporter = s.CreateDXLExporter();
                                                 // Bitmaps in Notes format are exported as GIF so
                                                 // they can be embedded as images below.
-                                                ex.ConvertNotesbitmapsToGIF = true;
-                                                string dxlText = ex.Export(doc);
+                                                exporter.ConvertNotesbitmapsToGIF = true;
+                                                string dxlText = exporter.Export(doc);
                                                 // The DOCTYPE and the DXL default namespace are
                                                 // removed before loading. Without that, the plain
                                                 // XPath "//document/item" would match nothing,
@@ -1280,26 +1278,26 @@ namespace OstFileExporter
                                                 Regex regEx1 = new Regex(@"<!DOCTYPE[^>[]*(\[[^]]*\])?>");
                                                 dxlText = regEx1.Replace(dxlText, string.Empty).Trim();
                                                 dxlText = dxlText.Replace("xmlns='http://www.lotus.com/dxl'", string.Empty).Trim();
-                                                XmlDocument documentp = new XmlDocument();
-                                                documentp.XmlResolver = null;
-                                                documentp.LoadXml(dxlText);
-                                                XmlNodeList nodes4 = documentp.SelectNodes("//document/item");
+                                                XmlDocument dxlDocument = new XmlDocument();
+                                                dxlDocument.XmlResolver = null;
+                                                dxlDocument.LoadXml(dxlText);
+                                                XmlNodeList itemNodes = dxlDocument.SelectNodes("//document/item");
 
-                                                XmlNode node4 = null;
+                                                XmlNode nameNode = null;
 
-                                                foreach (XmlNode xnd in nodes4)
+                                                foreach (XmlNode itemNode in itemNodes)
                                                 {
                                                     // Items are matched by their name attribute. Only
                                                     // the first item called "Body" is used, and its
                                                     // inner XML becomes the working body.
-                                                    node4 = xnd.Attributes["name"].FirstChild;
+                                                    nameNode = itemNode.Attributes["name"].FirstChild;
 
-                                                    string sttr1 = node4.Value;
+                                                    string itemName = nameNode.Value;
 
-                                                    if (sttr1 == "Body")
+                                                    if (itemName == "Body")
                                                     {
-                                                        xnd.Normalize();
-                                                        strBBody = xnd.InnerXml;
+                                                        itemNode.Normalize();
+                                                        strBBody = itemNode.InnerXml;
                                                         break;
                                                     }
 
@@ -1307,13 +1305,13 @@ namespace OstFileExporter
 
                                                 try
                                                 {
-                                                    XmlDocument doc1p = new XmlDocument();
-                                                    doc1p.XmlResolver = null;
+                                                    XmlDocument bodyDocument = new XmlDocument();
+                                                    bodyDocument.XmlResolver = null;
                                                     // The inner XML has to load as a document on its
                                                     // own. That only works when it has a single root
                                                     // element, and a failure here jumps to the catch,
                                                     // which falls back to plain text.
-                                                    doc1p.LoadXml(strBBody);
+                                                    bodyDocument.LoadXml(strBBody);
 
                                                     try
                                                     {
@@ -1321,14 +1319,14 @@ namespace OstFileExporter
                                                         // nothing, the body held only raw item data. That
                                                         // sets isMimeReplace for the marker check further
                                                         // down.
-                                                        string rr = getBetweenStringx(strBBody, "<rawitemdata", "</rawitemdata>");
-                                                        rr = "<rawitemdata" + rr + "</rawitemdata>";
-                                                        string s45 = strBBody.Replace(rr, string.Empty);
-                                                        if (s45 == string.Empty) isMimeReplace = true;
+                                                        string rawItemData = getBetweenStringx(strBBody, "<rawitemdata", "</rawitemdata>");
+                                                        rawItemData = "<rawitemdata" + rawItemData + "</rawitemdata>";
+                                                        string bodyWithoutRawItemData = strBBody.Replace(rawItemData, string.Empty);
+                                                        if (bodyWithoutRawItemData == string.Empty) isMimeReplace = true;
                                                     }
                                                     catch { isMimeReplace = false; }
 
-                                                    XmlNodeList nodes = doc1p.SelectNodes("//richtext");
+                                                    XmlNodeList nodes = bodyDocument.SelectNodes("//richtext");
 
                                                     #region GIF
 
@@ -1341,21 +1339,21 @@ namespace OstFileExporter
                                                         // <img> that points to a new GUID content id.
                                                         images = nodes.Item(0).SelectNodes("//gif");
 
-                                                        foreach (XmlNode xn1 in images)
+                                                        foreach (XmlNode xmlNode in images)
                                                         {
                                                             try
                                                             {
-                                                                byte[] decom = System.Convert.FromBase64String(xn1.InnerText.Trim());
-                                                                string str11 = System.Guid.NewGuid().ToString();
-                                                                LinkedResource img = new LinkedResource(new MemoryStream(decom), "image/jpeg");
-                                                                img.ContentId = str11;
+                                                                byte[] imageBytes = System.Convert.FromBase64String(xmlNode.InnerText.Trim());
+                                                                string contentId = System.Guid.NewGuid().ToString();
+                                                                LinkedResource img = new LinkedResource(new MemoryStream(imageBytes), "image/jpeg");
+                                                                img.ContentId = contentId;
                                                                 img.TransferEncoding = TransferEncoding.Base64;
 
-                                                                string o11 = "<img src=\"cid:" + str11 + "\"/>";
+                                                                string imgTag = "<img src=\"cid:" + contentId + "\"/>";
                                                                 // The swap matches the node's OuterXml text in the
                                                                 // string. A node serialized differently from the
                                                                 // source text is left as it is.
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, o11);
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, imgTag);
 
                                                                 // The image is kept for the final body view. Every
                                                                 // image type is labelled image/jpeg, whatever its
@@ -1379,18 +1377,18 @@ namespace OstFileExporter
                                                         XmlNodeList images;
                                                         images = nodes.Item(0).SelectNodes("//jpeg");
 
-                                                        foreach (XmlNode xn1 in images)
+                                                        foreach (XmlNode xmlNode in images)
                                                         {
                                                             try
                                                             {
-                                                                byte[] decom = System.Convert.FromBase64String(xn1.InnerText.Trim());
-                                                                string str11 = System.Guid.NewGuid().ToString();
-                                                                LinkedResource img = new LinkedResource(new MemoryStream(decom), "image/jpeg");
-                                                                img.ContentId = str11;
+                                                                byte[] imageBytes = System.Convert.FromBase64String(xmlNode.InnerText.Trim());
+                                                                string contentId = System.Guid.NewGuid().ToString();
+                                                                LinkedResource img = new LinkedResource(new MemoryStream(imageBytes), "image/jpeg");
+                                                                img.ContentId = contentId;
                                                                 img.TransferEncoding = TransferEncoding.Base64;
 
-                                                                string o11 = "<div><img src=\"cid:" + str11 + "\"/></div>";
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, o11);
+                                                                string imgTag = "<div><img src=\"cid:" + contentId + "\"/></div>";
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, imgTag);
 
                                                                 arrDxlImages.Add(img);
                                                             }
@@ -1408,18 +1406,18 @@ namespace OstFileExporter
                                                         XmlNodeList images;
                                                         images = nodes.Item(0).SelectNodes("//png");
 
-                                                        foreach (XmlNode xn1 in images)
+                                                        foreach (XmlNode xmlNode in images)
                                                         {
                                                             try
                                                             {
-                                                                byte[] decom = System.Convert.FromBase64String(xn1.InnerText.Trim());
-                                                                string str11 = System.Guid.NewGuid().ToString();
-                                                                LinkedResource img = new LinkedResource(new MemoryStream(decom), "image/jpeg");
-                                                                img.ContentId = str11;
+                                                                byte[] imageBytes = System.Convert.FromBase64String(xmlNode.InnerText.Trim());
+                                                                string contentId = System.Guid.NewGuid().ToString();
+                                                                LinkedResource img = new LinkedResource(new MemoryStream(imageBytes), "image/jpeg");
+                                                                img.ContentId = contentId;
                                                                 img.TransferEncoding = TransferEncoding.Base64;
 
-                                                                string o11 = "<div><img src=\"cid:" + str11 + "\"/></div>";
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, o11);
+                                                                string imgTag = "<div><img src=\"cid:" + contentId + "\"/></div>";
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, imgTag);
 
                                                                 arrDxlImages.Add(img);
                                                             }
@@ -1437,45 +1435,45 @@ namespace OstFileExporter
                                                         // so later passes see the spans.
                                                         runs = nodes.Item(0).SelectNodes("//run");
 
-                                                        foreach (XmlNode xn1 in runs)
+                                                        foreach (XmlNode xmlNode in runs)
                                                         {
                                                             try
                                                             {
 
-                                                                string styles = GetStyle(xn1);
-                                                                string file2 = "<span " + styles + ">" + xn1.InnerXml + "</span>";
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, file2);
+                                                                string styles = GetStyle(xmlNode);
+                                                                string span = "<span " + styles + ">" + xmlNode.InnerXml + "</span>";
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, span);
                                                             }
                                                             catch { }
                                                         }
                                                     }
                                                     catch { }
 
-                                                    XmlDocument doc3; XmlNode root1;
-                                                    doc3 = new XmlDocument();
-                                                    doc3.XmlResolver = null;
+                                                    XmlDocument bodyXml; XmlNode bodyRoot;
+                                                    bodyXml = new XmlDocument();
+                                                    bodyXml.XmlResolver = null;
                                                     // The body is parsed again after the image and run
                                                     // replacements, so the following XPath queries work
                                                     // on the current text. If the result is no longer
                                                     // well-formed, the catch skips all paragraph, link,
                                                     // formula and font handling.
-                                                    doc3.LoadXml(strBBody);
-                                                    root1 = doc3.DocumentElement;
+                                                    bodyXml.LoadXml(strBBody);
+                                                    bodyRoot = bodyXml.DocumentElement;
 
                                                     #region paragraphs
 
                                                     try
                                                     {
                                                         XmlNodeList pars;
-                                                        pars = root1.SelectNodes("//par");
+                                                        pars = bodyRoot.SelectNodes("//par");
 
-                                                        foreach (XmlNode xn1 in pars)
+                                                        foreach (XmlNode xmlNode in pars)
                                                         {
                                                             try
                                                             {
                                                                 // Paragraphs and paragraph definitions each become a
                                                                 // div with an 8px bottom margin.
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, "<div style='margin-bottom:8px;'>" + xn1.InnerXml + "</div>");
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, "<div style='margin-bottom:8px;'>" + xmlNode.InnerXml + "</div>");
                                                             }
                                                             catch { }
                                                         }
@@ -1486,14 +1484,14 @@ namespace OstFileExporter
                                                     try
                                                     {
                                                         XmlNodeList pars;
-                                                        pars = root1.SelectNodes("//pardef");
+                                                        pars = bodyRoot.SelectNodes("//pardef");
 
-                                                        foreach (XmlNode xn1 in pars)
+                                                        foreach (XmlNode xmlNode in pars)
                                                         {
 
                                                             try
                                                             {
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, "<div style='margin-bottom:8px;'>" + xn1.InnerXml + "</div>");
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, "<div style='margin-bottom:8px;'>" + xmlNode.InnerXml + "</div>");
                                                             }
                                                             catch { }
                                                         }
@@ -1503,9 +1501,9 @@ namespace OstFileExporter
                                                     try
                                                     {
                                                         XmlNodeList pars;
-                                                        pars = root1.SelectNodes("//urllink");
+                                                        pars = bodyRoot.SelectNodes("//urllink");
 
-                                                        foreach (XmlNode xn1 in pars)
+                                                        foreach (XmlNode xmlNode in pars)
                                                         {
                                                             try
                                                             {
@@ -1513,7 +1511,7 @@ namespace OstFileExporter
                                                                 // attribute and their text, both HTML-escaped. A link without href
                                                                 // throws and is left unchanged.
                                                                 strBBody = strBBody.Replace
-                                                                    (xn1.OuterXml, "<a href=\"" + System.Net.WebUtility.HtmlEncode(xn1.Attributes["href"].Value) + "\">" + System.Net.WebUtility.HtmlEncode(xn1.InnerText) + "</a>");
+                                                                    (xmlNode.OuterXml, "<a href=\"" + System.Net.WebUtility.HtmlEncode(xmlNode.Attributes["href"].Value) + "\">" + System.Net.WebUtility.HtmlEncode(xmlNode.InnerText) + "</a>");
                                                             }
                                                             catch { }
                                                         }
@@ -1523,15 +1521,15 @@ namespace OstFileExporter
                                                     try
                                                     {
                                                         XmlNodeList pars;
-                                                        pars = root1.SelectNodes("//formula");
+                                                        pars = bodyRoot.SelectNodes("//formula");
 
-                                                        foreach (XmlNode xn1 in pars)
+                                                        foreach (XmlNode xmlNode in pars)
                                                         {
                                                             try
                                                             {
                                                                 // Formula and font elements are removed entirely,
                                                                 // including any text they contain.
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, string.Empty);
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, string.Empty);
                                                             }
                                                             catch { }
                                                         }
@@ -1541,13 +1539,13 @@ namespace OstFileExporter
                                                     try
                                                     {
                                                         XmlNodeList pars;
-                                                        pars = root1.SelectNodes("//font");
+                                                        pars = bodyRoot.SelectNodes("//font");
 
-                                                        foreach (XmlNode xn1 in pars)
+                                                        foreach (XmlNode xmlNode in pars)
                                                         {
                                                             try
                                                             {
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, string.Empty);
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, string.Empty);
                                                             }
                                                             catch { }
                                                         }
@@ -1591,31 +1589,31 @@ namespace OstFileExporter
                                                     // Cells with no text are removed. Other cells become
                                                     // <td>, keeping the width attribute when there is
                                                     // one.
-                                                    XmlDocument doc3; XmlNode root1;
-                                                    doc3 = new XmlDocument();
-                                                    doc3.XmlResolver = null;
-                                                    doc3.LoadXml(strBBody);
-                                                    root1 = doc3.DocumentElement;
+                                                    XmlDocument bodyXml; XmlNode bodyRoot;
+                                                    bodyXml = new XmlDocument();
+                                                    bodyXml.XmlResolver = null;
+                                                    bodyXml.LoadXml(strBBody);
+                                                    bodyRoot = bodyXml.DocumentElement;
 
-                                                    XmlNodeList colList = root1.SelectNodes("//tablecell");
-                                                    foreach (XmlNode xn1 in colList)
+                                                    XmlNodeList colList = bodyRoot.SelectNodes("//tablecell");
+                                                    foreach (XmlNode xmlNode in colList)
                                                     {
                                                         try
                                                         {
-                                                            if (xn1.InnerText.Trim() == string.Empty)
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, string.Empty);
+                                                            if (xmlNode.InnerText.Trim() == string.Empty)
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, string.Empty);
                                                             else
                                                             {
                                                                 string width = string.Empty;
                                                                 try
                                                                 {
-                                                                    width = xn1.Attributes["width"].Value;
+                                                                    width = xmlNode.Attributes["width"].Value;
                                                                 }
                                                                 catch { }
                                                                 if (width != string.Empty)
-                                                                    strBBody = strBBody.Replace(xn1.OuterXml, "<td width='" + width + "'>" + xn1.InnerXml.Trim() + "</td>");
+                                                                    strBBody = strBBody.Replace(xmlNode.OuterXml, "<td width='" + width + "'>" + xmlNode.InnerXml.Trim() + "</td>");
                                                                 else
-                                                                    strBBody = strBBody.Replace(xn1.OuterXml, "<td>" + xn1.InnerXml.Trim() + "</td>");
+                                                                    strBBody = strBBody.Replace(xmlNode.OuterXml, "<td>" + xmlNode.InnerXml.Trim() + "</td>");
                                                             }
                                                         }
                                                         catch { }
@@ -1629,23 +1627,23 @@ namespace OstFileExporter
 
                                                 try
                                                 {
-                                                    XmlDocument doc3; XmlNode root1;
-                                                    doc3 = new XmlDocument();
-                                                    doc3.XmlResolver = null;
-                                                    doc3.LoadXml(strBBody);
-                                                    root1 = doc3.DocumentElement;
+                                                    XmlDocument bodyXml; XmlNode bodyRoot;
+                                                    bodyXml = new XmlDocument();
+                                                    bodyXml.XmlResolver = null;
+                                                    bodyXml.LoadXml(strBBody);
+                                                    bodyRoot = bodyXml.DocumentElement;
 
                                                     // Rows with no text are removed, and the rest become
                                                     // <tr>. Empty cells are already gone by this point.
-                                                    XmlNodeList rowList = root1.SelectNodes("//tablerow");
-                                                    foreach (XmlNode xn1 in rowList)
+                                                    XmlNodeList rowList = bodyRoot.SelectNodes("//tablerow");
+                                                    foreach (XmlNode xmlNode in rowList)
                                                     {
                                                         try
                                                         {
-                                                            if (xn1.InnerText.Trim() == string.Empty)
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, string.Empty);
+                                                            if (xmlNode.InnerText.Trim() == string.Empty)
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, string.Empty);
                                                             else
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, "<tr>" + xn1.InnerXml.Trim() + "</tr>");
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, "<tr>" + xmlNode.InnerXml.Trim() + "</tr>");
                                                         }
                                                         catch { }
                                                     }
@@ -1658,21 +1656,21 @@ namespace OstFileExporter
 
                                                 try
                                                 {
-                                                    XmlDocument doc3; XmlNode root1;
-                                                    doc3 = new XmlDocument();
-                                                    doc3.XmlResolver = null;
-                                                    doc3.LoadXml(strBBody);
-                                                    root1 = doc3.DocumentElement;
+                                                    XmlDocument bodyXml; XmlNode bodyRoot;
+                                                    bodyXml = new XmlDocument();
+                                                    bodyXml.XmlResolver = null;
+                                                    bodyXml.LoadXml(strBBody);
+                                                    bodyRoot = bodyXml.DocumentElement;
 
-                                                    XmlNodeList colList = root1.SelectNodes("//tablecolumn");
-                                                    foreach (XmlNode xn1 in colList)
+                                                    XmlNodeList colList = bodyRoot.SelectNodes("//tablecolumn");
+                                                    foreach (XmlNode xmlNode in colList)
                                                     {
                                                         try
                                                         {
-                                                            if (xn1.InnerText.Trim() == string.Empty)
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, string.Empty);
+                                                            if (xmlNode.InnerText.Trim() == string.Empty)
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, string.Empty);
                                                             else
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, "<th>" + xn1.InnerXml.Trim() + "</th>");
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, "<th>" + xmlNode.InnerXml.Trim() + "</th>");
                                                         }
                                                         catch { }
                                                     }
@@ -1685,24 +1683,24 @@ namespace OstFileExporter
 
                                                 try
                                                 {
-                                                    XmlDocument doc3; XmlNode root1;
-                                                    doc3 = new XmlDocument();
-                                                    doc3.XmlResolver = null;
-                                                    doc3.LoadXml(strBBody);
-                                                    root1 = doc3.DocumentElement;
+                                                    XmlDocument bodyXml; XmlNode bodyRoot;
+                                                    bodyXml = new XmlDocument();
+                                                    bodyXml.XmlResolver = null;
+                                                    bodyXml.LoadXml(strBBody);
+                                                    bodyRoot = bodyXml.DocumentElement;
 
                                                     // Empty tables are dropped. The others are rewritten
                                                     // with "<table >", and the trailing space lets the
                                                     // border rule below match them.
-                                                    XmlNodeList colList = root1.SelectNodes("//table");
-                                                    foreach (XmlNode xn1 in colList)
+                                                    XmlNodeList colList = bodyRoot.SelectNodes("//table");
+                                                    foreach (XmlNode xmlNode in colList)
                                                     {
                                                         try
                                                         {
-                                                            if (xn1.InnerText.Trim() == string.Empty)
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, string.Empty);
+                                                            if (xmlNode.InnerText.Trim() == string.Empty)
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, string.Empty);
                                                             else
-                                                                strBBody = strBBody.Replace(xn1.OuterXml, "<table >" + xn1.InnerXml + "</table>");
+                                                                strBBody = strBBody.Replace(xmlNode.OuterXml, "<table >" + xmlNode.InnerXml + "</table>");
                                                         }
                                                         catch { }
                                                     }
@@ -1728,8 +1726,8 @@ namespace OstFileExporter
 
                                                 try
                                                 {
-                                                    ms.HtmlBody = strBBody;
-                                                    ms.IsBodyHtml = true;
+                                                    mailMessage.HtmlBody = strBBody;
+                                                    mailMessage.IsBodyHtml = true;
                                                 }
                                                 catch { }
 
@@ -1742,15 +1740,15 @@ namespace OstFileExporter
 
                                                     // If DXL handling fails, the text of the "BODY" item
                                                     // is used as a plain-text body.
-                                                    Domino.NotesItem BODY1 = doc.GetFirstItem("BODY");
+                                                    Domino.NotesItem bodyItem = doc.GetFirstItem("BODY");
 
-                                                    strBBody = BODY1.Text;
+                                                    strBBody = bodyItem.Text;
 
                                                     try
                                                     {
-                                                        ms.Body = strBBody;
+                                                        mailMessage.Body = strBBody;
 
-                                                        ms.IsBodyHtml = false;
+                                                        mailMessage.IsBodyHtml = false;
                                                     }
                                                     catch { }
                                                 }
@@ -1779,16 +1777,16 @@ namespace OstFileExporter
                                         // inline images. Attachment items become ordinary
                                         // attachments. Both are extracted into one temp folder
                                         // through GetAttachmentTempPath.
-                                        foreach (object oo in arrItems)
+                                        foreach (object itemObject in arrItems)
                                         {
                                             try
                                             {
-                                                Domino.NotesItem n = (Domino.NotesItem)oo;
-                                                if (Domino.IT_TYPE.RICHTEXT == n.type)
+                                                Domino.NotesItem item = (Domino.NotesItem)itemObject;
+                                                if (Domino.IT_TYPE.RICHTEXT == item.type)
                                                 {
                                                     try
                                                     {
-                                                        foreach (dynamic tt in n.EmbeddedObjects)
+                                                        foreach (dynamic embeddedObject in item.EmbeddedObjects)
                                                         {
                                                             try
                                                             {
@@ -1796,13 +1794,13 @@ namespace OstFileExporter
                                                                 if (!System.IO.Directory.Exists(path))
                                                                     System.IO.Directory.CreateDirectory(path);
 
-                                                                if (tt != null)
+                                                                if (embeddedObject != null)
                                                                 {
                                                                     try
                                                                     {
-                                                                        Domino.NotesEmbeddedObject ax = doc.GetAttachment(tt.Name);
+                                                                        Domino.NotesEmbeddedObject attachment = doc.GetAttachment(embeddedObject.Name);
 
-                                                                        path = GetAttachmentTempPath(path, (string)tt.Name);
+                                                                        path = GetAttachmentTempPath(path, (string)embeddedObject.Name);
                                                                         // The same temp path is linked only once per
                                                                         // message, so an object listed under two items is
                                                                         // not embedded twice.
@@ -1812,7 +1810,7 @@ namespace OstFileExporter
                                                                             {
                                                                                 try
                                                                                 {
-                                                                                    ax.ExtractFile(path);
+                                                                                    attachment.ExtractFile(path);
                                                                                     string strT = "cid:";
                                                                                     // The n-th embedded object is matched to "cid:n" in
                                                                                     // the body, with n counted from 0. The content id is
@@ -1820,12 +1818,12 @@ namespace OstFileExporter
                                                                                     // For example, with body text src="cid:0abc" the
                                                                                     // first object gets the id "abc".
                                                                                     int nc = arrImgsGvs.Count;
-                                                                                    string newT = strT + nc.ToString();
+                                                                                    string cidPrefix = strT + nc.ToString();
 
-                                                                                    string cid84 = getBetweenString(strBBody, newT, "\"");
+                                                                                    string contentId = getBetweenString(strBBody, cidPrefix, "\"");
                                                                                     arrImgsGvs.Add(path);
                                                                                     LinkedResource img = new LinkedResource(path, "image/jpeg");
-                                                                                    img.ContentId = cid84;
+                                                                                    img.ContentId = contentId;
                                                                                     av1.LinkedResources.Add(img);
                                                                                 }
                                                                                 catch { }
@@ -1836,12 +1834,12 @@ namespace OstFileExporter
                                                                                 {
                                                                                     string strT = "cid:";
                                                                                     int nc = arrImgsGvs.Count;
-                                                                                    string newT = strT + nc.ToString();
+                                                                                    string cidPrefix = strT + nc.ToString();
 
-                                                                                    string cid84 = getBetweenString(strBBody, newT, "\"");
+                                                                                    string contentId = getBetweenString(strBBody, cidPrefix, "\"");
                                                                                     arrImgsGvs.Add(path);
                                                                                     LinkedResource img = new LinkedResource(path, "image/jpeg");
-                                                                                    img.ContentId = cid84;
+                                                                                    img.ContentId = contentId;
                                                                                     av1.LinkedResources.Add(img);
                                                                                 }
                                                                                 catch { }
@@ -1864,7 +1862,7 @@ namespace OstFileExporter
                                                     }
                                                     catch { }
                                                 }
-                                                else if (Domino.IT_TYPE.ATTACHMENT == n.type)
+                                                else if (Domino.IT_TYPE.ATTACHMENT == item.type)
                                                 {
                                                     try
                                                     {
@@ -1875,7 +1873,7 @@ namespace OstFileExporter
                                                         // The attachment file name is the first value of the
                                                         // $FILE-type item. The check below adds each temp
                                                         // path only once per document.
-                                                        string strOldFileName = ((object[])n.Values)[0].ToString();
+                                                        string strOldFileName = ((object[])item.Values)[0].ToString();
                                                         path = GetAttachmentTempPath(path, strOldFileName);
 
                                                         if (!arrImgsTmp.Contains(path))
@@ -1891,12 +1889,12 @@ namespace OstFileExporter
                                                                         doc.GetAttachment(strOldFileName).ExtractFile(path);
                                                                         // If the file is already present in the temp folder,
                                                                         // it is attached without extracting again.
-                                                                        ms.Attachments.Add(new Attachment(path));
+                                                                        mailMessage.Attachments.Add(new Attachment(path));
                                                                     }
                                                                     catch { }
                                                                 }
                                                                 else
-                                                                    ms.Attachments.Add(new Attachment(path));
+                                                                    mailMessage.Attachments.Add(new Attachment(path));
 
                                                             }
                                                             catch { }
@@ -1915,7 +1913,7 @@ namespace OstFileExporter
 
                                         }
 
-                                        ms.AlternateViews.Add(av1);
+                                        mailMessage.AlternateViews.Add(av1);
 
                                         #endregion Create Body
                                     }
@@ -1933,7 +1931,7 @@ namespace OstFileExporter
                                     {
                                         try
                                         {
-                                            pst_mainFolder.AddMapiMessageItem(c);
+                                            pst_mainFolder.AddMapiMessageItem(contact);
                                             incrTotal++;
                                             SetValue(incrTotal, viewName);
                                         }
@@ -1947,15 +1945,15 @@ namespace OstFileExporter
                                     // original addresses, dates, signature and embedded message
                                     // formats. Body compression is off. All file formats are
                                     // written from this converted message.
-                                    MapiConversionOptions op = new MapiConversionOptions();
-                                    op.Format = OutlookMessageFormat.Unicode;
-                                    op.PreserveEmbeddedMessageFormat = true;
-                                    op.PreserveOriginalAddresses = true;
-                                    op.PreserveOriginalDates = true;
-                                    op.PreserveSignature = true;
-                                    op.UseBodyCompression = false;
+                                    MapiConversionOptions options = new MapiConversionOptions();
+                                    options.Format = OutlookMessageFormat.Unicode;
+                                    options.PreserveEmbeddedMessageFormat = true;
+                                    options.PreserveOriginalAddresses = true;
+                                    options.PreserveOriginalDates = true;
+                                    options.PreserveSignature = true;
+                                    options.UseBodyCompression = false;
                                     Aspose.Email.Mapi.MapiMessage message =
-                                        MapiMessage.FromMailMessage(ms, op);
+                                        MapiMessage.FromMailMessage(mailMessage, options);
 
                                     if (Program.outFileType == "MBOX")
                                     {
@@ -1974,7 +1972,7 @@ namespace OstFileExporter
                                             {
                                                 // The attachment streams of the source message are
                                                 // released once it is stored in the PST.
-                                                ms.Attachments.Dispose();
+                                                mailMessage.Attachments.Dispose();
 
                                             }
                                             catch { }
@@ -2050,11 +2048,11 @@ namespace OstFileExporter
                             catch { break; }
 
                             // The demo counter goes up only after an entry has been handled and
-                            // the navigators have moved on. With the check at the loop top (srNum1
-                            // >= 10), at most ten entries per folder are processed: srNum1 values
+                            // the navigators have moved on. With the check at the loop top (itemNumber
+                            // >= 10), at most ten entries per folder are processed: itemNumber values
                             // 0 to 9.
                             if (Program.isDemo)
-                                srNum1++;
+                                itemNumber++;
                         }
                     }
                     catch (Exception ex)
