@@ -21,26 +21,26 @@ namespace OstFileExporter
         {
             try
             {
-                bool BlockRepeatDisplayMessageDetails = false;
+                bool firstRowShown = false;
 
                 Global_folderInfo = folderInfo;
                 int Count = folderInfo.ContentCount;
 
-                int totalCount_0_100 = 0;
-                bool _IS_GET_TRUE = false;
-                bool blockOnce = false;
+                int offset = 0;
+                bool readWhole = false;
+                bool headerBound = false;
                 // Pages through the folder 100 items at a time. For example, a ContentCount of 250
                 // gives three requests at offsets 0, 100 and 200. The last request asks for 100
                 // items even though only 50 remain.
-                while (totalCount_0_100 < Count)
+                while (offset < Count)
                 {
                     Aspose.Email.Storage.Pst.MessageInfoCollection messageInfoColl = null;
                     try
                     {
-                        // If a paged read throws, the fallback on line 47 loads the whole folder
-                        // in one call and sets _IS_GET_TRUE. Line 639 then stops the loop after
+                        // If a paged read throws, the fallback below loads the whole folder in
+                        // one call and sets readWhole. The end of the loop then stops it after
                         // that pass, so the paging does not repeat the full set once per page.
-                        messageInfoColl = folderInfo.GetContents(totalCount_0_100, 100);
+                        messageInfoColl = folderInfo.GetContents(offset, 100);
                     }
                     catch
                     {
@@ -52,9 +52,9 @@ namespace OstFileExporter
                             // foreach below then throws, and the outer catch ends the whole read.
                             Aspose.Email.Storage.Pst.MessageInfoCollection allColl = folderInfo.GetContents(true);
                             messageInfoColl = new Aspose.Email.Storage.Pst.MessageInfoCollection();
-                            for (int k = totalCount_0_100; k < allColl.Count; k++)
+                            for (int k = offset; k < allColl.Count; k++)
                                 messageInfoColl.Add(allColl[k]);
-                            _IS_GET_TRUE = true;
+                            readWhole = true;
                         }
                         catch
                         {
@@ -64,7 +64,7 @@ namespace OstFileExporter
 
                     // The offset is moved forward before the items are processed. A failure while
                     // handling one item therefore never holds up the next page request.
-                    totalCount_0_100 = totalCount_0_100 + 100;
+                    offset = offset + 100;
 
 
                     // Every item is wrapped in its own try. One unreadable message skips only its
@@ -83,34 +83,34 @@ namespace OstFileExporter
                                 // adding a row.
                                 if (messageInfo.MessageClass == "IPM.Contact")
                                 {
-                                    // blockOnce makes sure the header or setup call runs exactly
+                                    // headerBound makes sure the header or setup call runs exactly
                                     // once per folder read, just before the first row is bound. It
                                     // is shared by all branches, but only one branch can run for a
                                     // given folder.
-                                    if (blockOnce == false)
+                                    if (headerBound == false)
                                     {
-                                        blockOnce = true;
-                                        ContactsClass Head = new ContactsClass();
+                                        headerBound = true;
+                                        ContactsClass header = new ContactsClass();
                                         // An Incr of -11 marks this object as the header call
                                         // rather than a data row. The mail branch passes the same
                                         // marker as the string "-11".
-                                        Head.Incr = -11;
-                                        BindGridContacts(Head);
+                                        header.Incr = -11;
+                                        BindGridContacts(header);
                                     }
 
-                                    Aspose.Email.Mapi.MapiMessage mapiMsg = this.Mypst.ExtractMessage(messageInfo);
+                                    Aspose.Email.Mapi.MapiMessage message = this.Mypst.ExtractMessage(messageInfo);
                                     Aspose.Email.Mapi.MapiContact contact = null;
 
                                     try
                                     {
                                         // If the conversion throws, contact stays null. The
-                                        // NameInfo access on line 87 then throws and the contact
+                                        // NameInfo access below then throws and the contact
                                         // is skipped by the per-item catch.
-                                        contact = (Aspose.Email.Mapi.MapiContact)mapiMsg.ToMapiMessageItem();
+                                        contact = (Aspose.Email.Mapi.MapiContact)message.ToMapiMessageItem();
                                     }
                                     catch { }
 
-                                    ContactsClass _contactsc = new ContactsClass();
+                                    ContactsClass gridRow = new ContactsClass();
 
 
                                     string FullName = contact.NameInfo.DisplayName;
@@ -154,25 +154,25 @@ namespace OstFileExporter
                                     string JobTitle = contact.ProfessionalInfo.Title;
                                     string WebPageAddress = contact.PersonalInfo.BusinessHomePage;
                                     string BusinessAddress = contact.PhysicalAddresses.WorkAddress.Address;
-                                    string buphone = System.Convert.ToString(contact.Telephones.BusinessTelephoneNumber);
-                                    string bu2phone = System.Convert.ToString(contact.Telephones.Business2TelephoneNumber);
+                                    string businessPhone1 = System.Convert.ToString(contact.Telephones.BusinessTelephoneNumber);
+                                    string businessPhone2 = System.Convert.ToString(contact.Telephones.Business2TelephoneNumber);
                                     string BusinessPhoneNo = string.Empty;
-                                    if (buphone == null)
-                                        buphone = string.Empty;
-                                    if (bu2phone == null)
-                                        bu2phone = string.Empty;
+                                    if (businessPhone1 == null)
+                                        businessPhone1 = string.Empty;
+                                    if (businessPhone2 == null)
+                                        businessPhone2 = string.Empty;
                                     // Both business numbers are joined as "first , second". When
                                     // only one is present, that one is used alone. When neither is
                                     // present, the field stays empty.
-                                    if (buphone != string.Empty && bu2phone != string.Empty)
+                                    if (businessPhone1 != string.Empty && businessPhone2 != string.Empty)
                                         BusinessPhoneNo = System.Convert.ToString(contact.Telephones.BusinessTelephoneNumber) + " , " + (contact.Telephones.Business2TelephoneNumber);
                                     else
-                                        if (buphone == string.Empty && bu2phone != string.Empty)
+                                        if (businessPhone1 == string.Empty && businessPhone2 != string.Empty)
                                             BusinessPhoneNo = System.Convert.ToString(contact.Telephones.Business2TelephoneNumber);
                                     // This is a separate if, not part of the else chain above it.
                                     // It does not conflict with them, because it only matches the
                                     // case where the second number is empty.
-                                    if (buphone != string.Empty && bu2phone == string.Empty)
+                                    if (businessPhone1 != string.Empty && businessPhone2 == string.Empty)
                                         BusinessPhoneNo = System.Convert.ToString(contact.Telephones.BusinessTelephoneNumber);
                                     string HomePhoneNo = contact.Telephones.HomeTelephoneNumber;
                                     string Home2PhoneNo = contact.Telephones.Home2TelephoneNumber;
@@ -180,15 +180,15 @@ namespace OstFileExporter
                                         HomePhoneNo = string.Empty;
                                     if (Home2PhoneNo == null)
                                         Home2PhoneNo = string.Empty;
-                                    string hostphone = string.Empty;
+                                    string homePhones = string.Empty;
                                     // Home numbers are combined the same way as business numbers:
                                     // both joined by " , ", or whichever single one is present.
                                     if (HomePhoneNo != string.Empty && Home2PhoneNo != string.Empty)
-                                        hostphone = System.Convert.ToString(contact.Telephones.HomeTelephoneNumber) + " , " + System.Convert.ToString(contact.Telephones.Home2TelephoneNumber);
+                                        homePhones = System.Convert.ToString(contact.Telephones.HomeTelephoneNumber) + " , " + System.Convert.ToString(contact.Telephones.Home2TelephoneNumber);
                                     else if (HomePhoneNo != string.Empty && Home2PhoneNo == string.Empty)
-                                        hostphone = System.Convert.ToString(contact.Telephones.HomeTelephoneNumber);
+                                        homePhones = System.Convert.ToString(contact.Telephones.HomeTelephoneNumber);
                                     else if (HomePhoneNo == string.Empty && Home2PhoneNo != string.Empty)
-                                        hostphone = System.Convert.ToString(contact.Telephones.Home2TelephoneNumber);
+                                        homePhones = System.Convert.ToString(contact.Telephones.Home2TelephoneNumber);
                                     // Reading these nested properties throws if an address or fax
                                     // part is missing, and then the whole contact is skipped. That
                                     // differs from the fields below, which each have their own
@@ -199,108 +199,108 @@ namespace OstFileExporter
 
                                     // Trim throws on a null name or company. The catch leaves that
                                     // field unset instead of dropping the whole contact.
-                                    try { _contactsc.FullName = FullName.Trim(); }
+                                    try { gridRow.FullName = FullName.Trim(); }
                                     catch {; }
-                                    try { _contactsc.Company = Company.Trim(); }
+                                    try { gridRow.Company = Company.Trim(); }
                                     catch {; }
-                                    try { _contactsc.Email = EmailAddress; }
+                                    try { gridRow.Email = EmailAddress; }
                                     catch {; }
-                                    try { _contactsc.JobTitle = JobTitle; }
+                                    try { gridRow.JobTitle = JobTitle; }
                                     catch {; }
-                                    try { _contactsc.WebPageAddress = WebPageAddress; }
+                                    try { gridRow.WebPageAddress = WebPageAddress; }
                                     catch {; }
-                                    try { _contactsc.BusinessAddress = BusinessAddress; }
+                                    try { gridRow.BusinessAddress = BusinessAddress; }
                                     catch {; }
-                                    try { _contactsc.BusinessPhoneNo = BusinessPhoneNo; }
+                                    try { gridRow.BusinessPhoneNo = BusinessPhoneNo; }
                                     catch {; }
-                                    try { _contactsc.HomePhoneNo = hostphone; }
+                                    try { gridRow.HomePhoneNo = homePhones; }
                                     catch {; }
-                                    try { _contactsc.BusinessFaxNo = BusinessFaxNo; }
+                                    try { gridRow.BusinessFaxNo = BusinessFaxNo; }
                                     catch {; }
-                                    try { _contactsc.BusinessFaxNo = BusinessFaxNo; }
+                                    try { gridRow.BusinessFaxNo = BusinessFaxNo; }
                                     catch {; }
-                                    try { _contactsc.MobilePhoneNo = MobilePhoneNo; }
+                                    try { gridRow.MobilePhoneNo = MobilePhoneNo; }
                                     catch {; }
-                                    try { _contactsc.HomeAddress = HomeAddress; }
-                                    catch {; }
-
-
-                                    try { _contactsc.WorkAddress_City = contact.PhysicalAddresses.WorkAddress.City; }
-                                    catch {; }
-                                    try { _contactsc.WorkAddress_Address = contact.PhysicalAddresses.WorkAddress.Address; }
-                                    catch {; }
-                                    try { _contactsc.WorkAddress_Country = contact.PhysicalAddresses.WorkAddress.Country; }
-                                    catch {; }
-                                    try { _contactsc.WorkAddress_PostalCode = contact.PhysicalAddresses.WorkAddress.PostalCode; }
-                                    catch {; }
-                                    try { _contactsc.WorkAddress_StateOrProvince = contact.PhysicalAddresses.WorkAddress.StateOrProvince; }
-                                    catch {; }
-                                    try { _contactsc.WorkAddress_Street = contact.PhysicalAddresses.WorkAddress.Street; }
+                                    try { gridRow.HomeAddress = HomeAddress; }
                                     catch {; }
 
-                                    try { _contactsc.DepartmentName = contact.ProfessionalInfo.DepartmentName; }
+
+                                    try { gridRow.WorkAddress_City = contact.PhysicalAddresses.WorkAddress.City; }
+                                    catch {; }
+                                    try { gridRow.WorkAddress_Address = contact.PhysicalAddresses.WorkAddress.Address; }
+                                    catch {; }
+                                    try { gridRow.WorkAddress_Country = contact.PhysicalAddresses.WorkAddress.Country; }
+                                    catch {; }
+                                    try { gridRow.WorkAddress_PostalCode = contact.PhysicalAddresses.WorkAddress.PostalCode; }
+                                    catch {; }
+                                    try { gridRow.WorkAddress_StateOrProvince = contact.PhysicalAddresses.WorkAddress.StateOrProvince; }
+                                    catch {; }
+                                    try { gridRow.WorkAddress_Street = contact.PhysicalAddresses.WorkAddress.Street; }
                                     catch {; }
 
-                                    try { _contactsc.HomeAddress_City = contact.PhysicalAddresses.HomeAddress.City; }
-                                    catch {; }
-                                    try { _contactsc.HomeAddress_Country = contact.PhysicalAddresses.HomeAddress.Country; }
-                                    catch {; }
-                                    try { _contactsc.HomeAddress_PostalCode = contact.PhysicalAddresses.HomeAddress.PostalCode; }
-                                    catch {; }
-                                    try { _contactsc.HomeAddress_StateOrProvince = contact.PhysicalAddresses.HomeAddress.StateOrProvince; }
-                                    catch {; }
-                                    try { _contactsc.HomeAddress_Street = contact.PhysicalAddresses.HomeAddress.Street; }
-                                    catch {; }
-                                    try { _contactsc.HomeFax = contact.ElectronicAddresses.HomeFax.FaxNumber; }
+                                    try { gridRow.DepartmentName = contact.ProfessionalInfo.DepartmentName; }
                                     catch {; }
 
-                                    BindGridContacts(_contactsc);
+                                    try { gridRow.HomeAddress_City = contact.PhysicalAddresses.HomeAddress.City; }
+                                    catch {; }
+                                    try { gridRow.HomeAddress_Country = contact.PhysicalAddresses.HomeAddress.Country; }
+                                    catch {; }
+                                    try { gridRow.HomeAddress_PostalCode = contact.PhysicalAddresses.HomeAddress.PostalCode; }
+                                    catch {; }
+                                    try { gridRow.HomeAddress_StateOrProvince = contact.PhysicalAddresses.HomeAddress.StateOrProvince; }
+                                    catch {; }
+                                    try { gridRow.HomeAddress_Street = contact.PhysicalAddresses.HomeAddress.Street; }
+                                    catch {; }
+                                    try { gridRow.HomeFax = contact.ElectronicAddresses.HomeFax.FaxNumber; }
+                                    catch {; }
+
+                                    BindGridContacts(gridRow);
 
                                 }
                             }
                             else if (folderInfo.ContainerClass == "IPF.Appointment")   // Calendar
                             {
-                                if (blockOnce == false)
+                                if (headerBound == false)
                                 {
-                                    blockOnce = true;
-                                    CalendarClass Head = new CalendarClass();
-                                    Head.Incr = -11;
-                                    BindGridCalendar(Head);
+                                    headerBound = true;
+                                    CalendarClass header = new CalendarClass();
+                                    header.Incr = -11;
+                                    BindGridCalendar(header);
                                 }
 
-                                Aspose.Email.Mapi.MapiCalendar cld = null;
-                                Aspose.Email.Mapi.MapiMessage _mapiInbox = this.Mypst.ExtractMessage(messageInfo);
+                                Aspose.Email.Mapi.MapiCalendar calendar = null;
+                                Aspose.Email.Mapi.MapiMessage message = this.Mypst.ExtractMessage(messageInfo);
                                 try
                                 {
-                                    // If the cast fails, cld stays null. The Subject read on line
-                                    // 232 then throws and the entry is skipped.
-                                    cld = (Aspose.Email.Mapi.MapiCalendar)_mapiInbox.ToMapiMessageItem();
+                                    // If the cast fails, calendar stays null. The Subject read
+                                    // then throws and the entry is skipped.
+                                    calendar = (Aspose.Email.Mapi.MapiCalendar)message.ToMapiMessageItem();
                                 }
                                 catch { }
 
-                                CalendarClass _cals = new CalendarClass();
+                                CalendarClass gridRow = new CalendarClass();
 
-                                string gg_from = _mapiInbox.SenderName;
-                                string gg_subject = cld.Subject;
+                                string From = message.SenderName;
+                                string Subject = calendar.Subject;
 
                                 // When the sender name is missing, the sender's e-mail address is
                                 // shown instead. If both are null, an empty string is used.
-                                if (gg_from == null)
-                                    gg_from = _mapiInbox.SenderEmailAddress;
+                                if (From == null)
+                                    From = message.SenderEmailAddress;
 
 
-                                if (gg_from == null) gg_from = string.Empty;
-                                if (gg_subject == null) gg_subject = string.Empty;
+                                if (From == null) From = string.Empty;
+                                if (Subject == null) Subject = string.Empty;
 
-                                _cals.SenderName = gg_from;
-                                _cals.Subject = gg_subject;
+                                gridRow.SenderName = From;
+                                gridRow.Subject = Subject;
 
 
                                 #region
 
                                 try
                                 {
-                                    _cals.Body = cld.Body;
+                                    gridRow.Body = calendar.Body;
                                 }
                                 catch { }
 
@@ -311,8 +311,8 @@ namespace OstFileExporter
                                     // An empty plain body falls back to the HTML body. The checks
                                     // test for empty before null, which is harmless here because
                                     // == on strings does not throw on null.
-                                    if ((_cals.Body == string.Empty) || (_cals.Body == null))
-                                        _cals.Body = cld.BodyHtml;
+                                    if ((gridRow.Body == string.Empty) || (gridRow.Body == null))
+                                        gridRow.Body = calendar.BodyHtml;
                                 }
                                 catch { }
 
@@ -321,250 +321,250 @@ namespace OstFileExporter
                                 {
                                     // Start and end times are shown in local time. If that
                                     // conversion fails, the raw value is used as the fallback.
-                                    DateTime xdate = cld.StartDate.ToLocalTime();
-                                    _cals.StartDate = xdate.ToString();
+                                    DateTime localTime = calendar.StartDate.ToLocalTime();
+                                    gridRow.StartDate = localTime.ToString();
                                 }
                                 catch
                                 {
                                     try
                                     {
-                                        _cals.StartDate = cld.StartDate.ToString();
+                                        gridRow.StartDate = calendar.StartDate.ToString();
                                     }
                                     catch { }
 
                                 }
                                 try
                                 {
-                                    _cals.Location = cld.Location;
+                                    gridRow.Location = calendar.Location;
                                 }
                                 catch { }
 
 
                                 try
                                 {
-                                    DateTime xdate = cld.EndDate.ToLocalTime();
-                                    _cals.EndDate = xdate.ToString();
+                                    DateTime localTime = calendar.EndDate.ToLocalTime();
+                                    gridRow.EndDate = localTime.ToString();
                                 }
                                 catch
                                 {
                                     try
                                     {
-                                        _cals.EndDate = cld.EndDate.ToString();
+                                        gridRow.EndDate = calendar.EndDate.ToString();
                                     }
                                     catch { }
                                 }
 
 
-                                BindGridCalendar(_cals);
+                                BindGridCalendar(gridRow);
                             }
                             else if (folderInfo.ContainerClass == "IPF.Task")  // Tasks
                             {
-                                if (blockOnce == false)
+                                if (headerBound == false)
                                 {
-                                    blockOnce = true;
+                                    headerBound = true;
                                     // For tasks, notes and journal the setup call is made with a
                                     // null item and a flag of -1, instead of a header object.
                                     BindGridTasks(null, -1);
                                 }
 
-                                Aspose.Email.Mapi.MapiMessage _mapiInbox = this.Mypst.ExtractMessage(messageInfo);
-                                Aspose.Email.Mapi.MapiTask tsk = null;
+                                Aspose.Email.Mapi.MapiMessage message = this.Mypst.ExtractMessage(messageInfo);
+                                Aspose.Email.Mapi.MapiTask task = null;
 
-                                // A failed cast leaves tsk null. Each field read below then throws
+                                // A failed cast leaves task null. Each field read below then throws
                                 // inside its own try, so the row is still bound with empty
                                 // strings.
-                                try { tsk = (Aspose.Email.Mapi.MapiTask)_mapiInbox.ToMapiMessageItem(); } catch { }
+                                try { task = (Aspose.Email.Mapi.MapiTask)message.ToMapiMessageItem(); } catch { }
 
-                                string gg_body = string.Empty;
-                                string gg_sdate = string.Empty;
-                                string gg_duedate = string.Empty;
-                                string gg_status = string.Empty;
-                                string gg_subject = string.Empty;
+                                string Body = string.Empty;
+                                string StartDate = string.Empty;
+                                string DueDate = string.Empty;
+                                string Status = string.Empty;
+                                string Subject = string.Empty;
                                 try
                                 {
-                                    gg_body = tsk.Body.Trim();
+                                    Body = task.Body.Trim();
                                 }
                                 catch { }
                                 try
                                 {
-                                    gg_sdate = tsk.StartDate.ToShortDateString();
-                                }
-                                catch { }
-
-                                try
-                                {
-                                    gg_duedate = tsk.DueDate.ToShortDateString();
-                                }
-                                catch { }
-                                try
-                                {
-                                    gg_status = tsk.Status.ToString();
-                                }
-                                catch { }
-                                try
-                                {
-                                    gg_subject = tsk.Subject;
+                                    StartDate = task.StartDate.ToShortDateString();
                                 }
                                 catch { }
 
-                                TasksClass _tsc = new TasksClass();
-                                _tsc.Subject = gg_subject;
-                                _tsc.Body = gg_body;
-                                _tsc.Status = gg_status;
-                                _tsc.StartDate = gg_sdate;
-                                _tsc.DueDate = gg_duedate;
+                                try
+                                {
+                                    DueDate = task.DueDate.ToShortDateString();
+                                }
+                                catch { }
+                                try
+                                {
+                                    Status = task.Status.ToString();
+                                }
+                                catch { }
+                                try
+                                {
+                                    Subject = task.Subject;
+                                }
+                                catch { }
 
-                                BindGridTasks(_tsc, 0);
+                                TasksClass gridRow = new TasksClass();
+                                gridRow.Subject = Subject;
+                                gridRow.Body = Body;
+                                gridRow.Status = Status;
+                                gridRow.StartDate = StartDate;
+                                gridRow.DueDate = DueDate;
+
+                                BindGridTasks(gridRow, 0);
                             }
                             else if (folderInfo.ContainerClass == "IPF.StickyNote")  // Notes
                             {
-                                if (blockOnce == false)
+                                if (headerBound == false)
                                 {
-                                    blockOnce = true;
+                                    headerBound = true;
                                     BindGridNotes(null, -1);
                                 }
 
-                                Aspose.Email.Mapi.MapiMessage _mapiInbox = this.Mypst.ExtractMessage(messageInfo);
-                                // mm is built here but the notes branch never reads it. It still
+                                Aspose.Email.Mapi.MapiMessage message = this.Mypst.ExtractMessage(messageInfo);
+                                // mailMessage is built here but the notes branch never reads it. It still
                                 // runs, and if it throws, the note is skipped.
-                                Aspose.Email.MailMessage mm = _mapiInbox.ToMailMessage(new Aspose.Email.Mapi.MailConversionOptions());
-                                Aspose.Email.Mapi.MapiNote nt = null;
+                                Aspose.Email.MailMessage mailMessage = message.ToMailMessage(new Aspose.Email.Mapi.MailConversionOptions());
+                                Aspose.Email.Mapi.MapiNote note = null;
 
-                                try { nt = (Aspose.Email.Mapi.MapiNote)_mapiInbox.ToMapiMessageItem(); } catch { }
+                                try { note = (Aspose.Email.Mapi.MapiNote)message.ToMapiMessageItem(); } catch { }
 
 
-                                string gg_body = string.Empty;
-                                string gg_cdate = string.Empty;
-                                string gg_subject = string.Empty;
+                                string Body = string.Empty;
+                                string CreationDate = string.Empty;
+                                string Subject = string.Empty;
 
                                 try
                                 {
-                                    gg_body = nt.Body.Trim();
+                                    Body = note.Body.Trim();
                                 }
                                 catch { }
                                 try
                                 {
-                                    gg_cdate = nt.CreationDate.ToString();
+                                    CreationDate = note.CreationDate.ToString();
                                 }
                                 catch { }
                                 try
                                 {
-                                    gg_subject = nt.Subject;
+                                    Subject = note.Subject;
                                 }
                                 catch { }
 
 
 
-                                NotesClass ntc = new NotesClass();
-                                ntc.Subject = gg_subject;
-                                ntc.Body = gg_body;
-                                ntc.CreationDate = gg_cdate;
+                                NotesClass gridRow = new NotesClass();
+                                gridRow.Subject = Subject;
+                                gridRow.Body = Body;
+                                gridRow.CreationDate = CreationDate;
 
-                                BindGridNotes(ntc, 0);
+                                BindGridNotes(gridRow, 0);
                             }
                             else if (folderInfo.ContainerClass == "IPF.Journal")  // Journal
                             {
-                                if (blockOnce == false)
+                                if (headerBound == false)
                                 {
-                                    blockOnce = true;
+                                    headerBound = true;
                                     BindGridJournal(null, -1);
                                 }
 
-                                Aspose.Email.Mapi.MapiMessage _mapiInbox = this.Mypst.ExtractMessage(messageInfo);
+                                Aspose.Email.Mapi.MapiMessage message = this.Mypst.ExtractMessage(messageInfo);
 
-                                Aspose.Email.Mapi.MapiJournal _jou = null;
+                                Aspose.Email.Mapi.MapiJournal journal = null;
                                 try
                                 {
-                                    _jou = (Aspose.Email.Mapi.MapiJournal)_mapiInbox.ToMapiMessageItem();
+                                    journal = (Aspose.Email.Mapi.MapiJournal)message.ToMapiMessageItem();
                                 }
                                 catch { }
 
-                                string gg_company = string.Empty;
-                                string gg_subject = string.Empty;
-                                string gg_start = string.Empty;
-                                string gg_end = string.Empty;
-                                string gg_body = string.Empty;
-                                string gg_durat = string.Empty;
-                                string gg_descrip = string.Empty;
+                                string Company = string.Empty;
+                                string Subject = string.Empty;
+                                string StartTime = string.Empty;
+                                string EndTime = string.Empty;
+                                string Body = string.Empty;
+                                string Duration = string.Empty;
+                                string Description = string.Empty;
 
                                 try
                                 {
                                     // Only the first company is shown. An empty or null Companies
                                     // list throws, and the catch leaves the field empty.
-                                    gg_company = _jou.Companies[0].Trim();
+                                    Company = journal.Companies[0].Trim();
                                 }
                                 catch { }
 
                                 try
                                 {
-                                    gg_subject = _jou.Subject.Trim();
+                                    Subject = journal.Subject.Trim();
                                 }
                                 catch { }
                                 try
                                 {
                                     // "HH" is the 24-hour clock, as in the mail dates below.
-                                    gg_start = _jou.StartTime.ToString("dd-MM-yyyy HH:mm");
+                                    StartTime = journal.StartTime.ToString("dd-MM-yyyy HH:mailMessage");
                                 }
                                 catch { }
                                 try
                                 {
-                                    gg_end = _jou.EndTime.ToString("dd-MM-yyyy HH:mm");
+                                    EndTime = journal.EndTime.ToString("dd-MM-yyyy HH:mailMessage");
                                 }
                                 catch { }
                                 try
                                 {
-                                    gg_body = _jou.Body.Trim();
+                                    Body = journal.Body.Trim();
                                 }
                                 catch { }
 
                                 try
                                 {
-                                    gg_durat = _jou.Duration.ToString();
+                                    Duration = journal.Duration.ToString();
                                 }
                                 catch { }
 
                                 try
                                 {
-                                    gg_descrip = _jou.Description.Trim();
+                                    Description = journal.Description.Trim();
                                 }
                                 catch { }
-                                JournalClass _journal = new JournalClass();
-                                _journal.BodyJ = gg_body;
-                                _journal.CompaniesJ = gg_company;
-                                _journal.DescriptionJ = gg_descrip;
-                                _journal.DurationJ = gg_durat;
-                                _journal.EndTimeJ = gg_end;
-                                _journal.StartTimeJ = gg_start;
-                                _journal.SubjectJ = gg_subject;
+                                JournalClass gridRow = new JournalClass();
+                                gridRow.BodyJ = Body;
+                                gridRow.CompaniesJ = Company;
+                                gridRow.DescriptionJ = Description;
+                                gridRow.DurationJ = Duration;
+                                gridRow.EndTimeJ = EndTime;
+                                gridRow.StartTimeJ = StartTime;
+                                gridRow.SubjectJ = Subject;
 
-                                BindGridJournal(_journal, 0);
+                                BindGridJournal(gridRow, 0);
                             }
                             else  // Inbox
                             {
-                                if (blockOnce == false)
+                                if (headerBound == false)
                                 {
-                                    blockOnce = true;
+                                    headerBound = true;
                                     BindGridInbox(null, "-11");
                                 }
 
                                 // Mail items are extracted by their EntryIdString. The other
                                 // branches pass the MessageInfo itself.
-                                Aspose.Email.Mapi.MapiMessage _mapiInbox = this.Mypst.ExtractMessage(messageInfo.EntryIdString);
-                                Aspose.Email.MailMessage mm = _mapiInbox.ToMailMessage(new Aspose.Email.Mapi.MailConversionOptions());
+                                Aspose.Email.Mapi.MapiMessage message = this.Mypst.ExtractMessage(messageInfo.EntryIdString);
+                                Aspose.Email.MailMessage mailMessage = message.ToMailMessage(new Aspose.Email.Mapi.MailConversionOptions());
 
                                 // intAllCount is only increased while it is non-negative. A
                                 // negative value turns the counting off.
                                 if (intAllCount > -1)
                                     intAllCount += 1;
 
-                                string gg_subject = string.Empty;
-                                string gg_to = string.Empty;
-                                string gg_from = string.Empty;
+                                string Subject = string.Empty;
+                                string DisplayTo = string.Empty;
+                                string From = string.Empty;
 
                                 try
                                 {
                                     if (!string.IsNullOrEmpty(messageInfo.Subject))
-                                        gg_subject = messageInfo.Subject;
+                                        Subject = messageInfo.Subject;
                                 }
                                 catch { }
 
@@ -573,46 +573,46 @@ namespace OstFileExporter
                                     // If DisplayTo is null, calling ToString throws and the To
                                     // field stays empty.
                                     if (!string.IsNullOrEmpty(messageInfo.DisplayTo.ToString()))
-                                        gg_to = messageInfo.DisplayTo.ToString();
+                                        DisplayTo = messageInfo.DisplayTo.ToString();
                                 }
                                 catch { }
 
                                 try
                                 {
-                                    if (!string.IsNullOrEmpty(System.Convert.ToString(mm.From)))
-                                        gg_from = System.Convert.ToString(mm.From);
+                                    if (!string.IsNullOrEmpty(System.Convert.ToString(mailMessage.From)))
+                                        From = System.Convert.ToString(mailMessage.From);
                                 }
                                 catch { }
 
 
 
-                                InBoxClass _inb = new InBoxClass();
-                                _inb.To = gg_to;
-                                _inb.From = gg_from;
-                                _inb.Subject = gg_subject;
+                                InBoxClass gridRow = new InBoxClass();
+                                gridRow.To = DisplayTo;
+                                gridRow.From = From;
+                                gridRow.Subject = Subject;
 
 
                                 try
                                 {
                                     // The Date header is parsed with the current culture's rules.
                                     // If it is missing or cannot be parsed, DDate stays unset
-                                    // here. Line 611 overwrites DDate with the delivery time in
-                                    // any case.
-                                    DateTime dt = System.Convert.ToDateTime(mm.Headers.Get("Date"));
-                                    _inb.DDate = dt.ToString("dd-MM-yyyy HH:mm");
+                                    // here. The delivery time below overwrites DDate in any
+                                    // case.
+                                    DateTime dt = System.Convert.ToDateTime(mailMessage.Headers.Get("Date"));
+                                    gridRow.DDate = dt.ToString("dd-MM-yyyy HH:mailMessage");
                                 }
                                 catch { }
 
                                 try
                                 {
-                                    _inb.SentDate = mm.Date.ToString("dd-MM-yyyy HH:mm");
+                                    gridRow.SentDate = mailMessage.Date.ToString("dd-MM-yyyy HH:mailMessage");
                                 }
                                 catch { }
 
                                 try
                                 {
                                     string cc = string.Empty;
-                                    MailAddressCollection IDs = mm.CC;
+                                    MailAddressCollection IDs = mailMessage.CC;
                                     foreach (MailAddress Id in IDs)
                                     {
                                         // Addresses are joined with ';', and the trailing
@@ -622,30 +622,30 @@ namespace OstFileExporter
                                     }
                                     if (cc.EndsWith(";"))
                                         cc = cc.Substring(0, cc.Length - 1);
-                                    _inb.CC = cc;
+                                    gridRow.CC = cc;
                                 }
                                 catch { }
 
                                 try
                                 {
                                     string cc = string.Empty;
-                                    MailAddressCollection IDs = mm.Bcc;
+                                    MailAddressCollection IDs = mailMessage.Bcc;
                                     foreach (MailAddress Id in IDs)
                                     {
                                         cc = cc + Id.Address.Trim() + ";";
                                     }
                                     if (cc.EndsWith(";"))
                                         cc = cc.Substring(0, cc.Length - 1);
-                                    _inb.BCC = cc;
+                                    gridRow.BCC = cc;
                                 }
                                 catch { }
 
                                 try
                                 {
-                                    int Cc = mm.Attachments.Count;
-                                    if (Cc > 0)
+                                    int attachmentCount = mailMessage.Attachments.Count;
+                                    if (attachmentCount > 0)
                                     {
-                                        AttachmentCollection attachments = mm.Attachments;
+                                        AttachmentCollection attachments = mailMessage.Attachments;
                                         System.Text.StringBuilder stb = new System.Text.StringBuilder();
                                         foreach (Aspose.Email.Attachment attachment in attachments)
                                         {
@@ -655,23 +655,23 @@ namespace OstFileExporter
                                             stb.Append(attachment.Name);
                                             stb.Append(";");
                                         }
-                                        _inb.ATT = stb.ToString();
+                                        gridRow.ATT = stb.ToString();
 
                                     }
                                     else
-                                        _inb.ATT = string.Empty;
+                                        gridRow.ATT = string.Empty;
                                 }
                                 catch { }
 
                                 try
                                 {
-                                    Aspose.Email.Mapi.MapiProperty m_SavedProperty = null;
+                                    Aspose.Email.Mapi.MapiProperty sizeProperty = null;
 
                                     // The Size column shows the message size property, a 32-bit
                                     // byte count.
-                                    m_SavedProperty = _mapiInbox.Properties[Aspose.Email.Mapi.MapiPropertyTag.PR_MESSAGE_SIZE];
-                                    string getHex = FileSizeFormatter.FormatSize(BitConverter.ToInt32(m_SavedProperty.Data, 0));
-                                    _inb.Size = getHex;
+                                    sizeProperty = message.Properties[Aspose.Email.Mapi.MapiPropertyTag.PR_MESSAGE_SIZE];
+                                    string size = FileSizeFormatter.FormatSize(BitConverter.ToInt32(sizeProperty.Data, 0));
+                                    gridRow.Size = size;
                                 }
                                 catch { }
 
@@ -685,13 +685,13 @@ namespace OstFileExporter
                                     // the text taken from the HTML if the HTML is blank, then the
                                     // plain body if that result is still blank. A null HtmlBody
                                     // throws, and the body is left unset.
-                                    if (mm.HtmlBody.Trim() == string.Empty)
-                                        _inb.Body = mm.HtmlBodyText;
+                                    if (mailMessage.HtmlBody.Trim() == string.Empty)
+                                        gridRow.Body = mailMessage.HtmlBodyText;
                                     else
-                                        _inb.Body = mm.HtmlBody;
+                                        gridRow.Body = mailMessage.HtmlBody;
 
-                                    if (_inb.Body.Trim() == string.Empty)
-                                        _inb.Body = mm.Body;
+                                    if (gridRow.Body.Trim() == string.Empty)
+                                        gridRow.Body = mailMessage.Body;
                                 }
                                 catch { }
 
@@ -700,10 +700,10 @@ namespace OstFileExporter
                                     // This runs after the header-based date and replaces it, so
                                     // the Received value shown is the delivery time in default
                                     // ToString format.
-                                    _inb.DDate = _mapiInbox.DeliveryTime.ToString();
+                                    gridRow.DDate = message.DeliveryTime.ToString();
                                 }
                                 catch { }
-                                BindGridInbox(_inb, InboxOrSent);
+                                BindGridInbox(gridRow, InboxOrSent);
 
 
                             }
@@ -720,12 +720,12 @@ namespace OstFileExporter
                             // After the first item, the details pane is filled once for row 0 and
                             // then with -1. The flag keeps this from happening again for the rest
                             // of the folder.
-                            if (BlockRepeatDisplayMessageDetails == false)
+                            if (firstRowShown == false)
                             {
                                 DisplayMessageDetails(0);
                                 DisplayMessageDetails(-1);
 
-                                BlockRepeatDisplayMessageDetails = true;
+                                firstRowShown = true;
                             }
                         }
                         catch
@@ -733,7 +733,7 @@ namespace OstFileExporter
 
                         }
                     }
-                    if (_IS_GET_TRUE == true)
+                    if (readWhole == true)
                         break;
                 }
 
@@ -741,7 +741,7 @@ namespace OstFileExporter
             catch
             {
                 // If anything escapes the inner handlers, the read ends quietly. The panel is
-                // still refreshed, both here and on line 649.
+                // still refreshed, both here and once more after the handler.
                 DisplayPanel(0);
             }
 
