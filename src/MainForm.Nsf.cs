@@ -166,7 +166,7 @@ namespace OstFileExporter
         }
 
         /// <summary>The text between the first start marker and the last end marker.</summary>
-        string getBetweenStringx(string text, string start, string end)
+        string getBetweenStringToLast(string text, string start, string end)
         {
             int from = text.IndexOf(start);
             if (from < 0) return string.Empty;

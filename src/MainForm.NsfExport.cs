@@ -1319,7 +1319,7 @@ namespace OstFileExporter
                                                         // nothing, the body held only raw item data. That
                                                         // sets isMimeReplace for the marker check further
                                                         // down.
-                                                        string rawItemData = getBetweenStringx(strBBody, "<rawitemdata", "</rawitemdata>");
+                                                        string rawItemData = getBetweenStringToLast(strBBody, "<rawitemdata", "</rawitemdata>");
                                                         rawItemData = "<rawitemdata" + rawItemData + "</rawitemdata>";
                                                         string bodyWithoutRawItemData = strBBody.Replace(rawItemData, string.Empty);
                                                         if (bodyWithoutRawItemData == string.Empty) isMimeReplace = true;

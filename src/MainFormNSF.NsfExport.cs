@@ -1290,12 +1290,12 @@ namespace OstFileExporter
                                               Regex finalPattern = new Regex(@"<!DOCTYPE[^>[]*(\[[^]]*\])?>");
                                               result = finalPattern.Replace(result, string.Empty).Trim();
                                               result = result.Replace("xmlns='http://www.lotus.com/dxl'", string.Empty).Trim();
-                                              XmlDocument doc6 = new XmlDocument();
-                                              doc6.XmlResolver = null;
-                                              doc6.LoadXml(result);
+                                              XmlDocument dxlDocument = new XmlDocument();
+                                              dxlDocument.XmlResolver = null;
+                                              dxlDocument.LoadXml(result);
                                               // Takes the inner XML of the first item named
                                               // "Body".
-                                              XmlNodeList list = doc6.SelectNodes("//document/item");
+                                              XmlNodeList list = dxlDocument.SelectNodes("//document/item");
                                               XmlNode at = null;
                                               foreach (XmlNode node in list)
                                               {
@@ -1310,14 +1310,14 @@ namespace OstFileExporter
                                               }
                                               try
                                               {
-                                                  XmlDocument doc10 = new XmlDocument();
+                                                  XmlDocument bodyDocument = new XmlDocument();
                                                   // The body fragment must parse as XML with one root.
                                                   // If it does not, every conversion up to the final
                                                   // replace is skipped.
-                                                  doc10.LoadXml(finalBodyText);
+                                                  bodyDocument.LoadXml(finalBodyText);
                                                   try
                                                   {
-                                                      string rawCont = getBetweenStringx(finalBodyText, "<rawitemdata", "</rawitemdata>");
+                                                      string rawCont = getBetweenStringToLast(finalBodyText, "<rawitemdata", "</rawitemdata>");
                                                       rawCont = "<rawitemdata" + rawCont + "</rawitemdata>";
                                                       string subst = finalBodyText.Replace(rawCont, string.Empty);
                                                       // hasRawItem is true only when the body consists of
@@ -1330,7 +1330,7 @@ namespace OstFileExporter
                                                       hasRawItem = false;
                                                   }
 
-                                                  XmlNodeList richt = doc10.SelectNodes("//richtext");
+                                                  XmlNodeList richt = bodyDocument.SelectNodes("//richtext");
                                                   StringBuilder stbr = new StringBuilder();
                                                   try
                                                   {
@@ -1430,9 +1430,9 @@ namespace OstFileExporter
                                                       {
                                                           try
                                                           {
-                                                              string res44 = GetStyle(txt);
-                                                              string res3 = "<span " + res44 + ">" + txt.InnerXml + "</span>";
-                                                              finalBodyText = finalBodyText.Replace(txt.OuterXml, res3);
+                                                              string styles = GetStyle(txt);
+                                                              string span = "<span " + styles + ">" + txt.InnerXml + "</span>";
+                                                              finalBodyText = finalBodyText.Replace(txt.OuterXml, span);
                                                           }
                                                           catch
                                                           {
@@ -1442,16 +1442,16 @@ namespace OstFileExporter
                                                   catch
                                                   {
                                                   }
-                                                  XmlDocument doc2 = new XmlDocument();
+                                                  XmlDocument bodyXml = new XmlDocument();
                                                   // The node lists below come from this snapshot.
                                                   // Replacements match the OuterXml text, so a node
                                                   // whose text was already changed by an earlier step
                                                   // is no longer found.
-                                                  doc2.LoadXml(finalBodyText);
-                                                  XmlNode root1 = doc2.DocumentElement;
+                                                  bodyXml.LoadXml(finalBodyText);
+                                                  XmlNode bodyRoot = bodyXml.DocumentElement;
                                                   try
                                                   {
-                                                      XmlNodeList paragraphs = (XmlNodeList)root1.SelectNodes("//par");
+                                                      XmlNodeList paragraphs = bodyRoot.SelectNodes("//par");
                                                       foreach (XmlNode par in paragraphs)
                                                       {
                                                           try
@@ -1470,7 +1470,7 @@ namespace OstFileExporter
                                                   }
                                                   try
                                                   {
-                                                      XmlNodeList pardefs = (XmlNodeList)root1.SelectNodes("//pardef");
+                                                      XmlNodeList pardefs = bodyRoot.SelectNodes("//pardef");
                                                       foreach (XmlNode par in pardefs)
                                                       {
                                                           try
@@ -1487,7 +1487,7 @@ namespace OstFileExporter
                                                   }
                                                   try
                                                   {
-                                                      XmlNodeList links = (XmlNodeList)root1.SelectNodes("//urllink");
+                                                      XmlNodeList links = bodyRoot.SelectNodes("//urllink");
                                                       foreach (XmlNode link in links)
                                                       {
                                                           try
@@ -1507,7 +1507,7 @@ namespace OstFileExporter
                                                   // For formula remove
                                                   try
                                                   {
-                                                      XmlNodeList formulas = (XmlNodeList)root1.SelectNodes("//formula");
+                                                      XmlNodeList formulas = bodyRoot.SelectNodes("//formula");
                                                       foreach (XmlNode formula in formulas)
                                                       {
                                                           try
@@ -1525,7 +1525,7 @@ namespace OstFileExporter
                                                   // For remove font
                                                   try
                                                   {
-                                                      XmlNodeList fonts = (XmlNodeList)root1.SelectNodes("//font");
+                                                      XmlNodeList fonts = bodyRoot.SelectNodes("//font");
                                                       foreach (XmlNode font in fonts)
                                                       {
                                                           try
@@ -1568,10 +1568,10 @@ namespace OstFileExporter
                                                   // then rows, then header columns, then whole tables.
                                                   // Before each step the current text is parsed again,
                                                   // and empty elements are dropped.
-                                                  XmlDocument doc5 = new XmlDocument();
-                                                  doc5.LoadXml(finalBodyText);
-                                                  XmlNode root5 = doc5.DocumentElement;
-                                                  XmlNodeList tableCell = (XmlNodeList)root5.SelectNodes("//tablecell");
+                                                  XmlDocument bodyXml = new XmlDocument();
+                                                  bodyXml.LoadXml(finalBodyText);
+                                                  XmlNode bodyRoot = bodyXml.DocumentElement;
+                                                  XmlNodeList tableCell = bodyRoot.SelectNodes("//tablecell");
                                                   foreach (XmlNode cell in tableCell)
                                                   {
                                                       try
@@ -1582,19 +1582,19 @@ namespace OstFileExporter
                                                                   finalBodyText = finalBodyText.Replace(cell.OuterXml, string.Empty);
                                                               else
                                                               {
-                                                                  string widthtt = string.Empty;
+                                                                  string width = string.Empty;
                                                                   try
                                                                   {
-                                                                      widthtt = cell.Attributes["width"].Value;
+                                                                      width = cell.Attributes["width"].Value;
                                                                   }
                                                                   catch
                                                                   {
                                                                   }
-                                                                  if (widthtt != string.Empty)
+                                                                  if (width != string.Empty)
                                                                   {
                                                                       // A cell keeps its width attribute only when the DXL
                                                                       // cell had one.
-                                                                      finalBodyText = finalBodyText.Replace(cell.OuterXml, "<td width='" + widthtt + "'>" + cell.InnerXml.Trim() + "</td>");
+                                                                      finalBodyText = finalBodyText.Replace(cell.OuterXml, "<td width='" + width + "'>" + cell.InnerXml.Trim() + "</td>");
                                                                   }
                                                                   else
                                                                       finalBodyText = finalBodyText.Replace(cell.OuterXml, "<td>" + cell.InnerXml.Trim() + "</td>");
@@ -1615,10 +1615,10 @@ namespace OstFileExporter
                                               // For Table row
                                               try
                                               {
-                                                  XmlDocument doc8 = new XmlDocument();
-                                                  doc8.LoadXml(finalBodyText);
-                                                  XmlNode root8 = doc8.DocumentElement;
-                                                  XmlNodeList tableRow = (XmlNodeList)root8.SelectNodes("//tablerow");
+                                                  XmlDocument bodyXml = new XmlDocument();
+                                                  bodyXml.LoadXml(finalBodyText);
+                                                  XmlNode bodyRoot = bodyXml.DocumentElement;
+                                                  XmlNodeList tableRow = bodyRoot.SelectNodes("//tablerow");
                                                   foreach (XmlNode row in tableRow)
                                                   {
                                                       try
@@ -1645,10 +1645,10 @@ namespace OstFileExporter
                                               // For Table Column
                                               try
                                               {
-                                                  XmlDocument doc9 = new XmlDocument();
-                                                  doc9.LoadXml(finalBodyText);
-                                                  XmlNode root9 = doc9.DocumentElement;
-                                                  XmlNodeList tableCol = (XmlNodeList)root9.SelectNodes("//tablecolumn");
+                                                  XmlDocument bodyXml = new XmlDocument();
+                                                  bodyXml.LoadXml(finalBodyText);
+                                                  XmlNode bodyRoot = bodyXml.DocumentElement;
+                                                  XmlNodeList tableCol = bodyRoot.SelectNodes("//tablecolumn");
                                                   foreach (XmlNode column in tableCol)
                                                   {
                                                       try
@@ -1675,10 +1675,10 @@ namespace OstFileExporter
                                               // For whole Table
                                               try
                                               {
-                                                  XmlDocument doc7 = new XmlDocument();
-                                                  doc7.LoadXml(finalBodyText);
-                                                  XmlNode root7 = doc7.DocumentElement;
-                                                  XmlNodeList tables = (XmlNodeList)root7.SelectNodes("//table");
+                                                  XmlDocument bodyXml = new XmlDocument();
+                                                  bodyXml.LoadXml(finalBodyText);
+                                                  XmlNode bodyRoot = bodyXml.DocumentElement;
+                                                  XmlNodeList tables = bodyRoot.SelectNodes("//table");
                                                   foreach (XmlNode table in tables)
                                                   {
                                                       try
